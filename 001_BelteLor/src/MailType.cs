@@ -1,0 +1,10 @@
+namespace BelteLor;
+
+/// <summary>
+/// Separates order mails from contact mails.
+/// </summary>
+internal enum MailType
+{
+    Order,
+    Contact
+}
