@@ -22,7 +22,7 @@ namespace BelteLor
         // Constructor
         public SshParent()
         {
-            _host = "10.0.0.2";
+            _host = Environment.GetEnvironmentVariable("BELTELOR_SFTP_HOST") ?? "10.0.0.2";
             _user = "deploy-user";
             _passwd = "<SFTP_PASSWORD>";
 

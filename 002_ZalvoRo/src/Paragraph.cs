@@ -12,7 +12,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Configuration;
 using ZalvoRo.Extensions;
 
-namespace ZalvoRo
+namespace ZalvoRo.Models
 {
     /// <summary>
     ///     Represent a paragraph element that can contain shapes,texts or images.
@@ -47,7 +47,7 @@ namespace ZalvoRo
         /// <example>
         /// Example of how to use the Paragraph class in the program:
         /// <code>
-        /// var paragraph = new ZalvoRo.Paragraph();
+        /// var paragraph = new ZalvoRo.Models.Paragraph();
         /// ZalvoRo.Range range = myDocument.Body.InsertAtStart(paragraph);
         /// </code>
         /// </example>

@@ -9,7 +9,7 @@ using ZalvoRo.Models.Abstract.Interfaces;
 using ZalvoRo.Models.Enums;
 using ZalvoRo.Extensions;
 
-namespace ZalvoRo
+namespace ZalvoRo.Models
 {
     /// <summary>
     ///     This represent a range of content classes with the same text style
@@ -51,6 +51,13 @@ namespace ZalvoRo
         ///     <see cref="ContentElement" />
         /// </summary>
         public Run()
+        {
+        }
+
+        /// <summary>
+        ///     Instantiate a new Run object that contains <see cref="ContentElement" />
+        /// </summary>
+        public Run(params ContentElement[] children) : base(children)
         {
         }
 
@@ -104,5 +111,11 @@ namespace ZalvoRo
         /// while a top-level run uses its own.
         /// </summary>
         internal TextStyle nfbqfv => Parent is Run parentRun ? parentRun.Style : style;
+
+        /// <summary>
+        /// Records a change of the run's style or images, so that a loaded run is written again
+        /// on save.
+        /// </summary>
+        private void hkertf() => SetNoChangeStatusAsUpdated();
     }
 }

@@ -28,7 +28,7 @@ namespace ZalvoRo
             {
                 // The validation message is logged only when the check fails; a valid key logs
                 // nothing.
-                var result = LicenseValidator.Validate(new WordProductInfo(), LicenseKey, out var msg);
+                var result = LicenseValidator.IsValidLicense(new WordProductInfo(), LicenseKey, out var msg);
                 if (!result)
                 {
                     ObmerenSoftware.Logger.Log(msg, ConsoleColor.DarkYellow);
@@ -46,20 +46,20 @@ namespace ZalvoRo
             get
             {
                 // Null and empty are treated alike: either counts as "no key set yet".
-                if (LicenseValidator.CurrentLicenseKey == null || LicenseValidator.CurrentLicenseKey == "")
+                if (LicenseValidator.LicenseKey == null || LicenseValidator.LicenseKey == "")
                 {
                     // With no key set, analytics registers with the configured key, or with an
                     // empty string when none is configured.
-                    ZalvoRoLicenseCore(LicenseValidator.ReadConfiguredKey(new WordProductInfo()) ?? "");
+                    ZalvoRoLicenseCore(LicenseValidator.GetLicenseKey(new WordProductInfo()) ?? "");
                 }
 
-                return LicenseValidator.CurrentLicenseKey;
+                return LicenseValidator.LicenseKey;
             }
             set
             {
-                // The key is stored before registration, so CurrentLicenseKey holds the new value
+                // The key is stored before registration, so LicenseKey holds the new value
                 // even when registration has already happened.
-                LicenseValidator.CurrentLicenseKey = value;
+                LicenseValidator.LicenseKey = value;
                 // A null value is passed on as an empty string.
                 ZalvoRoLicenseCore(value ?? "");
             }
@@ -69,12 +69,12 @@ namespace ZalvoRo
         /// </summary>
         public static bool IsValidLicense(string licenseKey)
         {
-            return LicenseValidator.Validate(new WordProductInfo(), licenseKey, out var _);
+            return LicenseValidator.IsValidLicense(new WordProductInfo(), licenseKey, out var _);
         }
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         internal static void SetLicensed(bool value)
         {
-            LicenseValidator.IsLicensed = value;
+            LicenseValidator.ForceUnlicensed = !value;
 
         }
         private static object _lock = new object();
@@ -129,9 +129,9 @@ namespace ZalvoRo
     {
         public void ConfigureServices(IServiceCollection services)
         {
-            // The WordDocument constructors create ExtractNewOpenXml directly, so this
+            // The WordDocument constructors create DocumentHandler directly, so this
             // registration does not affect them.
-            services.AddScoped<IWordExtractor, ExtractNewOpenXml>();
+            services.AddScoped<DocumentHandlerBase, DocumentHandler>();
         }
     }
 
@@ -140,7 +140,7 @@ namespace ZalvoRo
     /// </summary>
     public class WordDocument : ObmerenSoftware.IDocumentPageContainer, IElementContainer, ITextContainer, IDrawContainer
     {
-        private readonly IWordExtractor _wordExtractor;
+        private readonly DocumentHandlerBase _wordExtractor;
         private readonly MemoryStream _loadStream = new MemoryStream();
         private Container _container;
         private readonly string _path = string.Empty;
@@ -156,8 +156,8 @@ namespace ZalvoRo
         public WordDocument()
         {
             _container = new Container();
-            _wordExtractor = new ExtractNewOpenXml();
-            _wordExtractor.NewDocument();
+            _wordExtractor = new DocumentHandler();
+            _wordExtractor.CreateNew();
         }
 
         /// <summary>
@@ -169,8 +169,8 @@ namespace ZalvoRo
             _path = string.Empty;
             initLogger = new InitLogger("WSE.WD.2.1.12");
             _container = new Container(children);
-            _wordExtractor = new ExtractNewOpenXml();
-            _wordExtractor.NewDocument();
+            _wordExtractor = new DocumentHandler();
+            _wordExtractor.CreateNew();
         }
 
         /// <summary>
@@ -181,12 +181,12 @@ namespace ZalvoRo
         {
             _path = string.Empty;
             initLogger = new InitLogger("WSE.WD.2.0.9");
-            _wordExtractor = new ExtractNewOpenXml();
-            var doc = _wordExtractor.LoadDocument(filePath);
+            _wordExtractor = new DocumentHandler();
+            var doc = _wordExtractor.Load(filePath);
             // _path is set only after LoadDocument returns, so a failed load never leaves a path
             // behind.
             _path = filePath;
-            _container = new Container(doc.Children.ToArray());
+            _container = new Container(doc.Children?.ToArray() ?? new ContentElement[0]);
         }
         /// <summary>
         /// All paragraphs in the document.
@@ -380,7 +380,7 @@ namespace ZalvoRo
             this.ToXmlDocument();
             // The container is pushed into the extractor before the path is checked, so this step
             // has already run by the time a missing file throws.
-            _wordExtractor.SaveAs(_container);
+            _wordExtractor.Save(_container);
             // Save() only overwrites a file that already exists at the path the document was
             // loaded from.
             if (!string.IsNullOrEmpty(_path) && File.Exists(_path))
@@ -402,7 +402,7 @@ namespace ZalvoRo
             AnalyticsEngine.LogMethodCall(MethodBase.GetCurrentMethod());
 
             BusinessLogic();
-            _wordExtractor.SaveAs(_container);
+            _wordExtractor.Save(_container);
             // A null or empty path throws only after the licence check and the container push.
             if (!string.IsNullOrEmpty(filePath))
             {
@@ -423,7 +423,7 @@ namespace ZalvoRo
             AnalyticsEngine.LogMethodCall(MethodBase.GetCurrentMethod());
 
             BusinessLogic();
-            _wordExtractor.SaveAs(_container);
+            _wordExtractor.Save(_container);
             // Unlike Save(filePath), this passes the path on without any check.
             _wordExtractor.SaveAs(filePath);
         }
@@ -442,7 +442,7 @@ namespace ZalvoRo
             try
             {
                 // Any exception other than LicensingException propagates unchanged.
-                LicenseValidator.ValidateLicense(new WordProductInfo(), License.LicenseKey);
+                LicenseValidator.EnsureLicensed(new WordProductInfo(), License.LicenseKey);
             }
             catch (ObmerenSoftware.Exceptions.LicensingException lex)
             {
@@ -450,7 +450,7 @@ namespace ZalvoRo
 
 
                 // A failed validation is ignored while a trial is allowed, so the save goes ahead.
-                if (LicenseValidator.IsTrialAllowed())
+                if (LicenseValidator.DevelopmentEnvironmentDetected())
                 {
                     return;
                 }

@@ -12,7 +12,7 @@ namespace BelteLor.Classes;
 internal class MySql
 {
     private readonly MySqlBaseConnectionStringBuilder _sb;
-    private readonly string _host = "db.office.example";
+    private readonly string _host = Environment.GetEnvironmentVariable("BELTELOR_DB_HOST") ?? "db.office.example";
     private readonly uint _port = 3306;
     private readonly string _user = "<db-user>";
     private readonly string _passwd = "<db-password>";
@@ -220,7 +220,7 @@ internal class MySql
     /// Flattens the result into one column-to-value map. It is meant for single-row queries,
     /// because a second row repeats the column names and Add throws.
     /// </summary>
-    public Dictionary<string, object> Get_Data(string query)
+    public Dictionary<string, object> Get_Data(string query, params MySqlParameter[] parameters)
     {
         var result = new Dictionary<string, object>();
         using (var conn = new MySqlConnection())
@@ -233,6 +233,7 @@ internal class MySql
                 // The query text runs exactly as given, so callers must build it only from values
                 // they control.
                 cmd.CommandText = query;
+                cmd.Parameters.AddRange(parameters);
                 using (var rdr = cmd.ExecuteReader())
                 {
                     while (rdr.Read())

@@ -17,24 +17,24 @@ namespace ZalvoRo.Extensions
         private OpenXmlElement currentElement;
         private Paragraph currentParagraph;
         /// <summary>
-        /// These fields are static, so they outlive a single writer. Only document and body are
-        /// reset by the constructor; the rest start with whatever an earlier walk left in them.
+        /// The walk state of this writer. Each save makes its own writer, so two documents saved at
+        /// once do not share it; the fields are set as the walk reaches each kind of element.
         /// </summary>
-        private static WordprocessingDocument document;
-        private static Run currentRun;
-        private static DocumentFormat.OpenXml.Wordprocessing.Text currentText;
-        private static RunProperties currentRunProperties;
-        private static Table currentTable;
-        private static TableRow currentRow;
-        private static TableCell currentCell;
-        private static Drawing currentDrawing;
-        private static AlternateContent currentShape;
-        private static SectionProperties currentSectionProperties;
-        private static Body body;
-        private static int listLevel;
-        private static NumberingDefinitionsPart numberingPart;
-        private static AbstractNum abstractNum;
-        private static NumberingInstance numberingInstance;
+        private WordprocessingDocument document;
+        private Run currentRun;
+        private DocumentFormat.OpenXml.Wordprocessing.Text currentText;
+        private RunProperties currentRunProperties;
+        private Table currentTable;
+        private TableRow currentRow;
+        private TableCell currentCell;
+        private Drawing currentDrawing;
+        private AlternateContent currentShape;
+        private SectionProperties currentSectionProperties;
+        private Body body;
+        private int listLevel;
+        private NumberingDefinitionsPart numberingPart;
+        private AbstractNum abstractNum;
+        private NumberingInstance numberingInstance;
         /// <summary>
         /// Elements marked for deletion stay in the tree until the walk ends. Their positions have
         /// already been resolved, so popping them in reverse marking order affects no lookup.
@@ -61,7 +61,10 @@ namespace ZalvoRo.Extensions
         {
             if (element != null)
             {
+                var outerTable = (currentTable, currentRow, currentCell);
                 ApplyElement(element);
+                // Once written, the element matches the document, so a later save starts from it.
+                if (element.Status != ZalvoRo.Models.Enums.ElementStatus.Deleted) element.Status = ZalvoRo.Models.Enums.ElementStatus.NoChange;
                 switch (element)
                 {
                     case ParentElement parentElement:
@@ -71,10 +74,26 @@ namespace ZalvoRo.Extensions
                             {
                                 Traverse(child);
                             }
+                            // Deleted children leave the model once their siblings have been found.
+                            parentElement.Children.RemoveAll(child => child.Status == ZalvoRo.Models.Enums.ElementStatus.Deleted);
                         }
                         break;
                 }
+                // After a nested table, the table, row and cell around it are current again.
+                if (element is ZalvoRo.Models.Table) (currentTable, currentRow, currentCell) = outerTable;
             }
+        }
+        /// <summary>
+        /// A new body element goes right after the body element holding the element handled last,
+        /// so loaded and new content keep the model's order and the body's closing section
+        /// properties stay last. With nothing handled before it, it goes first.
+        /// </summary>
+        private void PlaceInBody(OpenXmlElement newElement)
+        {
+            var anchor = currentElement;
+            while (anchor != null && anchor.Parent != body) anchor = anchor.Parent;
+            if (anchor != null) body.InsertAfter(newElement, anchor);
+            else body.PrependChild(newElement);
         }
         private void RemovePendingElements()
         {
@@ -96,60 +115,64 @@ namespace ZalvoRo.Extensions
         private void ApplyElement(ContentElement element)
         {
             // The key is the runtime type name plus the status; for example, a Paragraph with
-            // status Modify gives "Paragraph-Modify". Combinations not listed fall to default and
+            // status Updated gives "Paragraph-Updated". Combinations not listed fall to default and
             // change nothing, but their children are still walked.
             var stackKey = element.GetType().Name + "-" + element.Status.ToString();
             switch (stackKey)
             {
-                case "DocumentSection-Start":
+                case "DocumentSection-New":
                     if (element is ZalvoRo.Models.DocumentSection documentSection)
                     {
-                        currentSectionProperties = documentSection.ToSectionProperties();
-                        // Section properties are appended at the current end of the body.
-                        body.Append(currentSectionProperties);
+                        currentSectionProperties = documentSection.GetOpenXmlSectionProperties();
+                        // A section's properties close its content, in the paragraph properties of
+                        // its last paragraph. An empty section closes the content before it.
+                        if (documentSection.Children == null || documentSection.Children.Count == 0)
+                        {
+                            currentParagraph?.SetupSection(currentSectionProperties);
+                        }
                         if (currentRun != null)
                         {
-                            currentRun.ApplySectionBreak();
+                            currentRun.AppendPageBreakToElement();
                         }
                     }
                     break;
-                case "MultiLevelTextList-Start":
+                case "MultiLevelTextList-New":
                     // Numbering is created only for a list that does not sit inside a ListItem.
                     // Nested lists reuse the outermost list's abstract numbering and instance,
                     // adding levels to them.
                     if (element is ZalvoRo.Models.MultiLevelTextList && !(element.Parent is ZalvoRo.Models.ListItem))
                     {
-                        numberingPart = document.GetOrCreateNumberingPart();
-                        abstractNum = numberingPart.AddAbstractNum();
-                        numberingInstance = numberingPart.AddNumberingInstance(abstractNum);
+                        numberingPart = document.CreateNumberingPart();
+                        abstractNum = numberingPart.CreateAbstractNum();
+                        numberingInstance = numberingPart.CreateNumberingInstance(abstractNum);
                     }
                     break;
-                case "ListItem-Start":
+                case "ListItem-New":
                     if (element is ZalvoRo.Models.ListItem listItem)
                     {
                         // Kept after this item is handled, so every paragraph under the item is
                         // numbered at this level.
-                        listLevel = listItem.GetLevelIndex();
+                        listLevel = listItem.GetListDepth();
                         if (listItem.Parent is ZalvoRo.Models.MultiLevelTextList parentList)
                         {
-                            var level = parentList.ToLevel(listLevel);
-                            abstractNum.AddLevel(numberingInstance, level);
+                            var level = parentList.GetOpenXmlLevel(listLevel);
+                            abstractNum.SetupLevel(numberingInstance, level);
                         }
                     }
                     break;
-                case "Paragraph-Start":
+                case "Paragraph-New":
                     if (element is ZalvoRo.Models.Paragraph paragraph)
                     {
-                        currentParagraph = paragraph.ToOpenXmlParagraph(document);
+                        currentParagraph = paragraph.GetOpenXmlParagraph(document);
                         if (element.Parent is ZalvoRo.Models.ListItem)
                         {
-                            // Requires an earlier top-level MultiLevelTextList-Start to have set
+                            // Requires an earlier top-level MultiLevelTextList-New to have set
                             // numberingInstance.
-                            currentParagraph.ApplyNumbering(listLevel, (int)numberingInstance.NumberID);
+                            currentParagraph.SetListIndentationByIndex((int)numberingInstance.NumberID, listLevel);
                         }
-                        if (element.Parent is ZalvoRo.Models.DocumentSection documentSection3)
+                        if (element.Parent is ZalvoRo.Models.DocumentSection documentSection3 && documentSection3.Children.Last() == element)
                         {
-                            currentParagraph.ApplySectionProperties(documentSection3.ToSectionProperties());
+                            currentParagraph.SetupSection(documentSection3.GetOpenXmlSectionProperties());
                         }
                         if (element.Parent is ZalvoRo.Models.TableCell)
                         {
@@ -157,40 +180,21 @@ namespace ZalvoRo.Extensions
                         }
                         else
                         {
-                            // Consecutive paragraphs are inserted after the previous one so they
-                            // keep their order. Only direct body paragraphs are compared, so if
-                            // the previous paragraph sits elsewhere, such as in a cell, the new
-                            // one is not inserted.
-                            if (currentElement is Paragraph parent)
-                            {
-                                foreach (var child in body.Elements<Paragraph>())
-                                {
-                                    if (child == parent)
-                                    {
-                                        body.InsertAfter(currentParagraph, child);
-                                    }
-                                }
-                                currentElement = currentParagraph;
-                                return;
-                            }
-                            else
-                            {
-                                body.AppendChild(currentParagraph);
-                            }
+                            PlaceInBody(currentParagraph);
                         }
                         currentElement = currentParagraph;
                     }
                     break;
-                case "Run-Start":
+                case "Run-New":
                     if (element is ZalvoRo.Models.Run run)
                     {
-                        currentRun = run.ToOpenXmlRun();
+                        currentRun = run.GetOpenXmlRun();
                     }
                     // A run following another run goes right after it; otherwise it is appended to
                     // the current paragraph.
                     if (currentElement is DocumentFormat.OpenXml.Wordprocessing.Run)
                     {
-                        currentRun.PlaceAfterRun(document, (DocumentFormat.OpenXml.Wordprocessing.Run)currentElement);
+                        currentRun.ReplaceElement(document, (DocumentFormat.OpenXml.Wordprocessing.Run)currentElement);
                     }
                     else
                     {
@@ -198,72 +202,72 @@ namespace ZalvoRo.Extensions
                     }
                     currentElement = currentRun;
                     break;
-                case "Text-Start":
+                case "Text-New":
                     if (element is ZalvoRo.Models.Text text)
                     {
-                        currentText = text.ToOpenXmlText();
+                        currentText = text.GetOpenXmlText();
                         currentRun.AppendChild(currentText);
                     }
                     currentElement = currentText;
                     break;
-                case "Table-Start":
+                case "Table-New":
                     if (element is ZalvoRo.Models.Table table)
                     {
-                        currentTable = table.ToOpenXmlTable();
+                        currentTable = table.GetOpenXmlTable();
                     }
-                    // Top-level tables go at the end of the body; nested ones go under the current
-                    // element.
-                    if (element.Parent is ZalvoRo.Models.Container)
+                    // Nested tables go at the end of their cell; the others take their place in the
+                    // body.
+                    if (element.Parent is ZalvoRo.Models.TableCell)
                     {
-                        body.AppendChild(currentTable);
+                        currentCell.AppendChild(currentTable);
                     }
                     else
                     {
-                        currentElement.AppendChild(currentTable);
+                        PlaceInBody(currentTable);
                     }
                     currentElement = currentTable;
                     break;
-                case "TableRow-Start":
+                case "TableRow-New":
                     if (element is ZalvoRo.Models.TableRow row)
                     {
-                        currentRow = row.ToOpenXmlTableRow();
+                        currentRow = row.GetOpenXmlTableRow();
                         var index = row.Index;
                         // The row is placed at the model's Index within the current table.
-                        currentTable.InsertRowAt(currentRow, index);
+                        currentTable.ReplaceElement(currentRow, index);
                         currentElement = currentRow;
                     }
                     break;
-                case "TableCell-Start":
+                case "TableCell-New":
                     if (element is ZalvoRo.Models.TableCell cell)
                     {
-                        currentCell = cell.ToOpenXmlTableCell();
+                        currentCell = cell.GetOpenXmlTableCell();
                         var index = cell.Index;
                         // The cell is placed at the model's Index within the current row.
-                        currentRow.InsertCellAt(currentCell, index);
+                        currentRow.ReplaceElement(currentCell, index);
                         currentElement = currentCell;
                     }
                     break;
-                case "Image-Start":
+                case "Image-New":
                     if (element is ZalvoRo.Models.Image image)
                     {
-                        currentDrawing = image.ToDrawing(document);
-                        // An image is attached only when the current element is a paragraph or
-                        // run; otherwise it is created but not placed.
-                        if (currentElement is DocumentFormat.OpenXml.Wordprocessing.Paragraph)
+                        currentDrawing = image.GetOpenXmlImage(document);
+                        // An image sits in a run: one placed straight in a paragraph gets a run of
+                        // its own.
+                        if (element.Parent is ZalvoRo.Models.Paragraph)
                         {
-                            currentParagraph.Append(currentDrawing);
+                            currentParagraph.Append(new Run(currentDrawing));
                         }
-                        else if (currentElement is DocumentFormat.OpenXml.Wordprocessing.Run)
+                        else if (element.Parent is ZalvoRo.Models.Run)
                         {
                             currentRun.Append(currentDrawing);
                         }
                         currentElement = currentDrawing;
                     }
                     break;
-                case "Shape-Start":
+                case "Shape-New":
                     if (element is ZalvoRo.Models.Shape shape)
                     {
-                        currentShape = shape.ToAlternateContent();
+                        currentShape = shape.GetOpenXmlShape();
                         if (currentElement is DocumentFormat.OpenXml.Wordprocessing.Paragraph)
                         {
                             currentParagraph.Append(currentShape);
@@ -275,7 +279,7 @@ namespace ZalvoRo.Extensions
                         currentElement = currentShape;
                     }
                     break;
-                case "Paragraph-Modify":
+                case "Paragraph-Updated":
                     if (element is ZalvoRo.Models.Paragraph paragraph1)
                     {
                         // Index is zero-based among direct Paragraph children of the cell or body.
@@ -283,10 +287,10 @@ namespace ZalvoRo.Extensions
                         // is the third top-level paragraph. An index out of range throws out of
                         // the constructor, and pending removals are then not applied.
                         var index = paragraph1.Index;
-                        if (element.Parent is ZalvoRo.Models.TableCell && currentElement is DocumentFormat.OpenXml.Wordprocessing.TableCell tableCell)
+                        if (element.Parent is ZalvoRo.Models.TableCell && currentCell is DocumentFormat.OpenXml.Wordprocessing.TableCell tableCell)
                         {
-                            // This list is used only when the current element is the cell itself,
-                            // meaning this paragraph is the first one handled under that cell.
+                            // A paragraph of a cell is looked up among the paragraphs of the cell
+                            // handled last, which is its own.
                             var paragraphList = tableCell.Elements<Paragraph>().ToList();
                             currentParagraph = paragraphList[index];
                         }
@@ -298,7 +302,7 @@ namespace ZalvoRo.Extensions
                         currentElement = currentParagraph;
                     }
                     break;
-                case "Run-Modify":
+                case "Run-Updated":
                     if (element is ZalvoRo.Models.Run run2)
                     {
                         var index = run2.Index;
@@ -307,22 +311,23 @@ namespace ZalvoRo.Extensions
                         if (run2.Style != null)
                         {
                             currentRunProperties = run2.Style.ToRunProperties();
-                            // The new properties are appended after the run's existing children;
-                            // any earlier properties remain.
-                            currentRun.Append(currentRunProperties);
+                            // The new properties replace the run's earlier ones, as its first child.
+                            currentRun.RunProperties = currentRunProperties;
                         }
                         currentElement = currentRun;
                     }
                     break;
-                case "Text-Modify":
+                case "Text-Updated":
                     if (element is ZalvoRo.Models.Text text2)
                     {
-                        // Only the run's first Text child is rewritten.
-                        currentRun.GetFirstChild<DocumentFormat.OpenXml.Wordprocessing.Text>().Text = text2.Text;
+                        // The run's text at this text's position among the run's texts is rewritten.
+                        currentText = currentRun.Elements<DocumentFormat.OpenXml.Wordprocessing.Text>().ElementAt(text2.Parent.Children.OfType<ZalvoRo.Models.Text>().ToList().IndexOf(text2));
+                        currentText.Text = text2.Text;
+                        currentText.Space = SpaceProcessingModeValues.Preserve;
                         currentElement = currentText;
                     }
                     break;
-                case "Table-Modify":
+                case "Table-Updated":
                     if (element is ZalvoRo.Models.Table table2)
                     {
                         var index = table2.Index;
@@ -331,7 +336,7 @@ namespace ZalvoRo.Extensions
                         currentElement = currentTable;
                     }
                     break;
-                case "TableRow-Modify":
+                case "TableRow-Updated":
                     if (element is ZalvoRo.Models.TableRow row2)
                     {
                         var index = row2.Index;
@@ -340,7 +345,7 @@ namespace ZalvoRo.Extensions
                         currentElement = currentRow;
                     }
                     break;
-                case "TableCell-Modify":
+                case "TableCell-Updated":
                     if (element is ZalvoRo.Models.TableCell cell2)
                     {
                         var index = cell2.Index;
@@ -349,34 +354,34 @@ namespace ZalvoRo.Extensions
                         currentElement = currentCell;
                     }
                     break;
-                case "Image-Modify":
+                case "Image-Updated":
                     if (element is ZalvoRo.Models.Image image3)
                     {
                         var index = image3.Index;
                         // Counted among direct Drawing children of the current element, so the
                         // paragraph or run must be selected first.
                         currentDrawing = currentElement.Elements<Drawing>().ToList()[index];
-                        currentDrawing.ApplyImage(image3, document);
+                        currentDrawing.ReplaceElement(image3, document);
                         currentElement = currentDrawing;
                     }
                     break;
-                case "Shape-Modify":
+                case "Shape-Updated":
                     if (element is ZalvoRo.Models.Shape shape3)
                     {
                         var index = shape3.Index;
                         // Counted among direct AlternateContent children of the current element.
                         currentShape = currentElement.Elements<AlternateContent>().ToList()[index];
-                        currentShape.ApplyShape(shape3);
+                        currentShape.ReplaceElement(shape3);
                         currentElement = currentShape;
                     }
                     break;
-                // Select statuses only move the cursor so that descendants can be created,
+                // NoChange statuses only move the cursor so that descendants can be created,
                 // modified or deleted; the document itself is left unchanged.
-                case "Paragraph-Select":
+                case "Paragraph-NoChange":
                     if (element is ZalvoRo.Models.Paragraph paragraph4)
                     {
                         var index = paragraph4.Index;
-                        if (element.Parent is ZalvoRo.Models.TableCell && currentElement is DocumentFormat.OpenXml.Wordprocessing.TableCell tableCell)
+                        if (element.Parent is ZalvoRo.Models.TableCell && currentCell is DocumentFormat.OpenXml.Wordprocessing.TableCell tableCell)
                         {
                             var paragraphList = tableCell.Elements<Paragraph>().ToList();
                             currentParagraph = paragraphList[index];
@@ -389,7 +394,7 @@ namespace ZalvoRo.Extensions
                         currentElement = currentParagraph;
                     }
                     break;
-                case "Run-Select":
+                case "Run-NoChange":
                     if (element is ZalvoRo.Models.Run run4)
                     {
                         var index = run4.Index;
@@ -398,7 +403,7 @@ namespace ZalvoRo.Extensions
                         currentElement = currentRun;
                     }
                     break;
-                case "Table-Select":
+                case "Table-NoChange":
                     if (element is ZalvoRo.Models.Table table4)
                     {
                         var index = table4.Index;
@@ -407,7 +412,7 @@ namespace ZalvoRo.Extensions
                         currentElement = currentTable;
                     }
                     break;
-                case "TableRow-Select":
+                case "TableRow-NoChange":
                     if (element is ZalvoRo.Models.TableRow row4)
                     {
                         var index = row4.Index;
@@ -416,7 +421,7 @@ namespace ZalvoRo.Extensions
                         currentElement = currentRow;
                     }
                     break;
-                case "TableCell-Select":
+                case "TableCell-NoChange":
                     if (element is ZalvoRo.Models.TableCell cell4)
                     {
                         var index = cell4.Index;
@@ -427,11 +432,11 @@ namespace ZalvoRo.Extensions
                     break;
                 // The paragraph is only marked and still becomes current, so its runs can be
                 // addressed by their original indices before removal.
-                case "Paragraph-Delete":
+                case "Paragraph-Deleted":
                     if (element is ZalvoRo.Models.Paragraph paragraph2)
                     {
                         var index = paragraph2.Index;
-                        if (currentElement is DocumentFormat.OpenXml.Wordprocessing.TableCell tableCell && element.Parent is ZalvoRo.Models.TableCell)
+                        if (currentCell is DocumentFormat.OpenXml.Wordprocessing.TableCell tableCell && element.Parent is ZalvoRo.Models.TableCell)
                         {
                             var paragraphList = tableCell.Elements<Paragraph>().ToList();
                             currentParagraph = paragraphList[index];
@@ -446,7 +451,7 @@ namespace ZalvoRo.Extensions
                         currentElement = currentParagraph;
                     }
                     break;
-                case "Run-Delete":
+                case "Run-Deleted":
                     if (element is ZalvoRo.Models.Run run3)
                     {
                         var index = run3.Index;
@@ -457,7 +462,7 @@ namespace ZalvoRo.Extensions
                     break;
                 // The table stays current, so its rows and cells can still be located by their
                 // original indices.
-                case "Table-Delete":
+                case "Table-Deleted":
                     if (element is ZalvoRo.Models.Table table3)
                     {
                         var index = table3.Index;
@@ -466,7 +471,7 @@ namespace ZalvoRo.Extensions
                         currentElement = currentTable;
                     }
                     break;
-                case "TableRow-Delete":
+                case "TableRow-Deleted":
                     if (element is ZalvoRo.Models.TableRow row3)
                     {
                         var index = row3.Index;
@@ -475,7 +480,7 @@ namespace ZalvoRo.Extensions
                         currentElement = currentRow;
                     }
                     break;
-                case "TableCell-Delete":
+                case "TableCell-Deleted":
                     if (element is ZalvoRo.Models.TableCell cell3)
                     {
                         var index = cell3.Index;
@@ -484,7 +489,7 @@ namespace ZalvoRo.Extensions
                         currentElement = currentCell;
                     }
                     break;
-                case "Image-Delete":
+                case "Image-Deleted":
                     if (element is ZalvoRo.Models.Image image2)
                     {
                         var index = image2.Index;
@@ -493,7 +498,7 @@ namespace ZalvoRo.Extensions
                         currentElement = currentDrawing;
                     }
                     break;
-                case "Shape-Delete":
+                case "Shape-Deleted":
                     if (element is ZalvoRo.Models.Shape shape2)
                     {
                         var index = shape2.Index;

@@ -23,7 +23,7 @@ namespace ZalvoRo.Extensions
         /// <param name="text">Text</param>
         public static DocumentFormat.OpenXml.Wordprocessing.Text GetOpenXmlText(this ZalvoRo.Models.Text text)
         {
-            var openXmlText = new DocumentFormat.OpenXml.Wordprocessing.Text(text.Text);
+            var openXmlText = new DocumentFormat.OpenXml.Wordprocessing.Text(text.Text) { Space = SpaceProcessingModeValues.Preserve };
             return openXmlText;
         }
 
@@ -65,10 +65,12 @@ namespace ZalvoRo.Extensions
 		/// <param name="table">ZalvoRo Table</param>
 		public static DocumentFormat.OpenXml.Wordprocessing.Table GetOpenXmlTable(this ZalvoRo.Models.Table table)
 		{
-			// The table holds only its properties; no rows are added here.
+			// The table holds only its properties and grid; no rows are added here. The grid has a
+			// column for each cell of the row with the most cells, at that cell's width.
 			DocumentFormat.OpenXml.Wordprocessing.Table openXmlTable = new DocumentFormat.OpenXml.Wordprocessing.Table();
 			DocumentFormat.OpenXml.Wordprocessing.TableProperties openXmlTableProperties = GetOpenXmlTableProperties(table);
 			openXmlTable.AppendChild(openXmlTableProperties);
+			openXmlTable.AppendChild(new DocumentFormat.OpenXml.Wordprocessing.TableGrid(table.Rows.OrderByDescending(r => r.Cells.Count).FirstOrDefault()?.Cells.Select(c => new DocumentFormat.OpenXml.Wordprocessing.GridColumn() { Width = c.GetWidth(Units.Twips).ToString() }) ?? Enumerable.Empty<DocumentFormat.OpenXml.Wordprocessing.GridColumn>()));
 			return openXmlTable;
 		}
 
@@ -110,27 +112,27 @@ namespace ZalvoRo.Extensions
 				};
 				tableOptionalElement.Add(tableWidth);
 			}
-			// Children are appended in this order: shading when present, style, width, the
-			// right-to-left marker, borders.
+			// Shading when present, style, width, the right-to-left marker and borders each go to
+			// their place in the schema order.
 			if (table.Shading is not null)
 			{
-				DocumentFormat.OpenXml.Wordprocessing.Shading shading = table.Shading.GetOpenXmlShading();
-				tableProperties.AppendChild(shading);
+				DocumentFormat.OpenXml.Wordprocessing.Shading shading = table.Shading.ToShading();
+				tableProperties.Shading = shading;
 			}
-			tableProperties.AppendChild(tableStyle);
+			tableProperties.TableStyle = tableStyle;
 			foreach (var element in tableOptionalElement)
 			{
-				tableProperties.AppendChild(element);
+				tableProperties.TableWidth = (DocumentFormat.OpenXml.Wordprocessing.TableWidth)element;
 			}
 			// The right-to-left marker is written only for RightToLeft; any other direction writes
 			// nothing.
 			if (table.Direction == Direction.RightToLeft)
 			{
-				tableProperties.AppendChild(new DocumentFormat.OpenXml.Wordprocessing.BiDiVisual());
+				tableProperties.BiDiVisual = new DocumentFormat.OpenXml.Wordprocessing.BiDiVisual();
 			}
 			if (table.Borders is not null)
 			{
-				tableProperties.AppendChild(GetOpenXmlTableBorders(table.Borders));
+				tableProperties.TableBorders = GetOpenXmlTableBorders(table.Borders);
 			}
 			return tableProperties;
 		}
@@ -184,7 +186,7 @@ namespace ZalvoRo.Extensions
 			#region Columns Settings
 			var openXmlColumns = new DocumentFormat.OpenXml.Wordprocessing.Columns()
 			{
-				Space = "JustToSeeTheColumnsEffect"
+				Space = "720"
 			};
 			#endregion Columns Settings
 			#region Doc Grid
@@ -236,36 +238,36 @@ namespace ZalvoRo.Extensions
 		{
 			// All four sides and each side's BorderColor must be non-null, or this throws
 			// NullReferenceException.
-			return new DocumentFormat.OpenXml.Wordprocessing.TableBorders(
-				new DocumentFormat.OpenXml.Wordprocessing.TopBorder()
+			return new DocumentFormat.OpenXml.Wordprocessing.TableBorders() {
+				TopBorder = new DocumentFormat.OpenXml.Wordprocessing.TopBorder()
 				{
-					Val = tableBorders.TopBorder.BorderValue,
+					Val = tableBorders.TopBorder.BorderValue.ToString().ToEnum<DocumentFormat.OpenXml.Wordprocessing.BorderValues>(),
 					Size = tableBorders.TopBorder.BorderSize,
 					Space = tableBorders.TopBorder.BorderSpace,
 					Color = tableBorders.TopBorder.BorderColor.ColorValue
 				},
-				new DocumentFormat.OpenXml.Wordprocessing.BottomBorder()
+				BottomBorder = new DocumentFormat.OpenXml.Wordprocessing.BottomBorder()
 				{
-					Val = tableBorders.BottomBorder.BorderValue,
+					Val = tableBorders.BottomBorder.BorderValue.ToString().ToEnum<DocumentFormat.OpenXml.Wordprocessing.BorderValues>(),
 					Size = tableBorders.BottomBorder.BorderSize,
 					Space = tableBorders.BottomBorder.BorderSpace,
 					Color = tableBorders.BottomBorder.BorderColor.ColorValue
 				},
-				new DocumentFormat.OpenXml.Wordprocessing.LeftBorder()
+				LeftBorder = new DocumentFormat.OpenXml.Wordprocessing.LeftBorder()
 				{
-					Val = tableBorders.LeftBorder.BorderValue,
+					Val = tableBorders.LeftBorder.BorderValue.ToString().ToEnum<DocumentFormat.OpenXml.Wordprocessing.BorderValues>(),
 					Size = tableBorders.LeftBorder.BorderSize,
 					Space = tableBorders.LeftBorder.BorderSpace,
 					Color = tableBorders.LeftBorder.BorderColor.ColorValue
 				},
-				new DocumentFormat.OpenXml.Wordprocessing.RightBorder()
+				RightBorder = new DocumentFormat.OpenXml.Wordprocessing.RightBorder()
 				{
-					Val = tableBorders.RightBorder.BorderValue,
+					Val = tableBorders.RightBorder.BorderValue.ToString().ToEnum<DocumentFormat.OpenXml.Wordprocessing.BorderValues>(),
 					Size = tableBorders.RightBorder.BorderSize,
 					Space = tableBorders.RightBorder.BorderSpace,
 					Color = tableBorders.RightBorder.BorderColor.ColorValue
 				}
-			);
+			};
 		}
 
 		/// <summary>
@@ -307,43 +309,38 @@ namespace ZalvoRo.Extensions
 			{
 				// As with table borders, all four sides and each BorderColor must be non-null.
 				var borders = tableCell.Borders;
-				// The vertical alignment is added as a child of this borders element, so it is
-				// only written when the cell has borders.
-				DocumentFormat.OpenXml.Wordprocessing.TableCellBorders tableCellBorders = new DocumentFormat.OpenXml.Wordprocessing.TableCellBorders(
-				new DocumentFormat.OpenXml.Wordprocessing.TopBorder()
+				DocumentFormat.OpenXml.Wordprocessing.TableCellBorders tableCellBorders = new DocumentFormat.OpenXml.Wordprocessing.TableCellBorders() {
+				TopBorder = new DocumentFormat.OpenXml.Wordprocessing.TopBorder()
 				{
-					Val = borders.TopBorder.BorderValue,
+					Val = borders.TopBorder.BorderValue.ToString().ToEnum<DocumentFormat.OpenXml.Wordprocessing.BorderValues>(),
 					Size = borders.TopBorder.BorderSize,
 					Space = borders.TopBorder.BorderSpace,
 					Color = borders.TopBorder.BorderColor.ColorValue
 				},
-				new DocumentFormat.OpenXml.Wordprocessing.BottomBorder()
+				BottomBorder = new DocumentFormat.OpenXml.Wordprocessing.BottomBorder()
 				{
-					Val = borders.BottomBorder.BorderValue,
+					Val = borders.BottomBorder.BorderValue.ToString().ToEnum<DocumentFormat.OpenXml.Wordprocessing.BorderValues>(),
 					Size = borders.BottomBorder.BorderSize,
 					Space = borders.BottomBorder.BorderSpace,
 					Color = borders.BottomBorder.BorderColor.ColorValue
 				},
-				new DocumentFormat.OpenXml.Wordprocessing.LeftBorder()
+				LeftBorder = new DocumentFormat.OpenXml.Wordprocessing.LeftBorder()
 				{
-					Val = borders.LeftBorder.BorderValue,
+					Val = borders.LeftBorder.BorderValue.ToString().ToEnum<DocumentFormat.OpenXml.Wordprocessing.BorderValues>(),
 					Size = borders.LeftBorder.BorderSize,
 					Space = borders.LeftBorder.BorderSpace,
 					Color = borders.LeftBorder.BorderColor.ColorValue
 				},
-				new DocumentFormat.OpenXml.Wordprocessing.RightBorder()
+				RightBorder = new DocumentFormat.OpenXml.Wordprocessing.RightBorder()
 				{
-					Val = borders.RightBorder.BorderValue,
+					Val = borders.RightBorder.BorderValue.ToString().ToEnum<DocumentFormat.OpenXml.Wordprocessing.BorderValues>(),
 					Size = borders.RightBorder.BorderSize,
 					Space = borders.RightBorder.BorderSpace,
 					Color = borders.RightBorder.BorderColor.ColorValue
-				},
-				new DocumentFormat.OpenXml.Wordprocessing.TableCellVerticalAlignment() { Val = tableCell.VerticalAlignment });
-				tableCellProperties.Append(tableCellBorders);
+				}};
+				tableCellProperties.TableCellBorders = tableCellBorders;
 			}
-			// The fresh properties hold no Justification, so this appends one. The text alignment
-			// is therefore always written, whether or not it was set.
-			GetFirstOrDefaultOfType<DocumentFormat.OpenXml.Wordprocessing.Justification>(tableCellProperties).Val = tableCell.TextAlignment;
+			tableCellProperties.TableCellVerticalAlignment = new DocumentFormat.OpenXml.Wordprocessing.TableCellVerticalAlignment() { Val = tableCell.VerticalAlignment.ToString().ToOpenXmlTableVerticalAlignmentValue() };
 
 			TableCellWidth _TableCellWidth = new DocumentFormat.OpenXml.Wordprocessing.TableCellWidth
 			{
@@ -363,7 +360,7 @@ namespace ZalvoRo.Extensions
 			if (tableCell.GridSpan > 0)
 			{
 				DocumentFormat.OpenXml.Wordprocessing.GridSpan gridSpan = new DocumentFormat.OpenXml.Wordprocessing.GridSpan() { Val = tableCell.GridSpan };
-				tableCellProperties.Append((gridSpan));
+				tableCellProperties.GridSpan = gridSpan;
 			}
 			#endregion Grid Span
 
@@ -371,20 +368,20 @@ namespace ZalvoRo.Extensions
 
 			if (tableCell.Shading is not null)
 			{
-				tableCellProperties.Append(tableCell.Shading.GetOpenXmlShading());
+				tableCellProperties.Shading = tableCell.Shading.ToShading();
 			}
 			else if (tableCell.Parent?.Parent is ZalvoRo.Models.Table table && table.Zebra is not null && tableCell.Parent is ZalvoRo.Models.TableRow tableRow)
 			{
 
 				if (tableRow.Index % 2 == 0 && table.Zebra.Color1 != null)
 				{
-					Shading shading = new Shading { Fill = table.Zebra.Color1.ColorValue };
-					tableCellProperties.Append(shading);
+					Shading shading = new Shading { Val = DocumentFormat.OpenXml.Wordprocessing.ShadingPatternValues.Clear, Fill = table.Zebra.Color1.ColorValue };
+					tableCellProperties.Shading = shading;
 				}
 				else if (tableRow.Index % 2 != 0 && table.Zebra.Color2 != null)
 				{
-					Shading shading = new Shading { Fill = table.Zebra.Color2.ColorValue };
-					tableCellProperties.Append(shading);
+					Shading shading = new Shading { Val = DocumentFormat.OpenXml.Wordprocessing.ShadingPatternValues.Clear, Fill = table.Zebra.Color2.ColorValue };
+					tableCellProperties.Shading = shading;
 				}
 			}
 			#endregion Shading
@@ -392,12 +389,12 @@ namespace ZalvoRo.Extensions
 			if (tableCell.FitText)
 			{
 				TableCellFitText tableCellFitText = new TableCellFitText();
-				tableCellProperties.Append(tableCellFitText);
+				tableCellProperties.TableCellFitText = tableCellFitText;
 			}
 			#endregion FitText
-			// The width is appended last, after borders, justification, span, shading and fit
-			// text.
-			tableCellProperties.Append(_TableCellWidth);
+			// Width, span, borders, shading, fit text and vertical alignment each go to their place
+			// in the schema order.
+			tableCellProperties.TableCellWidth = _TableCellWidth;
 			openXmlTableCell.Append(tableCellProperties);
 			return openXmlTableCell;
 		}
@@ -430,7 +427,7 @@ namespace ZalvoRo.Extensions
 		/// <param name="textStyle">ZalvoRo TextStyle</param>
 		public static DocumentFormat.OpenXml.Wordprocessing.RunProperties GetOpenXmlRunProperties(ZalvoRo.Models.TextStyle textStyle)
 		{
-			return textStyle.GetOpenXmlRunProperties();
+			return textStyle.ToRunProperties();
 		}
 
 		/// <summary>
@@ -465,7 +462,7 @@ namespace ZalvoRo.Extensions
 		/// <param name="wordprocessingDocument">WordprocessingDocument</param>
 		public static DocumentFormat.OpenXml.Wordprocessing.ParagraphProperties GetOpenXmlParagraphProperties(DocumentFormat.OpenXml.Packaging.WordprocessingDocument wordprocessingDocument, ZalvoRo.Models.ParagraphStyle paragraphStyle)
 		{
-			var paragraphProperties = paragraphStyle.GetOpenXmlParagraphProperties();
+			var paragraphProperties = paragraphStyle.ToParagraphProperties();
 			#region Style
 			// StyleId is matched against style names, not ids, and only among paragraph styles.
 			// The matching style's id is what gets written. The comparison is ordinal and
@@ -493,7 +490,7 @@ namespace ZalvoRo.Extensions
 			=> wordprocessingDocument.MainDocumentPart.StyleDefinitionsPart.Styles
 							.Descendants<StyleName>()
 							.Where(s => s.Val.Value.Equals(styleName) &&
-										(((Style)s.Parent).Type == StyleValues.Paragraph))
+										(((Style)s.Parent).Type == DocumentFormat.OpenXml.Wordprocessing.StyleValues.Paragraph))
 							.Select(n => ((Style)n.Parent).StyleId)
 							.FirstOrDefault();
 
@@ -507,7 +504,7 @@ namespace ZalvoRo.Extensions
 			MainDocumentPart mainDocumentPart = wordprocessingDocument.MainDocumentPart;
 			// The part type is taken from the name of image.Type, so it depends on that name
 			// matching an ImagePartType member.
-			var imagePartType = image.Type.ToString().StringToEnum<ImagePartType>();
+			var imagePartType = image.Type.ToString().ToEnum<ImagePartType>();
 			// Each call adds a new image part, even for an image already added to this document.
 			ImagePart imagePart = mainDocumentPart.AddImagePart(imagePartType);
 			// ImageData must be Base64. FromBase64String throws on null or malformed input, and by
@@ -530,9 +527,9 @@ namespace ZalvoRo.Extensions
 				var value = System.Guid.NewGuid();
 				id = System.BitConverter.ToUInt32(value.ToByteArray(), 0);
 			}
-			// Only the picture's inner non-visual properties carry the resolved id; the outer
-			// document properties always get 1. The inline extent and the transform extents both
-			// use the image size in EMU.
+			// The document properties and the picture's inner non-visual properties both carry the
+			// resolved id. The inline extent and the transform extents both use the image size in
+			// EMU.
 			var element =
 				 new DocumentFormat.OpenXml.Wordprocessing.Drawing(
 					 new DocumentFormat.OpenXml.Drawing.Wordprocessing.Inline(
@@ -543,7 +540,7 @@ namespace ZalvoRo.Extensions
 						 },
 						 new DocumentFormat.OpenXml.Drawing.Wordprocessing.DocProperties()
 						 {
-							 Id = (UInt32Value)1U,
+							 Id = id,
 							 Name = name
 						 },
 						 new DocumentFormat.OpenXml.Drawing.Graphic(
@@ -651,7 +648,7 @@ namespace ZalvoRo.Extensions
 			var prstGeom = new DocumentFormat.OpenXml.Drawing.PresetGeometry();
 			// The preset is taken from the name of shape.Type, so it depends on that name matching
 			// a ShapeTypeValues member.
-			prstGeom.Preset = shape.Type.ToString().StringToEnum<DocumentFormat.OpenXml.Drawing.ShapeTypeValues>();
+			prstGeom.Preset = shape.Type.ToString().ToEnum<DocumentFormat.OpenXml.Drawing.ShapeTypeValues>();
 			var adjustValueList = new DocumentFormat.OpenXml.Drawing.AdjustValueList();
 			prstGeom.Append(adjustValueList);
 			shapeProperties.Append(prstGeom);
@@ -733,6 +730,7 @@ namespace ZalvoRo.Extensions
 			// Consumers that understand the "wps" namespace use this drawing. Others skip the
 			// choice and read the VML fallback below.
 			var alternateContentChoice = new DocumentFormat.OpenXml.AlternateContentChoice() { Requires = "wps" };
+			alternateContentChoice.AddNamespaceDeclaration("wps", "http://schemas.microsoft.com/office/word/2010/wordprocessingShape");
 			alternateContentChoice.Append(drawing);
 
 			var alternateContentFallback = new DocumentFormat.OpenXml.AlternateContentFallback();
@@ -758,12 +756,10 @@ namespace ZalvoRo.Extensions
 					"mso-position-vertical-relative:page;" +
 					"v-text-anchor:middle",
 				OptionalString = "_x0000_s1026",
-				FillColor = "#" + shape.FillColor.ColorValue + "/>",
-				StrokeColor = "#" + shape.StrokeColor.ColorValue + "/>",
+				FillColor = "#" + shape.FillColor.ColorValue,
+				StrokeColor = "#" + shape.StrokeColor.ColorValue,
 				StrokeWeight = shape.StrokeWeight + "pt"
 			};
-			rectangle.SetAttribute(new DocumentFormat.OpenXml.OpenXmlAttribute("xmlns:w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "test"));
-			rectangle.SetAttribute(new DocumentFormat.OpenXml.OpenXmlAttribute("w:rsidR", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "test", "party"));
 			picture.Append(rectangle);
 			alternateContentFallback.Append(picture);
 			var alternateContent = new DocumentFormat.OpenXml.AlternateContent();
@@ -795,7 +791,7 @@ namespace ZalvoRo.Extensions
 
 				// Consumers that do not know a prefix listed as ignorable may skip the markup in
 				// it instead of rejecting the part.
-				root.MCAttributes = new DocumentFormat.OpenXml.MarkupCompatibilityAttributes() { Ignorable = "w14 w15 wp14" };
+				root.MCAttributes = new DocumentFormat.OpenXml.MarkupCompatibilityAttributes() { Ignorable = "w14 w15" };
 				root.AddNamespaceDeclaration("w14", "http://schemas.microsoft.com/office/word/2010/wordml");
 				root.AddNamespaceDeclaration("w15", "http://schemas.microsoft.com/office/word/2012/wordml");
 				root.AddNamespaceDeclaration("wpc", "http://schemas.microsoft.com/office/word/2010/wordprocessingCanvas");
@@ -817,9 +813,9 @@ namespace ZalvoRo.Extensions
 
 			DocumentFormat.OpenXml.Wordprocessing.StartNumberingValue startNumberingValue3 = new DocumentFormat.OpenXml.Wordprocessing.StartNumberingValue() { Val = multiLevelTextList.StartNumberingValue };
 
-			DocumentFormat.OpenXml.Wordprocessing.NumberingFormat numberingFormat3 = new DocumentFormat.OpenXml.Wordprocessing.NumberingFormat() { Val = multiLevelTextList.ListType };
+			DocumentFormat.OpenXml.Wordprocessing.NumberingFormat numberingFormat3 = new DocumentFormat.OpenXml.Wordprocessing.NumberingFormat() { Val = multiLevelTextList.ListType.ToString().ToEnum<DocumentFormat.OpenXml.Wordprocessing.NumberFormatValues>() };
 			DocumentFormat.OpenXml.Wordprocessing.LevelText levelText3 = new DocumentFormat.OpenXml.Wordprocessing.LevelText() { Val = multiLevelTextList.SymbolText };
-			DocumentFormat.OpenXml.Wordprocessing.LevelJustification levelJustification3 = new DocumentFormat.OpenXml.Wordprocessing.LevelJustification() { Val = multiLevelTextList.Justification };
+			DocumentFormat.OpenXml.Wordprocessing.LevelJustification levelJustification3 = new DocumentFormat.OpenXml.Wordprocessing.LevelJustification() { Val = multiLevelTextList.Justification.ToString().ToEnum<DocumentFormat.OpenXml.Wordprocessing.LevelJustificationValues>() };
 			DocumentFormat.OpenXml.Wordprocessing.PreviousParagraphProperties previousParagraphProperties1 = new DocumentFormat.OpenXml.Wordprocessing.PreviousParagraphProperties();
 
 			// A start indentation of 0 means unset and falls back to 720 twips per level: level 0

@@ -7,13 +7,24 @@ using ZalvoRo.Models.Abstract;
 
 namespace ZalvoRo.Extensions;
 
+/// <summary>
+/// The extractor WordDocument talks to: it creates, loads and saves the document package.
+/// </summary>
+internal interface DocumentHandlerBase
+{
+    void CreateNew();
+    ParentElement Load(string path);
+    void Save(Container container);
+    void SaveAs(string path);
+}
+
 internal class DocumentHandler : DocumentHandlerBase
 {
     /// <summary>
-    /// Static, so every handler shares one document: whichever of CreateNew, Load or Save ran last
-    /// owns the bytes.
+    /// This handler's own package: CreateNew, Load and Save each replace the bytes, so the last of
+    /// them to run owns them.
     /// </summary>
-    private static byte[] documentBytes;
+    private byte[] documentBytes;
 
     private MainDocumentPart mainDocumentPart;
 
@@ -52,7 +63,7 @@ internal class DocumentHandler : DocumentHandlerBase
         using (WordprocessingDocument wordprocessingDocument = WordprocessingDocument.Open(memoryStream, isEditable: true))
         {
             mainDocumentPart = wordprocessingDocument.MainDocumentPart;
-            container = new DocumentReader(wordprocessingDocument).Read() as Container;
+            container = new WordDocumentProcessor(wordprocessingDocument).Process() as Container;
         }
         memoryStream.Position = 0L;
         documentBytes = memoryStream.ToArray();
@@ -68,7 +79,9 @@ internal class DocumentHandler : DocumentHandlerBase
         using (WordprocessingDocument wordprocessingDocument = WordprocessingDocument.Open(memoryStream, true))
         {
             MainDocumentPart mainDocumentPart = wordprocessingDocument.MainDocumentPart;
-            new DocumentWriter(wordprocessingDocument, container);
+            new DocumentContentWriter(wordprocessingDocument, container);
+            // The container's styles and defaults go to the styles part.
+            container.SaveStyle(wordprocessingDocument);
             mainDocumentPart.Document.Save();
         }
         // Taken after disposal so the written parts are included.

@@ -1,5 +1,6 @@
 using ZalvoRo.Models.Abstract;
 using ZalvoRo.Models;
+using ZalvoRo.Enums;
 using System.Collections.Generic;
 
 namespace ZalvoRo.Extensions

@@ -7,6 +7,7 @@ using System;
 using System.Linq;
 using System.Text;
 using Style = DocumentFormat.OpenXml.Wordprocessing.Style;
+using StyleValues = DocumentFormat.OpenXml.Wordprocessing.StyleValues;
 
 namespace ZalvoRo.Extensions
 {
@@ -45,13 +46,13 @@ namespace ZalvoRo.Extensions
             {
                 // A new style whose id passes this check is not appended, so re-saving does not
                 // add a second copy of it.
-                if (styles.VerificationStyleId(style.StyleId)) continue;
+                if (styles.HasStyle(style.StyleId)) continue;
                 
                 // Each style is tried on its own, so one failing style is only logged and the rest
                 // are still added.
                 try
                 {
-                    var documentStyle = style.CreateStyle();
+                    var documentStyle = style.ToOpenXmlStyle();
                     // add a new style into the document
                     if (documentStyle is not null)
                     { 
@@ -73,7 +74,7 @@ namespace ZalvoRo.Extensions
                     // when none exists. The exception is logged and the next style is still
                     // processed.
                     var documentStyle = styles!.GetStyle(docStyle.StyleId);
-                    documentStyle.SetModification(docStyle);
+                    documentStyle.ApplyStyle(docStyle);
                 }
                 catch (Exception ex)
                 {
@@ -88,7 +89,7 @@ namespace ZalvoRo.Extensions
                 {
                     // This replaces any existing DocDefaults as a whole, including defaults the
                     // container does not set.
-                    styles!.Styles!.DocDefaults = defaultStyle.CreateDocDefaults();
+                    styles!.Styles!.DocDefaults = defaultStyle.ToDocDefaults();
                 }
                 catch (Exception ex)
                 {

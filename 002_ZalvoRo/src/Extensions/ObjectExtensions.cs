@@ -1,32 +1,36 @@
 using System;
-using System.IO;
-using System.Runtime.Serialization;
-using System.Runtime.Serialization.Formatters.Binary;
+using System.Runtime.CompilerServices;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 
 namespace ZalvoRo.Extensions;
 
 internal static class ObjectExtensions
 {
     /// <summary>
-    /// Creates a deep copy of a serializable object.
+    /// Creates a deep copy of an object's public state.
     /// </summary>
     internal static T DeepClone<T>(this T source)
     {
-        // The type check runs before the null check, so a null of a non-serializable T still
-        // throws. Only the static type T is checked.
-        if (!typeof(T).IsSerializable)
-            throw new ArgumentException("The type must be serializable.", nameof(source));
-
+        // The copy is made through JSON, so public properties and fields are copied and private
+        // state is not. Objects are created without running a constructor.
         if (source is null)
             return default;
 
-        using (var stream = new MemoryStream())
+        var settings = new JsonSerializerSettings { ContractResolver = new UninitializedObjectResolver() };
+        var json = JsonConvert.SerializeObject(source, settings);
+        // Reads back what was just written into new objects of the same types.
+        return JsonConvert.DeserializeObject<T>(json, settings);
+    }
+
+    private sealed class UninitializedObjectResolver : DefaultContractResolver
+    {
+        protected override JsonObjectContract CreateObjectContract(Type objectType)
         {
-            IFormatter formatter = new BinaryFormatter();
-            formatter.Serialize(stream, source);
-            // Rewinds so that Deserialize reads from the start of what was just written.
-            stream.Seek(0, SeekOrigin.Begin);
-            return (T)formatter.Deserialize(stream);
+            var contract = base.CreateObjectContract(objectType);
+            contract.DefaultCreator = () => RuntimeHelpers.GetUninitializedObject(objectType);
+            contract.DefaultCreatorNonPublic = false;
+            return contract;
         }
     }
 }

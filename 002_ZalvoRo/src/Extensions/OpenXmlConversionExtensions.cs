@@ -36,23 +36,23 @@ namespace ZalvoRo.Extensions
             {
                 ParagraphStyleId paragraphStyleId = new ParagraphStyleId()
                     { Val = DetailsAboutParagraphStyle.StyleId };
-                paragraphProperties.Append(paragraphStyleId);
+                paragraphProperties.ParagraphStyleId = paragraphStyleId;
             }
 
-            // Before, After and Line are written as text from the model values. The line rule is
-            // read through Value with no check, so it is read whenever spacing is present.
+            // Before, After and Line are written as text from the model values; unset values and
+            // an unset line rule are left out.
             if (DetailsAboutParagraphStyle.SpacingBetweenLines != null)
             {
-                paragraphProperties.Append(new SpacingBetweenLines()
+                paragraphProperties.SpacingBetweenLines = (new SpacingBetweenLines()
                 {
-                    After = DetailsAboutParagraphStyle.SpacingBetweenLines.After.ToString(),
-                    Before = DetailsAboutParagraphStyle.SpacingBetweenLines.Before.ToString(),
+                    After = DetailsAboutParagraphStyle.SpacingBetweenLines.After is int after ? (StringValue)after.ToString() : null,
+                    Before = DetailsAboutParagraphStyle.SpacingBetweenLines.Before is int before ? (StringValue)before.ToString() : null,
                     AfterLines = DetailsAboutParagraphStyle.SpacingBetweenLines.AfterLines,
-                    Line = DetailsAboutParagraphStyle.SpacingBetweenLines.Line.ToString(),
+                    Line = DetailsAboutParagraphStyle.SpacingBetweenLines.Line is int line ? (StringValue)line.ToString() : null,
                     BeforeLines = DetailsAboutParagraphStyle.SpacingBetweenLines.BeforeLines,
                     BeforeAutoSpacing = DetailsAboutParagraphStyle.SpacingBetweenLines.BeforeAutoSpacing,
                     AfterAutoSpacing = DetailsAboutParagraphStyle.SpacingBetweenLines.AfterAutoSpacing,
-                    LineRule = DetailsAboutParagraphStyle.SpacingBetweenLines.LineRule.Value
+                    LineRule = DetailsAboutParagraphStyle.SpacingBetweenLines.LineRule?.ToString().ToEnum<LineSpacingRuleValues>()
                 });
             }
 
@@ -60,7 +60,7 @@ namespace ZalvoRo.Extensions
             {
                 if (DetailsAboutParagraphStyle.AdjustRightIndent.Value)
                 {
-                    paragraphProperties.Append(new ContextualSpacing());
+                    paragraphProperties.AdjustRightIndent = new AdjustRightIndent();
                 }
             }
 
@@ -68,7 +68,7 @@ namespace ZalvoRo.Extensions
             {
                 if (DetailsAboutParagraphStyle.AutoSpaceLatinAndEast.Value)
                 {
-                    paragraphProperties.Append(new AutoSpaceDE());
+                    paragraphProperties.AutoSpaceDE = new AutoSpaceDE();
                 }
             }
 
@@ -76,7 +76,7 @@ namespace ZalvoRo.Extensions
             {
                 if (DetailsAboutParagraphStyle.AutoSpaceEastAndNumbers.Value)
                 {
-                    paragraphProperties.Append(new AutoSpaceDN());
+                    paragraphProperties.AutoSpaceDN = new AutoSpaceDN();
                 }
             }
 
@@ -84,7 +84,7 @@ namespace ZalvoRo.Extensions
             {
                 if (DetailsAboutParagraphStyle.RightToLeft.Value)
                 {
-                    paragraphProperties.Append(new RightToLeftText());
+                    paragraphProperties.BiDi = new BiDi();
                 }
             }
 
@@ -92,43 +92,43 @@ namespace ZalvoRo.Extensions
             {
                 if (DetailsAboutParagraphStyle.ContextualSpacing.Value)
                 {
-                    paragraphProperties.Append(new ContextualSpacing());
+                    paragraphProperties.ContextualSpacing = new ContextualSpacing();
                 }
             }
 
 
-            // Every distance is requested in twips. The character-based variants are cast to int,
-            // which drops any fractional part.
+            // Every distance is requested in twips; unset ones are left out. The character-based
+            // variants are cast to int, which drops any fractional part.
             if (DetailsAboutParagraphStyle.Indentation != null)
             {
-                paragraphProperties.Append(new Indentation()
+                paragraphProperties.Indentation = (new Indentation()
                 {
-                    Start = DetailsAboutParagraphStyle.Indentation.GetStart(Units.Twips).ToString(),
-                    StartCharacters = (int)DetailsAboutParagraphStyle.Indentation.GetStartCharacters(Units.Twips),
-                    End = DetailsAboutParagraphStyle.Indentation.GetEnd(Units.Twips).ToString(),
-                    EndCharacters = (int)DetailsAboutParagraphStyle.Indentation.GetEndCharacters(Units.Twips),
-                    Right = DetailsAboutParagraphStyle.Indentation.GetRight(Units.Twips).ToString(),
-                    RightChars = (int)DetailsAboutParagraphStyle.Indentation.GetRightChars(Units.Twips),
-                    Left = DetailsAboutParagraphStyle.Indentation.GetLeft(Units.Twips).ToString(),
-                    LeftChars = (int)DetailsAboutParagraphStyle.Indentation.GetLeftChars(Units.Twips),
-                    Hanging = DetailsAboutParagraphStyle.Indentation.GetHanging(Units.Twips).ToString(),
-                    HangingChars = (int)DetailsAboutParagraphStyle.Indentation.GetHangingChars(Units.Twips),
-                    FirstLine = DetailsAboutParagraphStyle.Indentation.GetFirstLine(Units.Twips).ToString(),
-                    FirstLineChars = (int)DetailsAboutParagraphStyle.Indentation.GetFirstLineChars(Units.Twips)
+                    Start = DetailsAboutParagraphStyle.Indentation.GetStart(Units.Twips) is double start ? (StringValue)start.ToString() : null,
+                    StartCharacters = DetailsAboutParagraphStyle.Indentation.GetStartCharacters(Units.Twips) is double startCharacters ? (int)startCharacters : null,
+                    End = DetailsAboutParagraphStyle.Indentation.GetEnd(Units.Twips) is double end ? (StringValue)end.ToString() : null,
+                    EndCharacters = DetailsAboutParagraphStyle.Indentation.GetEndCharacters(Units.Twips) is double endCharacters ? (int)endCharacters : null,
+                    Right = DetailsAboutParagraphStyle.Indentation.GetRight(Units.Twips) is double right ? (StringValue)right.ToString() : null,
+                    RightChars = DetailsAboutParagraphStyle.Indentation.GetRightChars(Units.Twips) is double rightChars ? (int)rightChars : null,
+                    Left = DetailsAboutParagraphStyle.Indentation.GetLeft(Units.Twips) is double left ? (StringValue)left.ToString() : null,
+                    LeftChars = DetailsAboutParagraphStyle.Indentation.GetLeftChars(Units.Twips) is double leftChars ? (int)leftChars : null,
+                    Hanging = DetailsAboutParagraphStyle.Indentation.GetHanging(Units.Twips) is double hanging ? (StringValue)hanging.ToString() : null,
+                    HangingChars = DetailsAboutParagraphStyle.Indentation.GetHangingChars(Units.Twips) is double hangingChars ? (int)hangingChars : null,
+                    FirstLine = DetailsAboutParagraphStyle.Indentation.GetFirstLine(Units.Twips) is double firstLine ? (StringValue)firstLine.ToString() : null,
+                    FirstLineChars = DetailsAboutParagraphStyle.Indentation.GetFirstLineChars(Units.Twips) is double firstLineChars ? (int)firstLineChars : null
                 });
             }
 
             if (DetailsAboutParagraphStyle.Justification != null)
             {
-                paragraphProperties.Append(new Justification()
-                    { Val = DetailsAboutParagraphStyle.Justification.Value });
+                paragraphProperties.Justification = (new Justification()
+                    { Val = DetailsAboutParagraphStyle.Justification.Value.ToString().ToEnum<JustificationValues>() });
             }
 
             if (DetailsAboutParagraphStyle.KeepLinesOnPage != null)
             {
                 if (DetailsAboutParagraphStyle.KeepLinesOnPage.Value)
                 {
-                    paragraphProperties.Append(new KeepLines());
+                    paragraphProperties.KeepLines = new KeepLines();
                 }
             }
 
@@ -136,7 +136,7 @@ namespace ZalvoRo.Extensions
             {
                 if (DetailsAboutParagraphStyle.KeepWithNextParagraph.Value)
                 {
-                    paragraphProperties.Append(new KeepNext());
+                    paragraphProperties.KeepNext = new KeepNext();
                 }
             }
 
@@ -144,7 +144,7 @@ namespace ZalvoRo.Extensions
             {
                 if (DetailsAboutParagraphStyle.Kinsoku.Value)
                 {
-                    paragraphProperties.Append(new Kinsoku());
+                    paragraphProperties.Kinsoku = new Kinsoku();
                 }
             }
 
@@ -152,7 +152,7 @@ namespace ZalvoRo.Extensions
             {
                 if (DetailsAboutParagraphStyle.MirrorIndents.Value)
                 {
-                    paragraphProperties.Append(new MirrorIndents());
+                    paragraphProperties.MirrorIndents = new MirrorIndents();
                 }
             }
 
@@ -160,7 +160,7 @@ namespace ZalvoRo.Extensions
             {
                 if (DetailsAboutParagraphStyle.OverflowPunctuation.Value)
                 {
-                    paragraphProperties.Append(new OverflowPunctuation());
+                    paragraphProperties.OverflowPunctuation = new OverflowPunctuation();
                 }
             }
 
@@ -168,7 +168,7 @@ namespace ZalvoRo.Extensions
             {
                 if (DetailsAboutParagraphStyle.PageBreakBefore.Value)
                 {
-                    paragraphProperties.Append(new PageBreakBefore());
+                    paragraphProperties.PageBreakBefore = new PageBreakBefore();
                 }
             }
 
@@ -176,26 +176,26 @@ namespace ZalvoRo.Extensions
             // sides appear is decided by ToParagraphBorders.
             if (DetailsAboutParagraphStyle.Borders != null)
             {
-                paragraphProperties.Append(DetailsAboutParagraphStyle.Borders.ToParagraphBorders());
+                paragraphProperties.ParagraphBorders = DetailsAboutParagraphStyle.Borders.ToParagraphBorders();
             }
 
             if (DetailsAboutParagraphStyle.TextAlignment != null)
             {
-                paragraphProperties.Append(new TextAlignment()
-                { Val = DetailsAboutParagraphStyle.TextAlignment.Value });
+                paragraphProperties.TextAlignment = (new TextAlignment()
+                { Val = DetailsAboutParagraphStyle.TextAlignment.Value.ToString().ToEnum<VerticalTextAlignmentValues>() });
             }
 
             if (DetailsAboutParagraphStyle.WordWrap != null)
             {
                 if (DetailsAboutParagraphStyle.WordWrap.Value)
                 {
-                    paragraphProperties.Append(new WordWrap());
+                    paragraphProperties.WordWrap = new WordWrap();
                 }
             }
 
             if (DetailsAboutParagraphStyle.OutlineLevel != null)
             {
-                 paragraphProperties.Append(new OutlineLevel()
+                 paragraphProperties.OutlineLevel = (new OutlineLevel()
                  {
                      Val = DetailsAboutParagraphStyle.OutlineLevel
                  });
@@ -215,22 +215,22 @@ namespace ZalvoRo.Extensions
             if (DetailsAboutTextStyle.StyleId != null)
             {
                 RunStyle runStyle = new RunStyle() { Val = DetailsAboutTextStyle.StyleId };
-                runProperties.Append(runStyle);
+                runProperties.RunStyle = runStyle;
             }
 
             if (DetailsAboutTextStyle.IsBold)
             {
-                runProperties.Append(new Bold());
+                runProperties.Bold = new Bold();
             }
 
             if (DetailsAboutTextStyle.IsItalic)
             {
-                runProperties.Append(new Italic());
+                runProperties.Italic = new Italic();
             }
 
             if (DetailsAboutTextStyle.Underline != null)
             {
-                runProperties.Append(DetailsAboutTextStyle.Underline.ToUnderline());
+                runProperties.Underline = DetailsAboutTextStyle.Underline.ToUnderline();
             }
 
             // When a font object is present, a RunFonts element is always appended, even if none
@@ -241,7 +241,7 @@ namespace ZalvoRo.Extensions
                 {
                     FontSize fontSize = new FontSize()
                         { Val = DetailsAboutTextStyle.TextFont.FontSize.ToString() };
-                    runProperties.Append(fontSize);
+                    runProperties.FontSize = fontSize;
                 }
 
 
@@ -249,30 +249,25 @@ namespace ZalvoRo.Extensions
                 {
                     FontSizeComplexScript fontSizeComplexScript = new FontSizeComplexScript()
                         { Val = DetailsAboutTextStyle.TextFont.FontSizeComplexScript.ToString() };
-                    runProperties.Append(fontSizeComplexScript);
+                    runProperties.FontSizeComplexScript = fontSizeComplexScript;
                 }
 
-                runProperties.Append(DetailsAboutTextStyle.TextFont.ToRunFonts());
+                runProperties.RunFonts = DetailsAboutTextStyle.TextFont.ToRunFonts();
             }
 
             if (DetailsAboutTextStyle.Color != null)
             {
-                runProperties.Append(DetailsAboutTextStyle.Color.ToColorElement());
+                runProperties.Color = DetailsAboutTextStyle.Color.ToColorElement() as DocumentFormat.OpenXml.Wordprocessing.Color;
             }
 
             if (DetailsAboutTextStyle.Caps)
             {
-                runProperties.Append(new Caps() { Val = true });
+                runProperties.Caps = new Caps() { Val = true };
             }
 
             if (DetailsAboutTextStyle.SmallCaps)
             {
-                runProperties.Append(new SmallCaps() { Val = true });
-            }
-
-            if (DetailsAboutTextStyle.SmallCaps)
-            {
-                runProperties.Append(new SmallCaps() { Val = true });
+                runProperties.SmallCaps = new SmallCaps() { Val = true };
             }
 
             // Only the two known strike values produce an element. Any other value adds nothing.
@@ -280,62 +275,62 @@ namespace ZalvoRo.Extensions
             {
                 if (DetailsAboutTextStyle.Strike == StrikeValue.Strike)
                 {
-                    runProperties.Append(new Strike());
+                    runProperties.Strike = new Strike();
                 }
                 else if (DetailsAboutTextStyle.Strike == StrikeValue.DoubleStrike)
                 {
-                    runProperties.Append(new DoubleStrike());
+                    runProperties.DoubleStrike = new DoubleStrike();
                 }
             }
 
             if (DetailsAboutTextStyle.Outline)
             {
-                runProperties.Append(new Outline() { Val = true });
+                runProperties.Outline = new Outline() { Val = true };
             }
 
             if (DetailsAboutTextStyle.Shadow)
             {
-                runProperties.Append(new Shadow() { Val = true });
+                runProperties.Shadow = new Shadow() { Val = true };
             }
 
             if (DetailsAboutTextStyle.Shading != null)
             {
-                runProperties.Append(DetailsAboutTextStyle.Shading.ToShading());
+                runProperties.Shading = DetailsAboutTextStyle.Shading.ToShading();
             }
 
             if (DetailsAboutTextStyle.Emboss)
             {
-                runProperties.Append(new Emboss() { Val = true });
+                runProperties.Emboss = new Emboss() { Val = true };
             }
 
             if (DetailsAboutTextStyle.Emphasis != null)
             {
-                runProperties.Append(new Emphasis() { Val = DetailsAboutTextStyle.Emphasis.Value });
+                runProperties.Emphasis = new Emphasis() { Val = DetailsAboutTextStyle.Emphasis.Value.ToString().ToEnum<EmphasisMarkValues>() };
             }
 
             if (DetailsAboutTextStyle.Imprint)
             {
-                runProperties.Append(new Imprint() { Val = true });
+                runProperties.Imprint = new Imprint() { Val = true };
             }
 
             if (DetailsAboutTextStyle.NoProof)
             {
-                runProperties.Append(new NoProof() { Val = true });
+                runProperties.NoProof = new NoProof() { Val = true };
             }
 
             if (DetailsAboutTextStyle.SnapToGrid)
             {
-                runProperties.Append(new SnapToGrid() { Val = true });
+                runProperties.SnapToGrid = new SnapToGrid() { Val = true };
             }
 
             if (DetailsAboutTextStyle.Vanish)
             {
-                runProperties.Append(new Vanish());
+                runProperties.Vanish = new Vanish();
             }
 
             if (DetailsAboutTextStyle.WebHidden)
             {
-                runProperties.Append(new WebHidden());
+                runProperties.WebHidden = new WebHidden();
             }
 
             // Spacing, CharacterScale and Kern are written only when positive, so zero and
@@ -343,49 +338,50 @@ namespace ZalvoRo.Extensions
             // from seeing a negative number.
             if (DetailsAboutTextStyle.Spacing > 0)
             {
-                runProperties.Append(new Spacing() { Val =
-                    DetailsAboutTextStyle.Spacing });
+                runProperties.Spacing = new Spacing() { Val =
+                    DetailsAboutTextStyle.Spacing };
             }
 
             if (DetailsAboutTextStyle.CharacterScale > 0)
             {
-                runProperties.Append(new CharacterScale() { Val =
-                    DetailsAboutTextStyle.CharacterScale });
+                runProperties.CharacterScale = new CharacterScale() { Val =
+                    DetailsAboutTextStyle.CharacterScale };
             }
 
             if (DetailsAboutTextStyle.Kern > 0)
             {
-                runProperties.Append(new Kern() { Val =
-                    (uint)DetailsAboutTextStyle.Kern });
+                runProperties.Kern = new Kern() { Val =
+                    (uint)DetailsAboutTextStyle.Kern };
             }
 
             if (DetailsAboutTextStyle.VerticalTextAlignment != null)
             {
-                runProperties.Append(new VerticalTextAlignment() { Val =
-                    DetailsAboutTextStyle.VerticalTextAlignment.Value });
+                runProperties.VerticalTextAlignment = new VerticalTextAlignment() { Val =
+                    DetailsAboutTextStyle.VerticalTextAlignment.Value.ToString().ToEnum<VerticalPositionValues>() };
             }
 
             // The vertical position and languages are written as the text form of the model
             // values.
             if (DetailsAboutTextStyle.VerticalPosition != null)
             {
-                runProperties.Append(new Position() { Val = new StringValue
-                    (DetailsAboutTextStyle.VerticalPosition.ToString()) });
+                runProperties.Position = new Position() { Val = new StringValue
+                    (DetailsAboutTextStyle.VerticalPosition.ToString()) };
             }
 
             if (DetailsAboutTextStyle.Languages != null)
             {
-                runProperties.Append(new Languages() { Val = new StringValue
-                    (DetailsAboutTextStyle.Languages.ToString()) });
+                runProperties.Languages = new Languages() { Val = new StringValue
+                    (DetailsAboutTextStyle.Languages.ToString()) };
             }
 
             if (DetailsAboutTextStyle.SpecVanish)
             {
-                runProperties.Append(new SpecVanish() { Val = OnOffValue.FromBoolean(true)});
+                runProperties.SpecVanish = new SpecVanish() { Val = OnOffValue.FromBoolean(true)};
             }
 
             // Each text effect is converted only if present. An empty TextEffect object adds
-            // nothing.
+            // nothing. They are appended in the order the schema expects: glow, shadow,
+            // reflection, outline, fill, 3D.
             if (DetailsAboutTextStyle.TextEffect != null)
             {
                 if (DetailsAboutTextStyle.TextEffect.GlowEffect != null)
@@ -393,24 +389,24 @@ namespace ZalvoRo.Extensions
                     runProperties.Append(DetailsAboutTextStyle.TextEffect.GlowEffect.ToGlow());
                 }
 
-                if (DetailsAboutTextStyle.TextEffect.ReflectionEffect != null)
-                {
-                    runProperties.Append(DetailsAboutTextStyle.TextEffect.ReflectionEffect.ToReflection());
-                }
-                
-                if (DetailsAboutTextStyle.TextEffect.GradientEffect != null)
-                {
-                    runProperties.Append(DetailsAboutTextStyle.TextEffect.GradientEffect.ToFillTextEffect());
-                }
-
                 if (DetailsAboutTextStyle.TextEffect.ShadowEffect != null)
                 {
                     runProperties.Append(DetailsAboutTextStyle.TextEffect.ShadowEffect.ToShadow());
                 }
 
+                if (DetailsAboutTextStyle.TextEffect.ReflectionEffect != null)
+                {
+                    runProperties.Append(DetailsAboutTextStyle.TextEffect.ReflectionEffect.ToReflection());
+                }
+                
                 if(DetailsAboutTextStyle.TextEffect.TextOutlineEffect!=null)
                 {
                     runProperties.Append(DetailsAboutTextStyle.TextEffect.TextOutlineEffect.ToTextOutlineEffect());
+                }
+
+                if (DetailsAboutTextStyle.TextEffect.GradientEffect != null)
+                {
+                    runProperties.Append(DetailsAboutTextStyle.TextEffect.GradientEffect.ToFillTextEffect());
                 }
 
                 if (DetailsAboutTextStyle.TextEffect.Effect3D != null)
@@ -456,7 +452,7 @@ namespace ZalvoRo.Extensions
         /// </summary>
         public static ThemeColorValues ToThemeColorValue(this Color DetailsAboutThemeColor)
         {
-            return EnumConverter.Parse<ThemeColorValues>(DetailsAboutThemeColor.ThemeColorValue.ToString());
+            return DetailsAboutThemeColor.ThemeColorValue.ToString().ToEnum<ThemeColorValues>();
         }
 
        
@@ -480,12 +476,12 @@ namespace ZalvoRo.Extensions
 
             if (DetailsAboutUnderline.LineValue != null)
             {
-                underline.Val = DetailsAboutUnderline.LineValue.Value;
+                underline.Val = DetailsAboutUnderline.LineValue.Value.ToString().ToEnum<UnderlineValues>();
             }
 
             if (DetailsAboutUnderline.ThemeColor != null)
             {
-                underline.ThemeColor = DetailsAboutUnderline.ThemeColor.ThemeColorValue;
+                underline.ThemeColor = DetailsAboutUnderline.ThemeColor.ToThemeColorValue();
             }
 
             if (DetailsAboutUnderline.ThemeShade != null)
@@ -531,22 +527,22 @@ namespace ZalvoRo.Extensions
 
             if (DetailsAboutFont.AsciiTheme != null)
             {
-                runFonts.AsciiTheme = DetailsAboutFont.AsciiTheme.Value;
+                runFonts.AsciiTheme = DetailsAboutFont.AsciiTheme.Value.ToString().ToEnum<ThemeFontValues>();
             }
 
             if (DetailsAboutFont.ComplexScriptTheme != null)
             {
-                runFonts.ComplexScriptTheme = DetailsAboutFont.ComplexScriptTheme.Value;
+                runFonts.ComplexScriptTheme = DetailsAboutFont.ComplexScriptTheme.Value.ToString().ToEnum<ThemeFontValues>();
             }
 
             if (DetailsAboutFont.EastAsiaTheme != null)
             {
-                runFonts.EastAsiaTheme = DetailsAboutFont.EastAsiaTheme.Value;
+                runFonts.EastAsiaTheme = DetailsAboutFont.EastAsiaTheme.Value.ToString().ToEnum<ThemeFontValues>();
             }
 
             if (DetailsAboutFont.HighAnsiTheme != null)
             {
-                runFonts.HighAnsiTheme = DetailsAboutFont.HighAnsiTheme.Value;
+                runFonts.HighAnsiTheme = DetailsAboutFont.HighAnsiTheme.Value.ToString().ToEnum<ThemeFontValues>();
             }
 
             return runFonts;
@@ -585,13 +581,13 @@ namespace ZalvoRo.Extensions
 
             if (DetailsAboutShading.ThemeFill != null)
             {
-                shading.ThemeFill = EnumConverter.Parse<ThemeColorValues>(DetailsAboutShading.ThemeFill.ThemeColorValue.ToString());
+                shading.ThemeFill = DetailsAboutShading.ThemeFill.ThemeColorValue.ToString().ToEnum<ThemeColorValues>();
             }
 
             if (DetailsAboutShading.ThemeColor != null)
             {
                 shading.ThemeColor =
-                    EnumConverter.Parse<ThemeColorValues>(DetailsAboutShading.ThemeColor.ThemeColorValue.ToString());
+                    DetailsAboutShading.ThemeColor.ThemeColorValue.ToString().ToEnum<ThemeColorValues>();
             }
 
             if (DetailsAboutShading.ThemeTint != null)
@@ -608,7 +604,7 @@ namespace ZalvoRo.Extensions
             // only when the model has a value.
             if (DetailsAboutShading.ShadingPattern.HasValue)
             {
-                shading.Val = EnumConverter.Parse<ShadingPatternValues>(DetailsAboutShading.ShadingPattern.ToString());
+                shading.Val = DetailsAboutShading.ShadingPattern.ToString().ToEnum<ShadingPatternValues>();
             }
 
             return shading;
@@ -662,7 +658,7 @@ namespace ZalvoRo.Extensions
             reflection.VerticalScalingFactor = (int)(DetailsAboutReflection.VerticalScalingFactor * 1000);
             reflection.HorizontalSkewAngle = (int)(DetailsAboutReflection.HorizontalSkewAngle * 60000);
             reflection.VerticalSkewAngle = (int)(DetailsAboutReflection.VerticalSkewAngle * 60000);
-            reflection.Alignment = DetailsAboutReflection.Alignment;
+            reflection.Alignment = DetailsAboutReflection.Alignment.ToString().ToEnum<RectangleAlignmentValues>();
 
             return reflection;
         }
@@ -734,8 +730,8 @@ namespace ZalvoRo.Extensions
                 DirectionAngle = (int)(DetailsAboutShadow.DirectionAngle * 60000),
                 HorizontalScalingFactor = (int)(DetailsAboutShadow.HorizontalScalingFactor * 1000),
                 VerticalScalingFactor = (int)(DetailsAboutShadow.VerticalScalingFactor * 1000),
-                HorizontalSkewAngle = (int)(DetailsAboutShadow.HorizontalSkewAngle * 1000),
-                VerticalSkewAngle = (int)(DetailsAboutShadow.VerticalSkewAngle * 1000),
+                HorizontalSkewAngle = (int)(DetailsAboutShadow.HorizontalSkewAngle * 60000),
+                VerticalSkewAngle = (int)(DetailsAboutShadow.VerticalSkewAngle * 60000),
                 Alignment = RectangleAlignmentValues.Center
             };
             // SchemeColor is read without a null check, so a shadow must carry a colour. Colour
@@ -772,15 +768,15 @@ namespace ZalvoRo.Extensions
 
             var presetDash = new PresetLineDashProperties()
             {
-                Val = DetailsAboutTextOutlineEffect.presetLineDash
+                Val = DetailsAboutTextOutlineEffect.presetLineDash.ToString().ToEnum<PresetLineDashValues>()
             };
 
             var textEffect = new TextOutlineEffect()
             {
                 LineWidth = (int)DetailsAboutTextOutlineEffect.GetLineWidth(Units.EMU),
-                CapType = DetailsAboutTextOutlineEffect.LineCapType,
-                Compound = DetailsAboutTextOutlineEffect.CompoundLineType,
-                Alignment = DetailsAboutTextOutlineEffect.PenAlignment
+                CapType = DetailsAboutTextOutlineEffect.LineCapType.ToString().ToEnum<LineCapValues>(),
+                Compound = DetailsAboutTextOutlineEffect.CompoundLineType.ToString().ToEnum<CompoundLineValues>(),
+                Alignment = DetailsAboutTextOutlineEffect.PenAlignment.ToString().ToEnum<PenAlignmentValues>()
             };
 
             textEffect.Append(fillProperties);
@@ -805,6 +801,12 @@ namespace ZalvoRo.Extensions
                 ContourWidth = (long)DetailsAboutEffect3D.GetContourWidth(Units.EMU),
                 PresetMaterialType = PresetMaterialTypeValues.WarmMatte
             };
+
+            // BevelTop and BevelBottom are read without a null check, so both must be set on every
+            // Effect3D that reaches this method. They come before the colours, as the schema
+            // expects.
+            properties3D.Append(DetailsAboutEffect3D.BevelTop.ToBevelTop());
+            properties3D.Append(DetailsAboutEffect3D.BevelBottom.ToBevelBottom());
 
             if (DetailsAboutEffect3D.ExtrusionColor != null)
             {
@@ -838,10 +840,6 @@ namespace ZalvoRo.Extensions
                 properties3D.Append(contourColor);
             }
 
-            // BevelTop and BevelBottom are read without a null check, so both must be set on every
-            // Effect3D that reaches this method.
-            properties3D.Append(DetailsAboutEffect3D.BevelTop.ToBevelTop());
-            properties3D.Append(DetailsAboutEffect3D.BevelBottom.ToBevelBottom());
             return properties3D;
         }
 
@@ -851,7 +849,7 @@ namespace ZalvoRo.Extensions
             {
                 Width = (long)DetailsAboutBevel.GetWidth(Units.EMU),
                 Height = (long)DetailsAboutBevel.GetHeight(Units.EMU),
-                PresetProfileType = DetailsAboutBevel.PresetProfileType
+                PresetProfileType = DetailsAboutBevel.PresetProfileType.ToString().ToEnum<BevelPresetTypeValues>()
             };
 
             return bevelTop;
@@ -863,7 +861,7 @@ namespace ZalvoRo.Extensions
             {
                 Width = (long)DetailsAboutBevel.GetWidth(Units.EMU),
                 Height = (long)DetailsAboutBevel.GetHeight(Units.EMU),
-                PresetProfileType = DetailsAboutBevel.PresetProfileType
+                PresetProfileType = DetailsAboutBevel.PresetProfileType.ToString().ToEnum<BevelPresetTypeValues>()
             };
 
             return bevelBottom;
@@ -879,7 +877,7 @@ namespace ZalvoRo.Extensions
             var ColorAlphaAsPercentage = ((255 - DetailsAboutColor.A) / 255.0) * 100000;
             SchemeColor schemeColor = new SchemeColor()
             {
-                Val = EnumConverter.Parse<SchemeColorValues>(DetailsAboutColor.SchemaColor.ToString())
+                Val = DetailsAboutColor.SchemaColor.ToString().ToEnum<SchemeColorValues>()
             };
 
             // Alpha is written only when the result is positive, so A = 255 and any A above 255
@@ -961,7 +959,7 @@ namespace ZalvoRo.Extensions
             {
                 TopBorder topBorder = new TopBorder()
                 {
-                    Val = DetailsAboutBorders.TopBorder.BorderValue,
+                    Val = DetailsAboutBorders.TopBorder.BorderValue.ToString().ToEnum<BorderValues>(),
                     Color = DetailsAboutBorders.TopBorder.BorderColor.ColorValue,
                     Size = DetailsAboutBorders.TopBorder.BorderSize,
                     Space = DetailsAboutBorders.TopBorder.BorderSpace
@@ -973,7 +971,7 @@ namespace ZalvoRo.Extensions
             {
                 LeftBorder leftBorder = new LeftBorder()
                 {
-                    Val = DetailsAboutBorders.LeftBorder.BorderValue,
+                    Val = DetailsAboutBorders.LeftBorder.BorderValue.ToString().ToEnum<BorderValues>(),
                     Color = DetailsAboutBorders.LeftBorder.BorderColor.ColorValue,
                     Size = DetailsAboutBorders.LeftBorder.BorderSize,
                     Space = DetailsAboutBorders.LeftBorder.BorderSpace
@@ -985,7 +983,7 @@ namespace ZalvoRo.Extensions
             {
                 BottomBorder bottomBorder = new BottomBorder()
                 {
-                    Val = DetailsAboutBorders.BottomBorder.BorderValue,
+                    Val = DetailsAboutBorders.BottomBorder.BorderValue.ToString().ToEnum<BorderValues>(),
                     Color = DetailsAboutBorders.BottomBorder.BorderColor.ColorValue,
                     Size = DetailsAboutBorders.BottomBorder.BorderSize,
                     Space = DetailsAboutBorders.BottomBorder.BorderSpace
@@ -997,7 +995,7 @@ namespace ZalvoRo.Extensions
             {
                 RightBorder rightBorder = new RightBorder()
                 {
-                    Val = DetailsAboutBorders.RightBorder.BorderValue,
+                    Val = DetailsAboutBorders.RightBorder.BorderValue.ToString().ToEnum<BorderValues>(),
                     Color = DetailsAboutBorders.RightBorder.BorderColor.ColorValue,
                     Size = DetailsAboutBorders.RightBorder.BorderSize,
                     Space = DetailsAboutBorders.RightBorder.BorderSpace
@@ -1009,7 +1007,7 @@ namespace ZalvoRo.Extensions
             {
                 BetweenBorder betweenBorder = new BetweenBorder()
                 {
-                    Val = DetailsAboutBorders.BetweenBorder.BorderValue,
+                    Val = DetailsAboutBorders.BetweenBorder.BorderValue.ToString().ToEnum<BorderValues>(),
                     Color = DetailsAboutBorders.BetweenBorder.BorderColor.ColorValue,
                     Size = DetailsAboutBorders.BetweenBorder.BorderSize,
                     Space = DetailsAboutBorders.BetweenBorder.BorderSpace
@@ -1028,7 +1026,7 @@ namespace ZalvoRo.Extensions
         public static Style ToOpenXmlStyle(this ZalvoRo.Models.Style DetailsAboutStyle)
         {
             Style style = new Style();
-            style.Type = DetailsAboutStyle.StyleType.Value;
+            style.Type = DetailsAboutStyle.StyleType.Value.ToString().ToEnum<StyleValues>();
             style.StyleId = DetailsAboutStyle.StyleId;
             style.StyleName = !String.IsNullOrEmpty(DetailsAboutStyle.StyleName)
                 ? new StyleName() { Val = DetailsAboutStyle.StyleName }
@@ -1044,13 +1042,13 @@ namespace ZalvoRo.Extensions
             if (DetailsAboutStyle.ParagraphStyle != null)
             {
                 // Paragraph and run properties are converted to their style-specific element types
-                // with CloneAs, because a style holds those types rather than the plain ones.
-                style.Append(DetailsAboutStyle.ParagraphStyle.ToParagraphProperties().CloneAs<StyleParagraphProperties>());
+                // with ConvertTo, because a style holds those types rather than the plain ones.
+                style.Append(DetailsAboutStyle.ParagraphStyle.ToParagraphProperties().ConvertTo<StyleParagraphProperties>());
             }
 
             if (DetailsAboutStyle.TextStyle != null)
             {
-                style.Append(DetailsAboutStyle.TextStyle.ToRunProperties().CloneAs<StyleRunProperties>());
+                style.Append(DetailsAboutStyle.TextStyle.ToRunProperties().ConvertTo<StyleRunProperties>());
             }
 
             return style;
@@ -1064,7 +1062,7 @@ namespace ZalvoRo.Extensions
         public static Style ApplyStyle(this DocumentFormat.OpenXml.Wordprocessing.Style DetailsAboutStyle,
             ZalvoRo.Models.Style DetailsAboutLibraryStyle)
         {
-            DetailsAboutStyle.Type = DetailsAboutLibraryStyle.StyleType.Value;
+            DetailsAboutStyle.Type = DetailsAboutLibraryStyle.StyleType.Value.ToString().ToEnum<StyleValues>();
             DetailsAboutStyle.StyleName = !String.IsNullOrEmpty(DetailsAboutLibraryStyle.StyleName)
                 ? new StyleName() { Val = DetailsAboutLibraryStyle.StyleName }
                 : null;
@@ -1076,10 +1074,10 @@ namespace ZalvoRo.Extensions
                 : null;
 
             DetailsAboutStyle.StyleParagraphProperties = DetailsAboutLibraryStyle.ParagraphStyle != null
-                ? DetailsAboutLibraryStyle.ParagraphStyle.ToParagraphProperties().CloneAs<StyleParagraphProperties>()
+                ? DetailsAboutLibraryStyle.ParagraphStyle.ToParagraphProperties().ConvertTo<StyleParagraphProperties>()
                 : null;
             DetailsAboutStyle.StyleRunProperties = DetailsAboutLibraryStyle.TextStyle != null
-                ? DetailsAboutLibraryStyle.TextStyle.ToRunProperties().CloneAs<StyleRunProperties>()
+                ? DetailsAboutLibraryStyle.TextStyle.ToRunProperties().ConvertTo<StyleRunProperties>()
                 : null;
 
 
@@ -1120,7 +1118,7 @@ namespace ZalvoRo.Extensions
                 RunPropertiesDefault runPropertiesDefault = new RunPropertiesDefault();
                 // Run and paragraph properties are cloned into the base-style element types that
                 // the defaults section requires.
-                RunPropertiesBaseStyle runProperties = LibraryContainer.TextsDefaultStyle.ToRunProperties().CloneAs<RunPropertiesBaseStyle>();
+                RunPropertiesBaseStyle runProperties = LibraryContainer.TextsDefaultStyle.ToRunProperties().ConvertTo<RunPropertiesBaseStyle>();
                 runPropertiesDefault.Append(runProperties);
                 docDefaults.Append(runPropertiesDefault);
             }
@@ -1128,7 +1126,7 @@ namespace ZalvoRo.Extensions
             if (LibraryContainer.ParagraphsDefaultStyle != null)
             {
                 ParagraphPropertiesDefault paragraphPropertiesDefault = new ParagraphPropertiesDefault();
-                ParagraphPropertiesBaseStyle paragraphProperties = LibraryContainer.ParagraphsDefaultStyle.ToParagraphProperties().CloneAs<ParagraphPropertiesBaseStyle>();
+                ParagraphPropertiesBaseStyle paragraphProperties = LibraryContainer.ParagraphsDefaultStyle.ToParagraphProperties().ConvertTo<ParagraphPropertiesBaseStyle>();
                 paragraphPropertiesDefault.Append(paragraphProperties);
                 docDefaults.Append(paragraphPropertiesDefault);
             }

@@ -28,6 +28,11 @@ namespace ZalvoRo.Extensions
     using BorderValues = ZalvoRo.Models.Enums.BorderValues;
     using UnderlineValues = ZalvoRo.Models.Enums.UnderlineValues;
     using ShadingPatternValues = ZalvoRo.Models.Enums.ShadingPatternValues;
+    using Paragraph = DocumentFormat.OpenXml.Wordprocessing.Paragraph;
+    using Run = DocumentFormat.OpenXml.Wordprocessing.Run;
+    using Table = DocumentFormat.OpenXml.Wordprocessing.Table;
+    using TableRow = DocumentFormat.OpenXml.Wordprocessing.TableRow;
+    using TableCell = DocumentFormat.OpenXml.Wordprocessing.TableCell;
 
     /// <summary>
     /// Extension helpers that edit a WordprocessingDocument in place and map its Open XML style
@@ -91,16 +96,15 @@ namespace ZalvoRo.Extensions
         }
 
         /// <summary>
-        /// Inserts `that` directly after `run`, and the matched run stays in place. Only paragraphs
-        /// that are direct children of the body are searched, so a run inside a table cell is not
-        /// found and nothing is inserted, though the document is still saved.
+        /// Inserts `that` directly after `run`, and the matched run stays in place. Every paragraph
+        /// of the body is searched, those inside table cells included; the document is then saved.
         /// </summary>
         public static void ReplaceElement(this Run that, WordprocessingDocument document, Run run)
         {
             var body = document.MainDocumentPart.Document.Body;
             var parent = run.Parent;
 
-            foreach (var paragraph in body.Elements<Paragraph>())
+            foreach (var paragraph in body.Descendants<Paragraph>())
             {
                 if (paragraph == parent)
                 {
@@ -238,7 +242,7 @@ namespace ZalvoRo.Extensions
                 _ = document.MainDocumentPart.DeletePart(part);
             }
 
-            var reDrawing = image.Add(document);
+            var reDrawing = image.GetOpenXmlImage(document);
             _ = parent.AppendChild(reDrawing);
         }
 
@@ -250,7 +254,7 @@ namespace ZalvoRo.Extensions
         {
             var parent = that.Parent;
             _ = parent.RemoveChild(that);
-            var reAlternateContent = shape.Add();
+            var reAlternateContent = shape.GetOpenXmlShape();
             _ = parent.AppendChild(reAlternateContent);
         }
 
@@ -388,56 +392,56 @@ namespace ZalvoRo.Extensions
             var document = mainPart.Document;
             _ = document.MCAttributes = new()
             {
-                Ignorable = "w14 w15 w16se w16cid wp14"
+                Ignorable = "w14 w15"
             };
 
-            if (!document.HasNamespace("xmlns:w14"))
-                document.AddNamespaceDeclaration("xmlns:w14", "http://schemas.microsoft.com/office/word/2010/wordml");
+            if (!document.HasNamespace("w14"))
+                document.AddNamespaceDeclaration("w14", "http://schemas.microsoft.com/office/word/2010/wordml");
 
-            if (!document.HasNamespace("xmlns:w15"))
-                document.AddNamespaceDeclaration("xmlns:w15", "http://schemas.microsoft.com/office/word/2012/wordml");
+            if (!document.HasNamespace("w15"))
+                document.AddNamespaceDeclaration("w15", "http://schemas.microsoft.com/office/word/2012/wordml");
 
-            if (!document.HasNamespace("xmlns:w16"))
-                document.AddNamespaceDeclaration("xmlns:w16", "http://schemas.microsoft.com/office/word/2018/wordml");
+            if (!document.HasNamespace("w16"))
+                document.AddNamespaceDeclaration("w16", "http://schemas.microsoft.com/office/word/2018/wordml");
 
-            if (!document.HasNamespace("xmlns:wpc"))
-                document.AddNamespaceDeclaration("xmlns:wpc", "http://schemas.microsoft.com/office/word/2010/wordprocessingCanvas");
+            if (!document.HasNamespace("wpc"))
+                document.AddNamespaceDeclaration("wpc", "http://schemas.microsoft.com/office/word/2010/wordprocessingCanvas");
 
-            if (!document.HasNamespace("xmlns:cx"))
-                document.AddNamespaceDeclaration("xmlns:cx", "http://schemas.microsoft.com/office/drawing/2014/chartex");
+            if (!document.HasNamespace("cx"))
+                document.AddNamespaceDeclaration("cx", "http://schemas.microsoft.com/office/drawing/2014/chartex");
 
-            if (!document.HasNamespace("xmlns:cx1"))
-                document.AddNamespaceDeclaration("xmlns:cx1", "http://schemas.microsoft.com/office/drawing/2015/9/8/chartex");
+            if (!document.HasNamespace("cx1"))
+                document.AddNamespaceDeclaration("cx1", "http://schemas.microsoft.com/office/drawing/2015/9/8/chartex");
 
-            if (!document.HasNamespace("xmlns:cx2"))
-                document.AddNamespaceDeclaration("xmlns:cx2", "http://schemas.microsoft.com/office/drawing/2015/10/21/chartex");
+            if (!document.HasNamespace("cx2"))
+                document.AddNamespaceDeclaration("cx2", "http://schemas.microsoft.com/office/drawing/2015/10/21/chartex");
 
-            if (!document.HasNamespace("xmlns:cx3"))
-                document.AddNamespaceDeclaration("xmlns:cx3", "http://schemas.microsoft.com/office/drawing/2016/5/9/chartex");
+            if (!document.HasNamespace("cx3"))
+                document.AddNamespaceDeclaration("cx3", "http://schemas.microsoft.com/office/drawing/2016/5/9/chartex");
 
-            if (!document.HasNamespace("xmlns:cx4"))
-                document.AddNamespaceDeclaration("xmlns:cx4", "http://schemas.microsoft.com/office/drawing/2016/5/10/chartex");
+            if (!document.HasNamespace("cx4"))
+                document.AddNamespaceDeclaration("cx4", "http://schemas.microsoft.com/office/drawing/2016/5/10/chartex");
 
-            if (!document.HasNamespace("xmlns:cx5"))
-                document.AddNamespaceDeclaration("xmlns:cx5", "http://schemas.microsoft.com/office/drawing/2016/5/11/chartex");
+            if (!document.HasNamespace("cx5"))
+                document.AddNamespaceDeclaration("cx5", "http://schemas.microsoft.com/office/drawing/2016/5/11/chartex");
 
-            if (!document.HasNamespace("xmlns:cx6"))
-                document.AddNamespaceDeclaration("xmlns:cx6", "http://schemas.microsoft.com/office/drawing/2016/5/12/chartex");
+            if (!document.HasNamespace("cx6"))
+                document.AddNamespaceDeclaration("cx6", "http://schemas.microsoft.com/office/drawing/2016/5/12/chartex");
 
-            if (!document.HasNamespace("xmlns:cx7"))
-                document.AddNamespaceDeclaration("xmlns:cx7", "http://schemas.microsoft.com/office/drawing/2016/5/13/chartex");
+            if (!document.HasNamespace("cx7"))
+                document.AddNamespaceDeclaration("cx7", "http://schemas.microsoft.com/office/drawing/2016/5/13/chartex");
 
-            if (!document.HasNamespace("xmlns:cx8"))
-                document.AddNamespaceDeclaration("xmlns:cx8", "http://schemas.microsoft.com/office/drawing/2016/5/14/chartex");
+            if (!document.HasNamespace("cx8"))
+                document.AddNamespaceDeclaration("cx8", "http://schemas.microsoft.com/office/drawing/2016/5/14/chartex");
 
-            if (!document.HasNamespace("xmlns:w10"))
-                document.AddNamespaceDeclaration("xmlns:w10", "urn:schemas-microsoft-com:office:word");
-            if (!document.HasNamespace("xmlns:wne"))
-                document.AddNamespaceDeclaration("xmlns:wne", "http://schemas.microsoft.com/office/word/2006/wordml");
-            if (!document.HasNamespace("xmlns:mo"))
-                document.AddNamespaceDeclaration("xmlns:mo", "http://schemas.microsoft.com/office/mac/office/2008/main");
+            if (!document.HasNamespace("w10"))
+                document.AddNamespaceDeclaration("w10", "urn:schemas-microsoft-com:office:word");
+            if (!document.HasNamespace("wne"))
+                document.AddNamespaceDeclaration("wne", "http://schemas.microsoft.com/office/word/2006/wordml");
+            if (!document.HasNamespace("mo"))
+                document.AddNamespaceDeclaration("mo", "http://schemas.microsoft.com/office/mac/office/2008/main");
 
-            return mainPart.AddNumberingPart();
+            return mainPart.GetOrSetNumberingDefinitionsPart();
         }
 
         /// <summary>
@@ -445,16 +449,16 @@ namespace ZalvoRo.Extensions
         /// </summary>
         public static AbstractNum CreateAbstractNum(this NumberingDefinitionsPart numberingPart)
         {
-            // The id is the hash of a new Guid, so ids are not sequential.
+            // The id is the non-negative part of the hash of a new Guid, so ids are not sequential.
             var num = new AbstractNum()
             {
-                AbstractNumberId = Guid.NewGuid().GetHashCode()
+                AbstractNumberId = Guid.NewGuid().GetHashCode() & int.MaxValue
             };
-            // Appended at the end of Numbering. abstractNum elements must come before num
-            // elements, so create all abstract definitions before calling CreateNumberingInstance.
-            numberingPart.Numbering.Append(num);
+            // Inserted before the first num element, since abstractNum elements must come before
+            // num elements; with no num yet it is appended.
+            numberingPart.Numbering.InsertBefore(num, numberingPart.Numbering.GetFirstChild<NumberingInstance>());
 
-            num.SetAttribute(new OpenXmlAttribute("w15", "restartNumberingAfterBreak", null, "0"));
+            num.SetAttribute(new OpenXmlAttribute("w15", "restartNumberingAfterBreak", "http://schemas.microsoft.com/office/word/2012/wordml", "0"));
 
             var multiLevelType0 = new MultiLevelType()
             {
@@ -477,7 +481,7 @@ namespace ZalvoRo.Extensions
         {
             var num = new NumberingInstance()
             {
-                NumberID = Guid.NewGuid().GetHashCode()
+                NumberID = Guid.NewGuid().GetHashCode() & int.MaxValue
             };
             NumberingPart.Numbering.Append(num);
 
@@ -514,9 +518,10 @@ namespace ZalvoRo.Extensions
 
         public static Style ToModel(this DocumentFormat.OpenXml.Wordprocessing.Style that)
         {
+            // StyleId is copied before StyleName, whose setter would otherwise make up a new id.
             var style = new Style()
             {
-                Status = ElementStatus.NoChange,
+                StyleId = that.StyleId,
                 BasedOn = that.BasedOn?.Val,
                 StyleType = that.Type?.Value.ToString().ToEnum<StyleValues>(),
                 StyleName = that.StyleName?.Val
@@ -536,6 +541,8 @@ namespace ZalvoRo.Extensions
                 style.ParagraphStyle = that.StyleParagraphProperties.ToModel();
             }
 
+            // Set last: the setters above mark a NoChange style as Updated.
+            style.Status = ElementStatus.NoChange;
             return style;
         }
 
@@ -567,19 +574,19 @@ namespace ZalvoRo.Extensions
                     fontModel.AsciiTheme = val1;
             }
 
-            if (fontModel.ComplexScriptTheme.HasValue && runFont.ComplexScriptTheme != null)
+            if (runFont.ComplexScriptTheme != null)
             {
                 if (Enum.TryParse(runFont.ComplexScriptTheme, out ThemeFontValues val2))
                     fontModel.ComplexScriptTheme = val2;
             }
 
-            if (runFont.EastAsiaTheme != null && fontModel.EastAsiaTheme.HasValue)
+            if (runFont.EastAsiaTheme != null)
             {
                 if (Enum.TryParse(runFont.EastAsiaTheme, out ThemeFontValues val3))
                     fontModel.EastAsiaTheme = val3;
             }
 
-            if (fontModel.HighAnsiTheme.HasValue && runFont.HighAnsiTheme != null)
+            if (runFont.HighAnsiTheme != null)
             {
                 if (Enum.TryParse(runFont.HighAnsiTheme, out ThemeFontValues val4))
                     fontModel.HighAnsiTheme = val4;
@@ -597,7 +604,7 @@ namespace ZalvoRo.Extensions
 
         public static Font ToFontModel(this StyleRunProperties that)
         {
-            return that.AsRunProperties().ToFontModel();
+            return that.ConvertTo<RunProperties>().ToFontModel();
         }
 
         /// <summary>
@@ -715,7 +722,7 @@ namespace ZalvoRo.Extensions
         /// </summary>
         public static TextStyle ToModel(this StyleRunProperties that)
         {
-            return that.AsRunProperties().ToModel();
+            return that.ConvertTo<RunProperties>().ToModel();
         }
 
         /// <summary>
@@ -760,7 +767,7 @@ namespace ZalvoRo.Extensions
         /// </summary>
         public static ParagraphStyle ToModel(this StyleParagraphProperties that)
         {
-            return that.AsParagraphProperties().ToModel();
+            return that.ConvertTo<ParagraphProperties>().ToModel();
         }
 
         /// <summary>
@@ -859,7 +866,7 @@ namespace ZalvoRo.Extensions
         }
 
         /// <summary>
-        /// Val, Space and Size must be present, because the conversions here have no null check.
+        /// Val must be present; an absent colour stays null and an absent space or size reads as 0.
         /// Size is in eighths of a point, so 4 is a half-point line, and Space is in points.
         /// </summary>
         public static BorderStyle ToBorderStyle(this BorderType that)
@@ -867,9 +874,9 @@ namespace ZalvoRo.Extensions
             return new BorderStyle()
             {
                 BorderValue = that.Val.ToString()!.ToEnum<BorderValues>(),
-                BorderColor = that.Color.HasValue ? new Color(that.Color.Value.ToString()!) : null,
-                BorderSpace = (uint)that.Space,
-                BorderSize = (uint)that.Size
+                BorderColor = that.Color?.HasValue == true ? new Color(that.Color.Value.ToString()!) : null,
+                BorderSpace = that.Space?.Value ?? 0,
+                BorderSize = that.Size?.Value ?? 0
             };
         }
 
@@ -967,7 +974,7 @@ namespace ZalvoRo.Extensions
 
         /// <summary>
         /// Uses the first run-properties default found under the styles root. Returns null when
-        /// there is no styles part or no Styles root.
+        /// there is no styles part, no Styles root or no run-properties default.
         /// </summary>
         public static ZalvoRo.Models.TextStyle? GetDefaultRunProperties(this WordprocessingDocument word)
         {
@@ -987,7 +994,7 @@ namespace ZalvoRo.Extensions
                 {
                     _ = new List<Style>();
                     var defaultRunProperties = s.Descendants<RunPropertiesBaseStyle>().FirstOrDefault();
-                    return defaultRunProperties.AsRunProperties().ToModel();
+                    return defaultRunProperties?.ConvertTo<RunProperties>().ToModel();
                 }
             }
 
@@ -996,7 +1003,7 @@ namespace ZalvoRo.Extensions
 
         /// <summary>
         /// Uses the first paragraph-properties default found under the styles root. Returns null
-        /// when there is no styles part or no Styles root.
+        /// when there is no styles part, no Styles root or no paragraph-properties default.
         /// </summary>
         public static ParagraphStyle? GetDefaultParagraphProperties(this WordprocessingDocument word)
         {
@@ -1016,7 +1023,7 @@ namespace ZalvoRo.Extensions
                 {
                     _ = new List<Style>();
                     var defaultParagraphProperties = s.Descendants<ParagraphPropertiesBaseStyle>().FirstOrDefault();
-                    return defaultParagraphProperties.AsParagraphProperties().ToModel();
+                    return defaultParagraphProperties?.ConvertTo<ParagraphProperties>().ToModel();
                 }
             }
 

@@ -35,9 +35,9 @@ namespace ZalvoRo.Extensions
         {
             ZalvoRo.Models.Abstract.ContentElement body = new ZalvoRo.Models.Container();
             var node = _wordProcessingDoc.MainDocumentPart.Document.Body;
-            ((Container)body).BuiltInStyles = _wordProcessingDoc.GetBuiltInStyles();
-            ((Container)body).TextsDefaultStyle = _wordProcessingDoc.GetTextsDefaultStyle();
-            ((Container)body).ParagraphsDefaultStyle = _wordProcessingDoc.GetParagraphsDefaultStyle();
+            ((Container)body).BuiltInStyles = _wordProcessingDoc.GetAllStyle();
+            ((Container)body).TextsDefaultStyle = _wordProcessingDoc.GetDefaultRunProperties();
+            ((Container)body).ParagraphsDefaultStyle = _wordProcessingDoc.GetDefaultParagraphProperties();
             FindChild(node, body);
             return body;
         }
@@ -82,8 +82,10 @@ namespace ZalvoRo.Extensions
                         else if (childElement is DocumentFormat.OpenXml.Wordprocessing.Text wordText)
                         {
                             var run = new Models.Text(wordText.Text);
-                            run.Status = ElementStatus.NoChange;
                             parent.AddChild(run);
+                            // Set after AddChild, which gives the text its run's style and so
+                            // would mark it Updated.
+                            run.Status = ElementStatus.NoChange;
                             parent.Status = ElementStatus.NoChange;
                             // Passes parent rather than the new Text node, so anything nested is
                             // attached to the run.
@@ -170,15 +172,16 @@ namespace ZalvoRo.Extensions
                     else if (childElement is DocumentFormat.OpenXml.Wordprocessing.TopBorder borderTop)
                     {
                         // Case-insensitive parse. A Val that names no model BorderValues member
-                        // leaves BorderValue untouched, while size and space are still copied.
+                        // leaves BorderValue untouched, while size and space are still copied (an
+                        // absent one as 0).
                         // This requires container to be TableElements with Borders already set by
                         // a borders element above.
                         if (Enum.TryParse(borderTop?.Val, true, out ZalvoRo.Models.Enums.BorderValues parsedEnumBorderValueTop))
                         {
                             ((Abstract.TableElements)container).Borders.TopBorder.BorderValue = parsedEnumBorderValueTop;
                         }
-                        ((Abstract.TableElements)container).Borders.TopBorder.BorderSize = borderTop.Size;
-                        ((Abstract.TableElements)container).Borders.TopBorder.BorderSpace = borderTop.Space;
+                        ((Abstract.TableElements)container).Borders.TopBorder.BorderSize = borderTop.Size?.Value ?? 0;
+                        ((Abstract.TableElements)container).Borders.TopBorder.BorderSpace = borderTop.Space?.Value ?? 0;
                         container.Status = ElementStatus.NoChange;
                         FindChild(borderTop, container);
                     }
@@ -189,8 +192,8 @@ namespace ZalvoRo.Extensions
                         {
                             ((Abstract.TableElements)container).Borders.BottomBorder.BorderValue = parsedEnumBorderValueBottom;
                         }
-                        ((Abstract.TableElements)container).Borders.BottomBorder.BorderSize = borderBottom.Size;
-                        ((Abstract.TableElements)container).Borders.BottomBorder.BorderSpace = borderBottom.Space;
+                        ((Abstract.TableElements)container).Borders.BottomBorder.BorderSize = borderBottom.Size?.Value ?? 0;
+                        ((Abstract.TableElements)container).Borders.BottomBorder.BorderSpace = borderBottom.Space?.Value ?? 0;
                         container.Status = ElementStatus.NoChange;
                         FindChild(borderBottom, container);
                     }
@@ -201,8 +204,8 @@ namespace ZalvoRo.Extensions
                         {
                              ((Abstract.TableElements)container).Borders.LeftBorder.BorderValue = parsedEnumBorderValueLeft;
                         }
-                        ((Abstract.TableElements)container).Borders.LeftBorder.BorderSize = borderLeft.Size;
-                        ((Abstract.TableElements)container).Borders.LeftBorder.BorderSpace = borderLeft.Space;
+                        ((Abstract.TableElements)container).Borders.LeftBorder.BorderSize = borderLeft.Size?.Value ?? 0;
+                        ((Abstract.TableElements)container).Borders.LeftBorder.BorderSpace = borderLeft.Space?.Value ?? 0;
                         container.Status = ElementStatus.NoChange;
                         FindChild(borderLeft, container);
                     }
@@ -214,15 +217,15 @@ namespace ZalvoRo.Extensions
                         {
                             ((Abstract.TableElements)container).Borders.RightBorder.BorderValue = parsedEnumBorderValueRight;
                         }
-                        ((Abstract.TableElements)container).Borders.RightBorder.BorderSize = borderRight.Size;
-                        ((Abstract.TableElements)container).Borders.RightBorder.BorderSpace = borderRight.Space;
+                        ((Abstract.TableElements)container).Borders.RightBorder.BorderSize = borderRight.Size?.Value ?? 0;
+                        ((Abstract.TableElements)container).Borders.RightBorder.BorderSpace = borderRight.Space?.Value ?? 0;
                         container.Status = ElementStatus.NoChange;
                         FindChild(borderRight, container);
                     }
                     //Paragraph Properties
                     else if (childElement is ParagraphProperties wordParagraphProperty)
                     {
-                        ((Paragraph)container).Style = wordParagraphProperty.ExtractStyle();
+                        ((Paragraph)container).Style = wordParagraphProperty.ToModel();
                         // The style is taken from the properties element itself; the recursion
                         // only reaches nested border or property elements.
                         FindChild(wordParagraphProperty, container);
@@ -230,7 +233,7 @@ namespace ZalvoRo.Extensions
                     //Run Properties
                     else if (childElement is DocumentFormat.OpenXml.Wordprocessing.RunProperties wordRunProperties)
                     {
-                        ((Models.Run)container).Style = wordRunProperties.ExtractStyle();
+                        ((Models.Run)container).Style = wordRunProperties.ToModel();
                         // Same pattern as paragraphs: the style is read first, then the children
                         // are walked with the run as container.
                         FindChild(wordRunProperties, container);
@@ -241,8 +244,9 @@ namespace ZalvoRo.Extensions
 
         /// <summary>
         /// Builds an Image from the first Blip in the drawing and loads its bytes from the part it
-        /// references. Size and spacing come from the first Inline wrapper, in EMUs. With no Blip
-        /// or no embed id, an empty Image marked NoChange is returned.
+        /// references. Size and spacing come from the first Inline wrapper, or size and position
+        /// from the Anchor of a floating image, in EMUs. With no Blip or no embed id, an empty Image
+        /// marked NoChange is returned.
         /// </summary>
         private static Image GetWPDrawing(DocumentFormat.OpenXml.Wordprocessing.Drawing drawing)
         {
@@ -264,41 +268,40 @@ namespace ZalvoRo.Extensions
                 var inln = drawing.Descendants<DocumentFormat.OpenXml.Drawing.Wordprocessing.Inline>().FirstOrDefault();
                 if (inln != null)
                 {
-                    var innerDrawing = inln.Descendants<DocumentFormat.OpenXml.Wordprocessing.Drawing>().FirstOrDefault();
-
                     // Without an Extent, the size stays as LoadFromStream left it.
                     var extent = inln.Descendants<DocumentFormat.OpenXml.Drawing.Wordprocessing.Extent>().FirstOrDefault();
                     if (extent != null)
                     {
                         image.SetWidth(extent.Cx, Units.EMU);
-                        image.SetWidth(extent.Cy, Units.EMU);
+                        image.SetHeight(extent.Cy, Units.EMU);
                     }
 
-                    image.SetDistanceFromTop(inln.DistanceFromTop, Units.EMU);
-                    image.SetDistanceFromTop(inln.DistanceFromLeft, Units.EMU);
-                    image.SetDistanceFromTop(inln.DistanceFromRight, Units.EMU);
-                    image.SetDistanceFromTop(inln.DistanceFromBottom, Units.EMU);
-                    // An anchor is looked up only under a Drawing nested inside the inline.
-                    // Without one, Position stays as the Image constructor left it.
-                    var anchor = innerDrawing?.Descendants<DocumentFormat.OpenXml.Drawing.Wordprocessing.Anchor>().FirstOrDefault();
+                    // A distance the inline leaves out counts as 0.
+                    image.SetDistanceFromTop(inln.DistanceFromTop ?? 0U, Units.EMU);
+                    image.SetDistanceFromLeft(inln.DistanceFromLeft ?? 0U, Units.EMU);
+                    image.SetDistanceFromRight(inln.DistanceFromRight ?? 0U, Units.EMU);
+                    image.SetDistanceFromBottom(inln.DistanceFromBottom ?? 0U, Units.EMU);
+                }
+                // A floating image has an anchor in place of the inline. Without one, Position
+                // stays as the Image constructor left it.
+                var anchor = drawing.Descendants<DocumentFormat.OpenXml.Drawing.Wordprocessing.Anchor>().FirstOrDefault();
 
-                    if (anchor != null)
+                if (anchor != null)
+                {
+                    var graphic = anchor.Descendants<DocumentFormat.OpenXml.Drawing.Pictures.BlipFill>().FirstOrDefault();
+                    if (graphic != null)
                     {
-                        var graphic = anchor.Descendants<DocumentFormat.OpenXml.Drawing.BlipFill>().FirstOrDefault();
-                        if (graphic != null)
+                        if (graphic.Descendants<DocumentFormat.OpenXml.Drawing.Blip>().FirstOrDefault() != null)
                         {
-                            if (graphic.Descendants<DocumentFormat.OpenXml.Drawing.Blip>().FirstOrDefault() != null)
-                            {
-                                image.SetWidth(anchor.Extent.Cx, Units.EMU);
-                                image.SetWidth(anchor.Extent.Cy, Units.EMU);
-                                // SimplePosition coordinates are in EMUs; for example, 914400 EMU
-                                // is one inch and 12700 EMU is one point.
-                                imageleftPosition = anchor.SimplePosition.X;
-                                imageTopPosition = anchor.SimplePosition.Y;
-                                image.Position = new ZalvoRo.Models.ElementPosition();
-                                image.Position.SetXPosition(imageleftPosition, Units.EMU);
-                                image.Position.SetYPosition(imageTopPosition, Units.EMU);
-                            }
+                            image.SetWidth(anchor.Extent.Cx, Units.EMU);
+                            image.SetHeight(anchor.Extent.Cy, Units.EMU);
+                            // SimplePosition coordinates are in EMUs; for example, 914400 EMU
+                            // is one inch and 12700 EMU is one point.
+                            imageleftPosition = anchor.SimplePosition.X;
+                            imageTopPosition = anchor.SimplePosition.Y;
+                            image.Position = new ZalvoRo.Models.ElementPosition();
+                            image.Position.SetXPosition(imageleftPosition, Units.EMU);
+                            image.Position.SetYPosition(imageTopPosition, Units.EMU);
                         }
                     }
                 }

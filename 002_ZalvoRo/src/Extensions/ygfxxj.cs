@@ -286,7 +286,7 @@ namespace ZalvoRo.Extensions
             try
             {
                 // prepare remote data
-                ygfxxl payload;
+                ApiUsage payload;
 
                 // cache copy lock
                 lock (syncRoot)
@@ -295,7 +295,7 @@ namespace ZalvoRo.Extensions
                     var used = records.Values.Where(p => p.homtqu > 0).ToList();
 
                     // assemble the payload
-                    payload = new ygfxxl(kaeucp, license?.wmhxsy, used);
+                    payload = new ApiUsage(kaeucp, license?.wmhxsy, used);
 
                     // clear the collection
                     records.Clear();
@@ -320,11 +320,11 @@ namespace ZalvoRo.Extensions
             ObmerenSoftware.Logger.Log(ygfxxn.ukmwgd(1248), ConsoleColor.DarkYellow);
 
             // skip empty cache
-            var pending = ygfxxe<ygfxxl>.kctpni();
+            var pending = ygfxxe<ApiUsage>.kctpni();
             if (pending.Count == 0) return;
 
             // Payloads are sent one at a time, each awaited before the next.
-            foreach (var payload in pending.Where(p => p.ioiivx != null))
+            foreach (var payload in pending.Where(p => p.ApiUsageDataList != null))
             {
                 // successful delivery
                 if (await SendAsync(payload).ConfigureAwait(false))
@@ -338,12 +338,12 @@ namespace ZalvoRo.Extensions
         /// <summary>
         /// remote delivery
         /// </summary>
-        private async Task<bool> SendAsync(ygfxxl payload)
+        private async Task<bool> SendAsync(ApiUsage payload)
         {
             ObmerenSoftware.Logger.Log(string.Concat(ygfxxn.ukmwgd(14535), payload.fnignm, ygfxxn.ukmwgd(14958)), ConsoleColor.DarkYellow);
 
             // nothing to send
-            if (payload.ioiivx == null) 
+            if (payload.ApiUsageDataList == null) 
             {
                 ObmerenSoftware.Logger.Log(ygfxxn.ukmwgd(14881), ConsoleColor.DarkYellow);
                 return true;
@@ -353,7 +353,7 @@ namespace ZalvoRo.Extensions
             try
             {
                 // prepare data
-                var data = ygfxxa<ygfxxb>.ldodsy(payload.ioiivx, false);
+                var data = ygfxxa<ygfxxb>.ldodsy(payload.ApiUsageDataList, false);
 
                 // delivery service
                 using (var client = new HttpClient())

@@ -24,7 +24,7 @@ namespace ZalvoRo.Extensions
 
 		static readonly int cacheDays;
 
-		static ygfxxm cachedLicense;
+		static DevStatus cachedLicense;
 
 		static ygfxxc licenseRequest;
 
@@ -68,7 +68,7 @@ namespace ZalvoRo.Extensions
 				// The server said no check is needed, so the key is cached as valid. The expiry is
 				// now plus cacheDays, e.g. 7 days from the current UTC time.
 				var request = licenseRequest ?? ygfxxc.rtdgut(licenseKey, options);
-				cachedLicense = new ygfxxm(request, true, options.wmhxsy, DateTime.UtcNow.AddDays(cacheDays));
+				cachedLicense = new DevStatus(request, true, options.wmhxsy, DateTime.UtcNow.AddDays(cacheDays));
 				cachedLicense.kctpnl();
 				return;
 			}
@@ -76,7 +76,7 @@ namespace ZalvoRo.Extensions
 			// Any POST failure yields false, and that result is still cached for cacheDays.
 			var isValid = await ValidateLicenseAsync(licenseKey, options).ConfigureAwait(false);
 			var validatedRequest = licenseRequest ?? ygfxxc.rtdgut(licenseKey, options);
-			cachedLicense = new ygfxxm(validatedRequest, isValid, options.wmhxsy, DateTime.UtcNow.AddDays(cacheDays));
+			cachedLicense = new DevStatus(validatedRequest, isValid, options.wmhxsy, DateTime.UtcNow.AddDays(cacheDays));
 			cachedLicense.kctpnl();
 			if (!isValid)
 			{
@@ -99,7 +99,7 @@ namespace ZalvoRo.Extensions
 			}
 			if (cachedLicense == null)
 			{// attempt load from local file cache
-				cachedLicense = ygfxxm.gdhtuk(options.wmhxsy ?? "", licenseRequest);
+				cachedLicense = DevStatus.GetStatus(options.wmhxsy ?? "", licenseRequest);
 			}
 			// A cached entry skips the server only when ugohdt is set and ugohdu is not, and then
 			// only while its stored key equals the key passed in.

@@ -15,12 +15,12 @@ namespace ZalvoRo.Models
         {
             // Reads back in points, the same unit the setter takes. The size is held as a whole
             // number of EMU, so a point value may not round-trip exactly.
-            get => WidthEMU.ConvertUnit<long>(Units.pt);
+            get => WidthEMU.ConvertToDouble<long>(Units.pt);
             // Only a positive width clears the height. Zero or a negative value leaves the height
             // as it was.
             set
             {
-                WidthEMU = value.ConvertMeasurementUnit<double>(Units.pt);
+                WidthEMU = value.ConvertToLongFromDouble<double>(Units.pt);
                 if (value > 0)
                 {
                     HeightEMU = 0;
@@ -35,10 +35,10 @@ namespace ZalvoRo.Models
         /// </summary>
         public double Height
         {
-            get => HeightEMU.ConvertUnit<long>(Units.pt);
+            get => HeightEMU.ConvertToDouble<long>(Units.pt);
             set
             {
-                HeightEMU = value.ConvertMeasurementUnit<double>(Units.pt);
+                HeightEMU = value.ConvertToLongFromDouble<double>(Units.pt);
                 if (value > 0)
                 {
                     WidthEMU = 0;
@@ -62,7 +62,7 @@ namespace ZalvoRo.Models
         {
             // The default unit is EMU, unlike Width, which uses points, so GetWidth() and Width
             // report the same bevel in different units.
-            return WidthEMU.ConvertUnit<long>(measurementUnit);
+            return WidthEMU.ConvertToDouble<long>(measurementUnit);
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace ZalvoRo.Models
         public void SetWidth(double width, Units measurementUnit = Units.EMU)
         {
             // Same rule as the Width setter: a positive width clears the height.
-            WidthEMU = width.ConvertMeasurementUnit<double>(measurementUnit);
+            WidthEMU = width.ConvertToLongFromDouble<double>(measurementUnit);
             if (width > 0)
             {
                 HeightEMU = 0;
@@ -87,7 +87,7 @@ namespace ZalvoRo.Models
         /// <returns></returns>
         public double GetHeight(Units measurementUnit = Units.EMU)
         {
-            return HeightEMU.ConvertUnit<long>(measurementUnit);
+            return HeightEMU.ConvertToDouble<long>(measurementUnit);
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace ZalvoRo.Models
         /// <param name="measurementUnit">Represents the measurement unit of the height.</param>
         public void SetHeight(double height, Units measurementUnit = Units.EMU)
         {
-            HeightEMU = height.ConvertMeasurementUnit<double>(measurementUnit);
+            HeightEMU = height.ConvertToLongFromDouble<double>(measurementUnit);
             // Clears the width only when the stored height comes out positive.
             if (HeightEMU > 0)
             {

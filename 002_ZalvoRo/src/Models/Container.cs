@@ -6,8 +6,8 @@ using ZalvoRo.Models.Abstract.Interfaces;
 namespace ZalvoRo.Models
 {
     /// <summary>
-    /// Keeps only paragraphs, tables and multi-level lists as direct children. Loose runs, images,
-    /// shapes and texts are wrapped in a new Paragraph as they are added.
+    /// Keeps only paragraphs, tables, multi-level lists and sections as direct children. Loose runs,
+    /// images, shapes and texts are wrapped in a new Paragraph as they are added.
     /// </summary>
     public class Container : ParentElement
     {
@@ -64,7 +64,7 @@ namespace ZalvoRo.Models
             // unsupported child therefore throws after earlier children were already added.
             foreach (var child in children)
             {
-                if (child is Paragraph || child is Table || child is MultiLevelTextList)
+                if (child is Paragraph || child is Table || child is MultiLevelTextList || child is DocumentSection)
                 {
                     base.AddChild(child);
                     continue;

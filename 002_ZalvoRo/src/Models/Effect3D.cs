@@ -15,8 +15,8 @@ namespace ZalvoRo.Models
         { 
             // This property works in points, while GetContourWidth and SetContourWidth default to
             // EMU.
-            get => ContourWidthEMU.ConvertUnit<long>(Units.pt);
-            set => ContourWidthEMU = value.ConvertMeasurementUnit<double>(Units.pt);
+            get => ContourWidthEMU.ConvertToDouble<long>(Units.pt);
+            set => ContourWidthEMU = value.ConvertToLongFromDouble<double>(Units.pt);
         }
         
         private long ContourWidthEMU { get; set; }
@@ -26,8 +26,8 @@ namespace ZalvoRo.Models
         /// </summary>
         public double ExtrusionHeight
         { 
-            get => ExtrusionHeightEMU.ConvertUnit<long>(Units.pt);
-            set => ExtrusionHeightEMU = value.ConvertMeasurementUnit<double>(Units.pt);
+            get => ExtrusionHeightEMU.ConvertToDouble<long>(Units.pt);
+            set => ExtrusionHeightEMU = value.ConvertToLongFromDouble<double>(Units.pt);
         }
         
         private long ExtrusionHeightEMU { get;
@@ -105,7 +105,7 @@ namespace ZalvoRo.Models
         public double GetContourWidth(Units measurementUnit = Units.EMU)
         {
             // Pass Units.pt to get the same number as ContourWidth.
-            return ContourWidthEMU.ConvertUnit<long>(measurementUnit);
+            return ContourWidthEMU.ConvertToDouble<long>(measurementUnit);
         }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace ZalvoRo.Models
         /// <param name="measurementUnit">Represents the unit of the contour size. </param>
         public void SetContourWidth(double contourWidth, Units measurementUnit = Units.EMU)
         {
-            ContourWidthEMU = contourWidth.ConvertMeasurementUnit<double>(measurementUnit);
+            ContourWidthEMU = contourWidth.ConvertToLongFromDouble<double>(measurementUnit);
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace ZalvoRo.Models
         /// <returns></returns>
         public double GetExtrusionHeight(Units measurementUnit = Units.EMU)
         {
-            return ExtrusionHeightEMU.ConvertUnit<long>(measurementUnit);
+            return ExtrusionHeightEMU.ConvertToDouble<long>(measurementUnit);
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace ZalvoRo.Models
         {
             // With the default unit, SetExtrusionHeight(1) stores 1 EMU, not the 1 pt that
             // ExtrusionHeight = 1 stores.
-            ExtrusionHeightEMU = height.ConvertMeasurementUnit<double>(measurementUnit);
+            ExtrusionHeightEMU = height.ConvertToLongFromDouble<double>(measurementUnit);
         }
 
         

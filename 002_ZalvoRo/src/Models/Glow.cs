@@ -16,9 +16,9 @@ namespace ZalvoRo.Models
         public double GlowRadius
         {
             // Reads and writes in points. The radius is held as a whole number of EMU.
-            get => GlowRadiusEMU.ConvertUnit<long>(Models.Enums.Units.pt);
+            get => GlowRadiusEMU.ConvertToDouble<long>(Models.Enums.Units.pt);
             set => GlowRadiusEMU =
-                       value.ConvertMeasurementUnit<double>(Models.Enums.Units.pt);
+                       value.ConvertToLongFromDouble<double>(Models.Enums.Units.pt);
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace ZalvoRo.Models
         {
             // Defaults to EMU, so GetGlowRadius() and GlowRadius give the same radius in different
             // units unless Units.pt is passed.
-            return GlowRadiusEMU.ConvertUnit<long>(measurementUnit);
+            return GlowRadiusEMU.ConvertToDouble<long>(measurementUnit);
         }
 
         /// <summary>
@@ -46,7 +46,7 @@ namespace ZalvoRo.Models
         public void SetGlowRadius(double glowRadius, Models.Enums.Units measurementUnit = Models.Enums.Units.EMU)
         {
             // Likewise, SetGlowRadius(5) stores 5 EMU, not 5 pt.
-            GlowRadiusEMU = glowRadius.ConvertMeasurementUnit<double>(measurementUnit);
+            GlowRadiusEMU = glowRadius.ConvertToLongFromDouble<double>(measurementUnit);
         }
 
     }

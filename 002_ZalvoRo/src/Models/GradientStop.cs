@@ -20,8 +20,8 @@ namespace ZalvoRo.Models
         public double StopPoint
         {
             // Works in points, while GetStopPoint and SetStopPoint default to EMU.
-            get => StopPointEMU.ConvertUnit<long>(Models.Enums.Units.pt);
-            set => StopPointEMU = value.ConvertMeasurementUnit<double>(Models.Enums.Units.pt);
+            get => StopPointEMU.ConvertToDouble<long>(Models.Enums.Units.pt);
+            set => StopPointEMU = value.ConvertToLongFromDouble<double>(Models.Enums.Units.pt);
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace ZalvoRo.Models
         /// <returns></returns>
         public double GetStopPoint(Models.Enums.Units measurementUnit = Models.Enums.Units.EMU)
         {
-            return StopPointEMU.ConvertUnit<long>(measurementUnit);
+            return StopPointEMU.ConvertToDouble<long>(measurementUnit);
         }
         
         /// <summary>
@@ -41,7 +41,7 @@ namespace ZalvoRo.Models
         /// <param name="measurementUnit">Represents the measurement unit of the specified size option.</param>
         public void SetStopPoint(double stopPoint, Models.Enums.Units measurementUnit= Models.Enums.Units.EMU)
         {
-            StopPointEMU = stopPoint.ConvertMeasurementUnit<double>(measurementUnit);
+            StopPointEMU = stopPoint.ConvertToLongFromDouble<double>(measurementUnit);
         }
 
         /// <summary>

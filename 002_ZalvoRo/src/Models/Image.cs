@@ -4,6 +4,7 @@ using ZalvoRo.Models.Exceptions;
 using System;
 using ZalvoRo.Models.Enums;
 using ZalvoRo.Models.Extensions;
+using ZalvoRo.Extensions;
 using System.IO;
 using ZalvoRo.Models.Abstract;
 
@@ -75,11 +76,11 @@ namespace ZalvoRo.Models
         public ElementPosition Position { get { return _position ??= new ElementPosition { X = 0, Y = 0 }; } set { _position = value; SaveOnEdit(); } }
         private ElementPosition? _position = null;
 
-        public double Width { get => _locationCX.FromEmu(Units.pt); set { _locationCX = value.ToEmu(Units.pt); SaveOnEdit(); } }
+        public double Width { get => _locationCX.ConvertToDouble(Units.pt); set { _locationCX = value.ConvertToLongFromDouble(Units.pt); SaveOnEdit(); } }
 
         private long _locationCX;
 
-        public double Height { get => _locationCY.FromEmu(Units.pt); set { _locationCY = value.ToEmu(Units.pt); SaveOnEdit(); } }
+        public double Height { get => _locationCY.ConvertToDouble(Units.pt); set { _locationCY = value.ConvertToLongFromDouble(Units.pt); SaveOnEdit(); } }
 
         private long _locationCY;
 
@@ -96,13 +97,13 @@ namespace ZalvoRo.Models
 
         public double DistanceFromTop
         {
-            get => _distanceFromTop.FromEmu(Units.pt);
+            get => _distanceFromTop.ConvertToDouble(Units.pt);
             set
             {
                 // Checked before conversion because the distance is stored as uint, which cannot
                 // hold a negative value.
                 if (value < 0) throw new ArgumentOutOfRangeException(nameof(DistanceFromTop));
-                _distanceFromTop = (uint)value.ToEmu(Units.pt);
+                _distanceFromTop = (uint)value.ConvertToLongFromDouble(Units.pt);
                 SaveOnEdit();
             }
         }
@@ -111,11 +112,11 @@ namespace ZalvoRo.Models
 
         public double DistanceFromBottom
         {
-            get => _distanceFromBottom.FromEmu(Units.pt);
+            get => _distanceFromBottom.ConvertToDouble(Units.pt);
             set
             {
                 if (value < 0) throw new ArgumentOutOfRangeException(nameof(DistanceFromBottom));
-                _distanceFromBottom = (uint)value.ToEmu(Units.pt);
+                _distanceFromBottom = (uint)value.ConvertToLongFromDouble(Units.pt);
                 SaveOnEdit();
             }
         }
@@ -124,11 +125,11 @@ namespace ZalvoRo.Models
 
         public double DistanceFromLeft
         {
-            get => _distanceFromLeft.FromEmu(Units.pt);
+            get => _distanceFromLeft.ConvertToDouble(Units.pt);
             set
             {
                 if (value < 0) throw new ArgumentOutOfRangeException(nameof(DistanceFromLeft));
-                _distanceFromLeft = (uint)value.ToEmu(Units.pt);
+                _distanceFromLeft = (uint)value.ConvertToLongFromDouble(Units.pt);
                 SaveOnEdit();
             }
         }
@@ -137,11 +138,11 @@ namespace ZalvoRo.Models
 
         public double DistanceFromRight
         {
-            get => _distanceFromRight.FromEmu(Units.pt);
+            get => _distanceFromRight.ConvertToDouble(Units.pt);
             set
             {
                 if (value < 0) throw new ArgumentOutOfRangeException(nameof(DistanceFromRight));
-                _distanceFromRight = (uint)value.ToEmu(Units.pt);
+                _distanceFromRight = (uint)value.ConvertToLongFromDouble(Units.pt);
                 SaveOnEdit();
             }
         }
@@ -152,67 +153,67 @@ namespace ZalvoRo.Models
         /// </summary>
         public double GetWidth(Units measurementUnit = Units.EMU)
         {
-            return _locationCX.FromEmu(measurementUnit);
+            return _locationCX.ConvertToDouble(measurementUnit);
         }
 
         public void SetWidth(double width, Units measurementUnit = Units.EMU)
         {
-            _locationCX = width.ToEmu(measurementUnit);
+            _locationCX = width.ConvertToLongFromDouble(measurementUnit);
             SaveOnEdit();
         }
 
         public double GetHeight(Units measurementUnit = Units.EMU)
         {
-            return _locationCY.FromEmu(measurementUnit);
+            return _locationCY.ConvertToDouble(measurementUnit);
         }
 
         public void SetHeight(double height, Units measurementUnit = Units.EMU)
         {
-            _locationCY = height.ToEmu(measurementUnit);
+            _locationCY = height.ConvertToLongFromDouble(measurementUnit);
             SaveOnEdit();
         }
 
         public double GetDistanceFromTop(Units measurementUnit = Units.EMU)
         {
-            return _distanceFromTop.FromEmu(measurementUnit);
+            return _distanceFromTop.ConvertToDouble(measurementUnit);
         }
 
         public void SetDistanceFromTop(double distanceFromTop, Units measurementUnit = Units.EMU)
         {
-            _distanceFromTop = (uint)distanceFromTop.ToEmu(measurementUnit);
+            _distanceFromTop = (uint)distanceFromTop.ConvertToLongFromDouble(measurementUnit);
             SaveOnEdit();
         }
 
         public double GetDistanceFromBottom(Units measurementUnit = Units.EMU)
         {
-            return _distanceFromBottom.FromEmu(measurementUnit);
+            return _distanceFromBottom.ConvertToDouble(measurementUnit);
         }
 
         public void SetDistanceFromBottom(double distanceFromBottom, Units measurementUnit = Units.EMU)
         {
-            _distanceFromBottom = (uint)distanceFromBottom.ToEmu(measurementUnit);
+            _distanceFromBottom = (uint)distanceFromBottom.ConvertToLongFromDouble(measurementUnit);
             SaveOnEdit();
         }
 
         public double GetDistanceFromLeft(Units measurementUnit = Units.EMU)
         {
-            return _distanceFromLeft.FromEmu(measurementUnit);
+            return _distanceFromLeft.ConvertToDouble(measurementUnit);
         }
 
         public void SetDistanceFromLeft(double distanceFromLeft, Units measurementUnit = Units.EMU)
         {
-            _distanceFromLeft = (uint)distanceFromLeft.ToEmu(measurementUnit);
+            _distanceFromLeft = (uint)distanceFromLeft.ConvertToLongFromDouble(measurementUnit);
             SaveOnEdit();
         }
 
         public double GetDistanceFromRight(Units measurementUnit = Units.EMU)
         {
-            return _distanceFromRight.FromEmu(measurementUnit);
+            return _distanceFromRight.ConvertToDouble(measurementUnit);
         }
 
         public void SetDistanceFromRight(double distanceFromRight, Units measurementUnit = Units.EMU)
         {
-            _distanceFromRight = (uint)distanceFromRight.ToEmu(measurementUnit);
+            _distanceFromRight = (uint)distanceFromRight.ConvertToLongFromDouble(measurementUnit);
             SaveOnEdit();
         }
         public void LoadFromFile(string imagePath)

@@ -2,6 +2,7 @@ using DocumentFormat.OpenXml;
 using ZalvoRo.Models.Abstract;
 using ZalvoRo.Models.Enums;
 using ZalvoRo.Models.Extensions;
+using ZalvoRo.Extensions;
 using System;
 using System.Collections.Generic;
 
@@ -58,10 +59,10 @@ namespace ZalvoRo.Models
         /// </summary>
         public double StartIndentation
         {
-            get => _startIdentation.FromDxa(Units.inch);
+            get => _startIdentation.ConvertFromLongToAnyUnit(Units.inch);
             set
             {
-                _startIdentation = value.ToDxa(Units.inch);
+                _startIdentation = value.ConvertToLong(Units.inch);
                 SaveOnEdit();
             }
         }
@@ -69,10 +70,10 @@ namespace ZalvoRo.Models
 
         public double HangingIndentation
         {
-            get => _hangingIdentation.FromDxa(Units.inch);
+            get => _hangingIdentation.ConvertFromLongToAnyUnit(Units.inch);
             set
             {
-                _hangingIdentation = value.ToDxa(Units.inch);
+                _hangingIdentation = value.ConvertToLong(Units.inch);
                 SaveOnEdit();
             }
         }
@@ -110,23 +111,23 @@ namespace ZalvoRo.Models
         /// </summary>
         public double GetStartIndentation(Units measurementUnit = Units.Twips)
         {
-            return _startIdentation.FromDxa(measurementUnit);
+            return _startIdentation.ConvertFromLongToAnyUnit(measurementUnit);
         }
 
         public void SetStartIndentation(double startIndentation, Units measurementUnit = Units.Twips)
         {
-            _startIdentation = startIndentation.ToDxa(measurementUnit);
+            _startIdentation = startIndentation.ConvertToLong(measurementUnit);
             SaveOnEdit();
         }
 
         public double GetHangingIndentation(Units measurementUnit = Units.Twips)
         {
-            return _hangingIdentation.FromDxa(measurementUnit);
+            return _hangingIdentation.ConvertFromLongToAnyUnit(measurementUnit);
         }
 
         public void SetHangingIndentation(double hangingIndentation, Units measurementUnit = Units.Twips)
         {
-            _hangingIdentation = hangingIndentation.ToDxa(measurementUnit);
+            _hangingIdentation = hangingIndentation.ConvertToLong(measurementUnit);
             SaveOnEdit();
         }
     }

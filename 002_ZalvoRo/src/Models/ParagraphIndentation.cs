@@ -18,10 +18,10 @@ namespace ZalvoRo.Models
         {
             // Converts the stored twips to inches on every read, so a stored 720 reads back as
             // 0.5. A null field stays null rather than becoming zero.
-            get => _start.HasValue ? _start.Value.ConvertFromTwips(Units.inch) : (double?)null;
+            get => _start.HasValue ? _start.Value.ConvertFromLongToAnyUnit(Units.inch) : (double?)null;
             // The result is held as a long, so anything finer than one twip cannot round-trip.
             // Setting 0.5 inches stores 720, at 1440 twips per inch.
-            set => _start = value.HasValue ? value.Value.ConvertToTwips(Units.inch) : (long?)null;
+            set => _start = value.HasValue ? value.Value.ConvertToLong(Units.inch) : (long?)null;
         }
         /// <summary>
         /// Start, SetStart and GetStart all use this field. A value written through one is seen by
@@ -36,8 +36,8 @@ namespace ZalvoRo.Models
         {
             // Converts with inches exactly as Start does. A value stored by
             // SetStartCharacters(1440) with the default unit therefore reads back here as 1.
-            get => _startChar.HasValue ? _startChar.Value.ConvertFromTwips(Units.inch) : (double?)null;
-            set => _startChar = value.HasValue ? value.Value.ConvertToTwips(Units.inch) : (long?)null;
+            get => _startChar.HasValue ? _startChar.Value.ConvertFromLongToAnyUnit(Units.inch) : (double?)null;
+            set => _startChar = value.HasValue ? value.Value.ConvertToLong(Units.inch) : (long?)null;
         }
         /// <summary>
         /// Kept separate from _start, so setting one never changes or clears the other.
@@ -50,8 +50,8 @@ namespace ZalvoRo.Models
         public double? End
         {
             // A null _end reads as null, not as a zero indent.
-            get => _end.HasValue ? _end.Value.ConvertFromTwips(Units.inch) : (double?)null;
-            set => _end = value.HasValue ? value.Value.ConvertToTwips(Units.inch) : (long?)null;
+            get => _end.HasValue ? _end.Value.ConvertFromLongToAnyUnit(Units.inch) : (double?)null;
+            set => _end = value.HasValue ? value.Value.ConvertToLong(Units.inch) : (long?)null;
         }
         /// <summary>
         /// End, SetEnd and GetEnd all use this field.
@@ -63,8 +63,8 @@ namespace ZalvoRo.Models
         /// </summary>
         public double? EndCharacters
         {
-            get => _endChar.HasValue ? _endChar.Value.ConvertFromTwips(Units.inch) : (double?)null;
-            set => _endChar = value.HasValue ? value.Value.ConvertToTwips(Units.inch) : (long?)null;
+            get => _endChar.HasValue ? _endChar.Value.ConvertFromLongToAnyUnit(Units.inch) : (double?)null;
+            set => _endChar = value.HasValue ? value.Value.ConvertToLong(Units.inch) : (long?)null;
         }
         private long? _endChar { get; set; }
 
@@ -74,8 +74,8 @@ namespace ZalvoRo.Models
         public double? Right
         {
             // Uses its own field, so Right and End can hold different values at the same time.
-            get => _right.HasValue ? _right.Value.ConvertFromTwips(Units.inch) : (double?)null;
-            set => _right = value.HasValue ? value.Value.ConvertToTwips(Units.inch) : (long?)null;
+            get => _right.HasValue ? _right.Value.ConvertFromLongToAnyUnit(Units.inch) : (double?)null;
+            set => _right = value.HasValue ? value.Value.ConvertToLong(Units.inch) : (long?)null;
         }
         /// <summary>
         /// Right, SetRight and GetRight all use this field.
@@ -87,8 +87,8 @@ namespace ZalvoRo.Models
         /// </summary>
         public double? RightChars
         {
-            get => _rightChar.HasValue ? _rightChar.Value.ConvertFromTwips(Units.inch) : (double?)null;
-            set => _rightChar = value.HasValue ? value.Value.ConvertToTwips(Units.inch) : (long?)null;
+            get => _rightChar.HasValue ? _rightChar.Value.ConvertFromLongToAnyUnit(Units.inch) : (double?)null;
+            set => _rightChar = value.HasValue ? value.Value.ConvertToLong(Units.inch) : (long?)null;
         }
         private long? _rightChar { get; set; }
 
@@ -98,8 +98,8 @@ namespace ZalvoRo.Models
         public double? Left
         {
             // Uses its own field, so Left and Start can hold different values at the same time.
-            get => _left.HasValue ? _left.Value.ConvertFromTwips(Units.inch) : (double?)null;
-            set => _left = value.HasValue ? value.Value.ConvertToTwips(Units.inch) : (long?)null;
+            get => _left.HasValue ? _left.Value.ConvertFromLongToAnyUnit(Units.inch) : (double?)null;
+            set => _left = value.HasValue ? value.Value.ConvertToLong(Units.inch) : (long?)null;
         }
         /// <summary>
         /// Left, SetLeft and GetLeft all use this field.
@@ -111,8 +111,8 @@ namespace ZalvoRo.Models
         /// </summary>
         public double? LeftChars
         {
-            get => _leftChar.HasValue ? _leftChar.Value.ConvertFromTwips(Units.inch) : (double?)null;
-            set => _leftChar = value.HasValue ? value.Value.ConvertToTwips(Units.inch) : (long?)null;
+            get => _leftChar.HasValue ? _leftChar.Value.ConvertFromLongToAnyUnit(Units.inch) : (double?)null;
+            set => _leftChar = value.HasValue ? value.Value.ConvertToLong(Units.inch) : (long?)null;
         }
         private long? _leftChar { get; set; }
 
@@ -122,8 +122,8 @@ namespace ZalvoRo.Models
         public double? Hanging
         {
             // Hanging and FirstLine use separate fields, and both may be set at once.
-            get => _hanging.HasValue ? _hanging.Value.ConvertFromTwips(Units.inch) : (double?)null;
-            set => _hanging = value.HasValue ? value.Value.ConvertToTwips(Units.inch) : (long?)null;
+            get => _hanging.HasValue ? _hanging.Value.ConvertFromLongToAnyUnit(Units.inch) : (double?)null;
+            set => _hanging = value.HasValue ? value.Value.ConvertToLong(Units.inch) : (long?)null;
         }
         /// <summary>
         /// Hanging, SetHanging and GetHanging all use this field.
@@ -135,8 +135,8 @@ namespace ZalvoRo.Models
         /// </summary>
         public double? HangingChars
         {
-            get => _hangingChar.HasValue ? _hangingChar.Value.ConvertFromTwips(Units.inch) : (double?)null;
-            set => _hangingChar = value.HasValue ? value.Value.ConvertToTwips(Units.inch) : (long?)null;
+            get => _hangingChar.HasValue ? _hangingChar.Value.ConvertFromLongToAnyUnit(Units.inch) : (double?)null;
+            set => _hangingChar = value.HasValue ? value.Value.ConvertToLong(Units.inch) : (long?)null;
         }
         private long? _hangingChar { get; set; }
 
@@ -145,8 +145,8 @@ namespace ZalvoRo.Models
         /// </summary>
         public double? FirstLine
         {
-            get => _firstLine.HasValue ? _firstLine.Value.ConvertFromTwips(Units.inch) : (double?)null;
-            set => _firstLine = value.HasValue ? value.Value.ConvertToTwips(Units.inch) : (long?)null;
+            get => _firstLine.HasValue ? _firstLine.Value.ConvertFromLongToAnyUnit(Units.inch) : (double?)null;
+            set => _firstLine = value.HasValue ? value.Value.ConvertToLong(Units.inch) : (long?)null;
         }
         /// <summary>
         /// FirstLine, SetFirstLine and GetFirstLine all use this field.
@@ -158,8 +158,8 @@ namespace ZalvoRo.Models
         /// </summary>
         public double? FirstLineChars
         {
-            get => _firstLineChar.HasValue ? _firstLineChar.Value.ConvertFromTwips(Units.inch) : (double?)null;
-            set => _firstLineChar = value.HasValue ? value.Value.ConvertToTwips(Units.inch) : (long?)null;
+            get => _firstLineChar.HasValue ? _firstLineChar.Value.ConvertFromLongToAnyUnit(Units.inch) : (double?)null;
+            set => _firstLineChar = value.HasValue ? value.Value.ConvertToLong(Units.inch) : (long?)null;
         }
         private long? _firstLineChar { get; set; }
 
@@ -171,7 +171,7 @@ namespace ZalvoRo.Models
         {
             // The unit defaults to Twips, unlike the Start property, which always takes inches.
             // SetStart(720) and Start = 0.5 store the same value.
-            _start = start.HasValue ? start.Value.ConvertToTwips(measurementUnit) : (long?)null;
+            _start = start.HasValue ? start.Value.ConvertToLong(measurementUnit) : (long?)null;
         }
 
         /// <summary>
@@ -181,7 +181,7 @@ namespace ZalvoRo.Models
         public void SetStartCharacters(double? startCharacters, Units measurementUnit = Units.Twips)
         {
             // A null argument clears the stored value instead of writing zero.
-            _startChar = startCharacters.HasValue ? startCharacters.Value.ConvertToTwips(measurementUnit) : (long?)null;
+            _startChar = startCharacters.HasValue ? startCharacters.Value.ConvertToLong(measurementUnit) : (long?)null;
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace ZalvoRo.Models
         public void SetEnd(double? end, Units measurementUnit = Units.Twips)
         {
             // Without a unit argument the value is taken as twips: SetEnd(1440) equals End = 1.
-            _end = end.HasValue ? end.Value.ConvertToTwips(measurementUnit) : (long?)null;
+            _end = end.HasValue ? end.Value.ConvertToLong(measurementUnit) : (long?)null;
         }
 
         /// <summary>
@@ -200,7 +200,7 @@ namespace ZalvoRo.Models
         /// <param name="endCharacters">The end point, representing the right margin.</param>
         public void SetEndCharacters(double? endCharacters, Units measurementUnit = Units.Twips)
         {
-            _endChar = endCharacters.HasValue ? endCharacters.Value.ConvertToTwips(measurementUnit) : (long?)null;
+            _endChar = endCharacters.HasValue ? endCharacters.Value.ConvertToLong(measurementUnit) : (long?)null;
         }
 
         /// <summary>
@@ -210,7 +210,7 @@ namespace ZalvoRo.Models
         public void SetRight(double? right, Units measurementUnit = Units.Twips)
         {
             // Passing Units.inch makes this equivalent to setting Right.
-            _right = right.HasValue ? right.Value.ConvertToTwips(measurementUnit) : (long?)null;
+            _right = right.HasValue ? right.Value.ConvertToLong(measurementUnit) : (long?)null;
         }
 
         /// <summary>
@@ -219,7 +219,7 @@ namespace ZalvoRo.Models
         /// <param name="rightChars">The right indentation in characters (hundredths).</param>
         public void SetRightChars(double? rightChars, Units measurementUnit = Units.Twips)
         {
-            _rightChar = rightChars.HasValue ? rightChars.Value.ConvertToTwips(measurementUnit) : (long?)null;
+            _rightChar = rightChars.HasValue ? rightChars.Value.ConvertToLong(measurementUnit) : (long?)null;
         }
 
         /// <summary>
@@ -230,7 +230,7 @@ namespace ZalvoRo.Models
         {
             // Passing Units.inch makes this equivalent to setting Left. SetLeft(1, Units.inch)
             // stores 1440.
-            _left = left.HasValue ? left.Value.ConvertToTwips(measurementUnit) : (long?)null;
+            _left = left.HasValue ? left.Value.ConvertToLong(measurementUnit) : (long?)null;
         }
 
         /// <summary>
@@ -239,7 +239,7 @@ namespace ZalvoRo.Models
         /// <param name="leftChars">The left indentation in characters (hundredths).</param>
         public void SetLeftChars(double? leftChars, Units measurementUnit = Units.Twips)
         {
-            _leftChar = leftChars.HasValue ? leftChars.Value.ConvertToTwips(measurementUnit) : (long?)null;
+            _leftChar = leftChars.HasValue ? leftChars.Value.ConvertToLong(measurementUnit) : (long?)null;
         }
 
         /// <summary>
@@ -249,7 +249,7 @@ namespace ZalvoRo.Models
         public void SetHanging(double? hanging, Units measurementUnit = Units.Twips)
         {
             // A null argument clears the stored value instead of writing zero.
-            _hanging = hanging.HasValue ? hanging.Value.ConvertToTwips(measurementUnit) : (long?)null;
+            _hanging = hanging.HasValue ? hanging.Value.ConvertToLong(measurementUnit) : (long?)null;
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace ZalvoRo.Models
         /// <param name="hangingChars">The number of characters to hang the first line.</param>
         public void SetHangingChars(double? hangingChars, Units measurementUnit = Units.Twips)
         {
-            _hangingChar = hangingChars.HasValue ? hangingChars.Value.ConvertToTwips(measurementUnit) : (long?)null;
+            _hangingChar = hangingChars.HasValue ? hangingChars.Value.ConvertToLong(measurementUnit) : (long?)null;
         }
 
         /// <summary>
@@ -269,7 +269,7 @@ namespace ZalvoRo.Models
         {
             // Without a unit argument the value is taken as twips: SetFirstLine(360) equals
             // FirstLine = 0.25.
-            _firstLine = firstLine.HasValue ? firstLine.Value.ConvertToTwips(measurementUnit) : (long?)null;
+            _firstLine = firstLine.HasValue ? firstLine.Value.ConvertToLong(measurementUnit) : (long?)null;
         }
 
         /// <summary>
@@ -278,7 +278,7 @@ namespace ZalvoRo.Models
         /// <param name="firstLineChars">First-line indent size in characters (hundredths).</param>
         public void SetFirstLineChars(double? firstLineChars, Units measurementUnit = Units.Twips)
         {
-            _firstLineChar = firstLineChars.HasValue ? firstLineChars.Value.ConvertToTwips(measurementUnit) : (long?)null;
+            _firstLineChar = firstLineChars.HasValue ? firstLineChars.Value.ConvertToLong(measurementUnit) : (long?)null;
         }
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace ZalvoRo.Models
         {
             // With the default unit this returns the raw stored twips, so after Start = 1 it
             // returns 1440. It returns null if nothing was set.
-            return _start.HasValue ? _start.Value.ConvertFromTwips(measurementUnit) : (double?)null;
+            return _start.HasValue ? _start.Value.ConvertFromLongToAnyUnit(measurementUnit) : (double?)null;
         }
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace ZalvoRo.Models
         /// <returns>The start point, representing the left margin.</returns>
         public double? GetStartCharacters(Units measurementUnit = Units.Twips)
         {
-            return _startChar.HasValue ? _startChar.Value.ConvertFromTwips(measurementUnit) : (double?)null;
+            return _startChar.HasValue ? _startChar.Value.ConvertFromLongToAnyUnit(measurementUnit) : (double?)null;
         }
 
         /// <summary>
@@ -309,7 +309,7 @@ namespace ZalvoRo.Models
         {
             // With the default unit this returns twips. Pass Units.inch to get the same number as
             // the End property.
-            return _end.HasValue ? _end.Value.ConvertFromTwips(measurementUnit) : (double?)null;
+            return _end.HasValue ? _end.Value.ConvertFromLongToAnyUnit(measurementUnit) : (double?)null;
         }
 
         /// <summary>
@@ -318,7 +318,7 @@ namespace ZalvoRo.Models
         /// <returns>The end point, representing the right margin.</returns>
         public double? GetEndCharacters(Units measurementUnit = Units.Twips)
         {
-            return _endChar.HasValue ? _endChar.Value.ConvertFromTwips(measurementUnit) : (double?)null;
+            return _endChar.HasValue ? _endChar.Value.ConvertFromLongToAnyUnit(measurementUnit) : (double?)null;
         }
 
         /// <summary>
@@ -329,7 +329,7 @@ namespace ZalvoRo.Models
         {
             // With the default unit this returns twips. Pass Units.inch to get the same number as
             // the Right property.
-            return _right.HasValue ? _right.Value.ConvertFromTwips(measurementUnit) : (double?)null;
+            return _right.HasValue ? _right.Value.ConvertFromLongToAnyUnit(measurementUnit) : (double?)null;
         }
 
         /// <summary>
@@ -338,7 +338,7 @@ namespace ZalvoRo.Models
         /// <returns>The right indentation in characters (hundredths).</returns>
         public double? GetRightChars(Units measurementUnit = Units.Twips)
         {
-            return _rightChar.HasValue ? _rightChar.Value.ConvertFromTwips(measurementUnit) : (double?)null;
+            return _rightChar.HasValue ? _rightChar.Value.ConvertFromLongToAnyUnit(measurementUnit) : (double?)null;
         }
 
         /// <summary>
@@ -349,7 +349,7 @@ namespace ZalvoRo.Models
         {
             // With the default unit this returns twips, so after SetLeft(0.5, Units.inch) it
             // returns 720.
-            return _left.HasValue ? _left.Value.ConvertFromTwips(measurementUnit) : (double?)null;
+            return _left.HasValue ? _left.Value.ConvertFromLongToAnyUnit(measurementUnit) : (double?)null;
         }
 
         /// <summary>
@@ -358,7 +358,7 @@ namespace ZalvoRo.Models
         /// <returns>The left indentation in characters (hundredths).</returns>
         public double? GetLeftChars(Units measurementUnit = Units.Twips)
         {
-            return _leftChar.HasValue ? _leftChar.Value.ConvertFromTwips(measurementUnit) : (double?)null;
+            return _leftChar.HasValue ? _leftChar.Value.ConvertFromLongToAnyUnit(measurementUnit) : (double?)null;
         }
 
         /// <summary>
@@ -368,7 +368,7 @@ namespace ZalvoRo.Models
         public double? GetHanging(Units measurementUnit = Units.Twips)
         {
             // Returns null when no hanging value was stored, not zero.
-            return _hanging.HasValue ? _hanging.Value.ConvertFromTwips(measurementUnit) : (double?)null;
+            return _hanging.HasValue ? _hanging.Value.ConvertFromLongToAnyUnit(measurementUnit) : (double?)null;
         }
 
         /// <summary>
@@ -377,7 +377,7 @@ namespace ZalvoRo.Models
         /// <returns>The number of characters to hang the first line.</returns>
         public double? GetHangingChars(Units measurementUnit = Units.Twips)
         {
-            return _hangingChar.HasValue ? _hangingChar.Value.ConvertFromTwips(measurementUnit) : (double?)null;
+            return _hangingChar.HasValue ? _hangingChar.Value.ConvertFromLongToAnyUnit(measurementUnit) : (double?)null;
         }
 
         /// <summary>
@@ -388,7 +388,7 @@ namespace ZalvoRo.Models
         {
             // With the default unit this returns twips. Pass Units.inch to get the same number as
             // the FirstLine property.
-            return _firstLine.HasValue ? _firstLine.Value.ConvertFromTwips(measurementUnit) : (double?)null;
+            return _firstLine.HasValue ? _firstLine.Value.ConvertFromLongToAnyUnit(measurementUnit) : (double?)null;
         }
 
         /// <summary>
@@ -399,7 +399,7 @@ namespace ZalvoRo.Models
         {
             // Reads the same field as the FirstLineChars property, converted to the requested
             // unit.
-            return _firstLineChar.HasValue ? _firstLineChar.Value.ConvertFromTwips(measurementUnit) : (double?)null;
+            return _firstLineChar.HasValue ? _firstLineChar.Value.ConvertFromLongToAnyUnit(measurementUnit) : (double?)null;
         }
     }
 }

@@ -1,6 +1,7 @@
 #region
 
 using ZalvoRo.Models.Enums;
+using ZalvoRo.Extensions;
 
 #endregion
 
@@ -23,8 +24,8 @@ public class Reflection
     /// </summary>
     public double BlurRadius
     {
-        get => BlurRadiusLong.ToUnitValue(Units.pt);
-        set => BlurRadiusLong = value.ToEMU(Units.pt);
+        get => BlurRadiusLong.ConvertToDouble(Units.pt);
+        set => BlurRadiusLong = value.ConvertToLongFromDouble(Units.pt);
     }
 
     /// <summary>
@@ -47,8 +48,8 @@ public class Reflection
     /// </summary>
     public double StartPosition
     {
-        get => StartPositionLong.ToUnitValue(Units.pt);
-        set => StartPositionLong = value.ToEMU(Units.pt);
+        get => StartPositionLong.ConvertToDouble(Units.pt);
+        set => StartPositionLong = value.ConvertToLongFromDouble(Units.pt);
     }
 
     /// <summary>
@@ -61,8 +62,8 @@ public class Reflection
     /// </summary>
     public double EndPosition
     {
-        get => EndPositionLong.ToUnitValue(Units.pt);
-        set => EndPositionLong = value.ToEMU(Units.pt);
+        get => EndPositionLong.ConvertToDouble(Units.pt);
+        set => EndPositionLong = value.ConvertToLongFromDouble(Units.pt);
     }
 
     /// <summary>
@@ -120,8 +121,8 @@ public class Reflection
     /// </summary>
     public double DistanceFromText
     {
-        get => DistanceFromTextLong.ToUnitValue(Units.pt);
-        set => DistanceFromTextLong = value.ToEMU(Units.pt);
+        get => DistanceFromTextLong.ConvertToDouble(Units.pt);
+        set => DistanceFromTextLong = value.ConvertToLongFromDouble(Units.pt);
     }
 
     /// <summary>
@@ -213,56 +214,56 @@ public class Reflection
     /// </summary>
     /// <param name="measurementUnit">The unit of measurement to use.</param>
     /// <returns>The distance of the reflection from the text.</returns>
-    public double GetDistanceFromText(Units measurementUnit = Units.EMU) => DistanceFromTextLong.ToUnitValue(measurementUnit);
+    public double GetDistanceFromText(Units measurementUnit = Units.EMU) => DistanceFromTextLong.ConvertToDouble(measurementUnit);
 
     /// <summary>
     ///     Sets the distance of the reflection from the text.
     /// </summary>
     /// <param name="distance">The new distance of the reflection from the text.</param>
     /// <param name="measurementUnit">The unit of measurement to use.</param>
-    public void SetDistanceFromText(double distance, Units measurementUnit = Units.EMU) => DistanceFromTextLong = distance.ToEMU(measurementUnit);
+    public void SetDistanceFromText(double distance, Units measurementUnit = Units.EMU) => DistanceFromTextLong = distance.ConvertToLongFromDouble(measurementUnit);
 
     /// <summary>
     ///     Gets the blur radius of the reflection.
     /// </summary>
     /// <param name="measurementUnit">The unit of measurement to use.</param>
     /// <returns>The blur radius of the reflection.</returns>
-    public double GetBlurRadius(Units measurementUnit = Units.EMU) => BlurRadiusLong.ToUnitValue(measurementUnit);
+    public double GetBlurRadius(Units measurementUnit = Units.EMU) => BlurRadiusLong.ConvertToDouble(measurementUnit);
 
     /// <summary>
     ///     Sets the blur radius of the reflection.
     /// </summary>
     /// <param name="blurRadius">The new blur radius of the reflection.</param>
     /// <param name="measurementUnit">The unit of measurement to use.</param>
-    public void SetBlurRadius(double blurRadius, Units measurementUnit = Units.EMU) => BlurRadiusLong = blurRadius.ToEMU(measurementUnit);
+    public void SetBlurRadius(double blurRadius, Units measurementUnit = Units.EMU) => BlurRadiusLong = blurRadius.ConvertToLongFromDouble(measurementUnit);
 
     /// <summary>
     ///     Gets the start position of the reflection.
     /// </summary>
     /// <param name="measurementUnit">The unit of measurement to use.</param>
     /// <returns>The start position of the reflection.</returns>
-    public double GetStartPosition(Units measurementUnit = Units.EMU) => StartPositionLong.ToUnitValue(measurementUnit);
+    public double GetStartPosition(Units measurementUnit = Units.EMU) => StartPositionLong.ConvertToDouble(measurementUnit);
 
     /// <summary>
     ///     Sets the start position of the reflection.
     /// </summary>
     /// <param name="startPosition">The new start position of the reflection.</param>
     /// <param name="measurementUnit">The unit of measurement to use.</param>
-    public void SetStartPosition(double startPosition, Units measurementUnit = Units.EMU) => StartPositionLong = startPosition.ToEMU(measurementUnit);
+    public void SetStartPosition(double startPosition, Units measurementUnit = Units.EMU) => StartPositionLong = startPosition.ConvertToLongFromDouble(measurementUnit);
 
     /// <summary>
     ///     Gets the end position of the reflection.
     /// </summary>
     /// <param name="measurementUnit">The unit of measurement to use.</param>
     /// <returns>The end position of the reflection.</returns>
-    public double GetEndPosition(Units measurementUnit = Units.EMU) => EndPositionLong.ToUnitValue(measurementUnit);
+    public double GetEndPosition(Units measurementUnit = Units.EMU) => EndPositionLong.ConvertToDouble(measurementUnit);
 
     /// <summary>
     ///     Sets the end position of the reflection.
     /// </summary>
     /// <param name="endPosition">The new end position of the reflection.</param>
     /// <param name="measurementUnit">The unit of measurement to use.</param>
-    public void SetEndPosition(double endPosition, Units measurementUnit = Units.EMU) => EndPositionLong = endPosition.ToEMU(measurementUnit);
+    public void SetEndPosition(double endPosition, Units measurementUnit = Units.EMU) => EndPositionLong = endPosition.ConvertToLongFromDouble(measurementUnit);
 
     /// <summary>
     /// These backing fields only ever receive folded angles. They hold 0 until the constructor's

@@ -1,6 +1,7 @@
 #region
 
 using ZalvoRo.Models.Enums;
+using ZalvoRo.Extensions;
 using ZalvoRo.Models.Properties;
 
 #endregion
@@ -23,8 +24,8 @@ public class Shadow
     /// </summary>
     public double BlurRadius
     {
-        get => BlurRadiusLong.ToUnitValue(Units.pt);
-        set => BlurRadiusLong = value.ToEMU(Units.pt);
+        get => BlurRadiusLong.ConvertToDouble(Units.pt);
+        set => BlurRadiusLong = value.ConvertToLongFromDouble(Units.pt);
     }
 
     /// <summary>
@@ -59,8 +60,8 @@ public class Shadow
     /// </summary>
     public double DistanceFromText
     {
-        get => DistanceFromTextLong.ToUnitValue(Units.pt);
-        set => DistanceFromTextLong = value.ToEMU(Units.pt);
+        get => DistanceFromTextLong.ConvertToDouble(Units.pt);
+        set => DistanceFromTextLong = value.ConvertToLongFromDouble(Units.pt);
     }
 
     /// <summary>
@@ -127,28 +128,28 @@ public class Shadow
     /// </summary>
     /// <param name="measurementUnit">The unit of measurement to use.</param>
     /// <returns>The distance from the text.</returns>
-    public double GetDistanceFromText(Units measurementUnit = Units.EMU) => DistanceFromTextLong.ToUnitValue(measurementUnit);
+    public double GetDistanceFromText(Units measurementUnit = Units.EMU) => DistanceFromTextLong.ConvertToDouble(measurementUnit);
 
     /// <summary>
     ///     Sets the distance from the text.
     /// </summary>
     /// <param name="distance">The distance value to set.</param>
     /// <param name="measurementUnit">The unit of measurement for the distance value.</param>
-    public void SetDistanceFromText(double distance, Units measurementUnit = Units.EMU) => DistanceFromTextLong = distance.ToEMU(measurementUnit);
+    public void SetDistanceFromText(double distance, Units measurementUnit = Units.EMU) => DistanceFromTextLong = distance.ConvertToLongFromDouble(measurementUnit);
 
     /// <summary>
     ///     Gets the blur radius of the shadow.
     /// </summary>
     /// <param name="measurementUnit">The unit of measurement for the blur radius.</param>
     /// <returns>The blur radius of the shadow.</returns>
-    public double GetBlurRadius(Units measurementUnit = Units.EMU) => BlurRadiusLong.ToUnitValue(measurementUnit);
+    public double GetBlurRadius(Units measurementUnit = Units.EMU) => BlurRadiusLong.ConvertToDouble(measurementUnit);
 
     /// <summary>
     ///     Sets the blur radius of the shadow.
     /// </summary>
     /// <param name="blurRadius">The blur radius value to set.</param>
     /// <param name="measurementUnit">The unit of measurement for the blur radius.</param>
-    public void SetBlurRadius(double blurRadius, Units measurementUnit = Units.EMU) => BlurRadiusLong = blurRadius.ToEMU(measurementUnit);
+    public void SetBlurRadius(double blurRadius, Units measurementUnit = Units.EMU) => BlurRadiusLong = blurRadius.ConvertToLongFromDouble(measurementUnit);
 
     /// <summary>
     ///     Represents the default outer shadow effect.

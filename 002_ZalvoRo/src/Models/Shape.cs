@@ -7,8 +7,8 @@ using ZalvoRo.Models.Enums;
 namespace ZalvoRo.Models
 {
     /// <summary>
-    /// Placeable shape. Every setter re-runs Validate after storing the new value, so the check
-    /// always sees the updated state.
+    /// Placeable shape. Every setter calls Validate after storing the new value, which records the
+    /// edit on the shape's status.
     /// </summary>
     public class Shape : ContentElement
     {
@@ -53,11 +53,11 @@ namespace ZalvoRo.Models
         {
             get
             {
-                return _width.GetMeasurement(Units.pt);
+                return _width.ConvertToDouble(Units.pt);
             }
             set
             {
-                _width = value.GetLocalUnit(Units.pt);
+                _width = value.ConvertToLongFromDouble(Units.pt);
                 Validate();
             }
         }
@@ -68,11 +68,11 @@ namespace ZalvoRo.Models
         {
             get
             {
-                return _height.GetMeasurement(Units.pt);
+                return _height.ConvertToDouble(Units.pt);
             }
             set
             {
-                _height = value.GetLocalUnit(Units.pt);
+                _height = value.ConvertToLongFromDouble(Units.pt);
                 Validate();
             }
         }
@@ -240,14 +240,14 @@ namespace ZalvoRo.Models
         {
             get
             {
-                return _distanceFromTop.GetMeasurement(Units.pt);
+                return _distanceFromTop.ConvertToDouble(Units.pt);
             }
             set
             {
                 // Negative values are rejected before the uint cast, which would otherwise wrap
                 // them to a huge distance.
                 if (value < 0) throw new ArgumentOutOfRangeException("distanceFromTop");
-                _distanceFromTop = (uint)value.GetLocalUnit(Units.pt);
+                _distanceFromTop = (uint)value.ConvertToLongFromDouble(Units.pt);
                 Validate();
             }
         }
@@ -257,12 +257,12 @@ namespace ZalvoRo.Models
         {
             get
             {
-                return _distanceFromBottom.GetMeasurement(Units.pt);
+                return _distanceFromBottom.ConvertToDouble(Units.pt);
             }
             set
             {
                 if (value < 0) throw new ArgumentOutOfRangeException("distanceFromBottom");
-                _distanceFromBottom = (uint)value.GetLocalUnit(Units.pt);
+                _distanceFromBottom = (uint)value.ConvertToLongFromDouble(Units.pt);
                 Validate();
             }
         }
@@ -272,12 +272,12 @@ namespace ZalvoRo.Models
         {
             get
             {
-                return _distanceFromLeft.GetMeasurement(Units.pt);
+                return _distanceFromLeft.ConvertToDouble(Units.pt);
             }
             set
             {
                 if (value < 0) throw new ArgumentOutOfRangeException("distanceFromLeft");
-                _distanceFromLeft = (uint)value.GetLocalUnit(Units.pt);
+                _distanceFromLeft = (uint)value.ConvertToLongFromDouble(Units.pt);
                 Validate();
             }
         }
@@ -287,12 +287,12 @@ namespace ZalvoRo.Models
         {
             get
             {
-                return _distanceFromRight.GetMeasurement(Units.pt);
+                return _distanceFromRight.ConvertToDouble(Units.pt);
             }
             set
             {
                 if (value < 0) throw new ArgumentOutOfRangeException("distanceFromRight");
-                _distanceFromRight = (uint)value.GetLocalUnit(Units.pt);
+                _distanceFromRight = (uint)value.ConvertToLongFromDouble(Units.pt);
                 Validate();
             }
         }
@@ -326,31 +326,31 @@ namespace ZalvoRo.Models
         // Methods for getting and setting width and height
         public double GetWidth(Units measurementUnit = Units.EMU)
         {
-            return _width.GetMeasurement(measurementUnit);
+            return _width.ConvertToDouble(measurementUnit);
         }
 
         public void SetWidth(double width, Units measurementUnit = Units.EMU)
         {
-            _width = width.GetLocalUnit(measurementUnit);
+            _width = width.ConvertToLongFromDouble(measurementUnit);
 
             Validate();
         }
 
         public double GetHeight(Units measurementUnit = Units.EMU)
         {
-            return _height.GetMeasurement(measurementUnit);
+            return _height.ConvertToDouble(measurementUnit);
         }
 
         public void SetHeight(double height, Units measurementUnit = Units.EMU)
         {
-            _height = height.GetLocalUnit(measurementUnit);
+            _height = height.ConvertToLongFromDouble(measurementUnit);
 
             Validate();
         }
 
         public double GetDistanceFromTop(Units measurementUnit = Units.EMU)
         {
-            return _distanceFromTop.GetMeasurement(measurementUnit);
+            return _distanceFromTop.ConvertToDouble(measurementUnit);
         }
 
         /// <summary>
@@ -359,43 +359,43 @@ namespace ZalvoRo.Models
         /// </summary>
         public void SetDistanceFromTop(double distanceFromTop, Units measurementUnit = Units.EMU)
         {
-            _distanceFromTop = (uint)distanceFromTop.GetLocalUnit(measurementUnit);
+            _distanceFromTop = (uint)distanceFromTop.ConvertToLongFromDouble(measurementUnit);
 
             Validate();
         }
 
         public double GetDistanceFromBottom(Units measurementUnit = Units.EMU)
         {
-            return _distanceFromBottom.GetMeasurement(measurementUnit);
+            return _distanceFromBottom.ConvertToDouble(measurementUnit);
         }
 
         public void SetDistanceFromBottom(double distanceFromBottom, Units measurementUnit = Units.EMU)
         {
-            _distanceFromBottom = (uint)distanceFromBottom.GetLocalUnit(measurementUnit);
+            _distanceFromBottom = (uint)distanceFromBottom.ConvertToLongFromDouble(measurementUnit);
 
             Validate();
         }
 
         public double GetDistanceFromLeft(Units measurementUnit = Units.EMU)
         {
-            return _distanceFromLeft.GetMeasurement(measurementUnit);
+            return _distanceFromLeft.ConvertToDouble(measurementUnit);
         }
 
         public void SetDistanceFromLeft(double distanceFromLeft, Units measurementUnit = Units.EMU)
         {
-            _distanceFromLeft = (uint)distanceFromLeft.GetLocalUnit(measurementUnit);
+            _distanceFromLeft = (uint)distanceFromLeft.ConvertToLongFromDouble(measurementUnit);
 
             Validate();
         }
 
         public double GetDistanceFromRight(Units measurementUnit = Units.EMU)
         {
-            return _distanceFromRight.GetMeasurement(measurementUnit);
+            return _distanceFromRight.ConvertToDouble(measurementUnit);
         }
 
         public void SetDistanceFromRight(double distanceFromRight, Units measurementUnit = Units.EMU)
         {
-            _distanceFromRight = (uint)distanceFromRight.GetLocalUnit(measurementUnit);
+            _distanceFromRight = (uint)distanceFromRight.ConvertToLongFromDouble(measurementUnit);
 
             Validate();
         }

@@ -15,7 +15,7 @@ namespace ZalvoRo.Models
         /// old cell's position through Replace.
         /// </summary>
         public TableCell this[int column] {
-            get => GetChildByIndex<TableCell>(column);
+            get => (TableCell)GetChildByIndex<TableCell>(column);
             set {
                 if (value != null)
                 {

@@ -1,6 +1,7 @@
 #region
 
 using ZalvoRo.Models.Enums;
+using ZalvoRo.Extensions;
 using ZalvoRo.Models.Properties;
 
 #endregion
@@ -29,8 +30,8 @@ public class TextOutlineEffect
     public double LineWidth
     {
         // DefaultEffect's 6350 EMU reads back here as 0.5 pt.
-        get => LineWidthLong.ToUnitValue(Units.pt);
-        set => LineWidthLong = value.ToEMU(Units.pt);
+        get => LineWidthLong.ConvertToDouble(Units.pt);
+        set => LineWidthLong = value.ConvertToLongFromDouble(Units.pt);
     }
     
     /// <summary>
@@ -85,12 +86,12 @@ public class TextOutlineEffect
     /// </summary>
     /// <param name="measurementUnit">The unit of measurement to use.</param>
     /// <returns>The width of the outline pen.</returns>
-    public double GetLineWidth(Units measurementUnit = Units.EMU) => LineWidthLong.ToUnitValue(measurementUnit);
+    public double GetLineWidth(Units measurementUnit = Units.EMU) => LineWidthLong.ConvertToDouble(measurementUnit);
 
     /// <summary>
     ///     Sets the width of the outline pen.
     /// </summary>
     /// <param name="lineWidth">The new width of the outline pen.</param>
     /// <param name="measurementUnit">The unit of measurement to use.</param>
-    public void SetLineWidth(double lineWidth, Units measurementUnit = Units.EMU) => LineWidthLong = lineWidth.ToEMU(measurementUnit);
+    public void SetLineWidth(double lineWidth, Units measurementUnit = Units.EMU) => LineWidthLong = lineWidth.ConvertToLongFromDouble(measurementUnit);
 }

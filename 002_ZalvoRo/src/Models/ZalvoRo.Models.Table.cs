@@ -39,7 +39,7 @@ public class Table : TableElements, IEnumerable<TableCell>, IEnumerable<TableRow
     /// Stored in whole twips but exposed in inches, while GetWidth/SetWidth default to twips. For
     /// example, 1.5 inches is stored as 2160.
     /// </summary>
-    public double Width { get { return WidthInTwips.GetDoubleInUnit(Units.inch); } set { WidthInTwips = value.GetDoubleInTwips(Units.inch); RefreshDocumentIfAutoRefresh(); } }
+    public double Width { get { return WidthInTwips.ConvertFromLongToAnyUnit(Units.inch); } set { WidthInTwips = value.ConvertToLong(Units.inch); RefreshDocumentIfAutoRefresh(); } }
 
     private long WidthInTwips { get; set; }
 
@@ -98,11 +98,11 @@ public class Table : TableElements, IEnumerable<TableCell>, IEnumerable<TableRow
     }
     public double GetWidth(Units measurementUnit = Units.Twips)
     {
-        return WidthInTwips.GetDoubleInUnit(measurementUnit);
+        return WidthInTwips.ConvertFromLongToAnyUnit(measurementUnit);
     }
     public Table SetWidth(double width, Units measurementUnit = Units.Twips)
     {
-        WidthInTwips = width.GetDoubleInTwips(measurementUnit);
+        WidthInTwips = width.ConvertToLong(measurementUnit);
         RefreshDocumentIfAutoRefresh();
         return this;
     }

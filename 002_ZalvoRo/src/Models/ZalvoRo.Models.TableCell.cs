@@ -12,7 +12,7 @@ public class TableCell : TableElements, IElementContainer, ITextContainer, IDraw
 {
     public int Index { get { return GetIndex<TableCell>(); } set { } }
 
-    public double Width { get { return WidthInTwips.GetDoubleInUnit(Units.inch); } set { WidthInTwips = value.GetDoubleInTwips(Units.inch); RefreshDocumentIfAutoRefresh(); } }
+    public double Width { get { return WidthInTwips.ConvertFromLongToAnyUnit(Units.inch); } set { WidthInTwips = value.ConvertToLong(Units.inch); RefreshDocumentIfAutoRefresh(); } }
 
     private long WidthInTwips { get; set; }
 
@@ -21,19 +21,19 @@ public class TableCell : TableElements, IElementContainer, ITextContainer, IDraw
     /// Margins are stored in twips. Unlike Width, these setters do not call
     /// RefreshDocumentIfAutoRefresh.
     /// </summary>
-    public double TopMargin { get { return TopMarginInTwips.GetDoubleInUnit(Units.inch); } set { TopMarginInTwips = value.GetDoubleInTwips(Units.inch); } }
+    public double TopMargin { get { return TopMarginInTwips.ConvertFromLongToAnyUnit(Units.inch); } set { TopMarginInTwips = value.ConvertToLong(Units.inch); } }
 
     private long TopMarginInTwips { get; set; }
 
-    public double BottomMargin { get { return BottomMarginInTwips.GetDoubleInUnit(Units.inch); } set { BottomMarginInTwips = value.GetDoubleInTwips(Units.inch); } }
+    public double BottomMargin { get { return BottomMarginInTwips.ConvertFromLongToAnyUnit(Units.inch); } set { BottomMarginInTwips = value.ConvertToLong(Units.inch); } }
 
     private long BottomMarginInTwips { get; set; }
 
-    public double LeftMargin { get { return LeftMarginInTwips.GetDoubleInUnit(Units.inch); } set { LeftMarginInTwips = value.GetDoubleInTwips(Units.inch); } }
+    public double LeftMargin { get { return LeftMarginInTwips.ConvertFromLongToAnyUnit(Units.inch); } set { LeftMarginInTwips = value.ConvertToLong(Units.inch); } }
 
     private long LeftMarginInTwips { get; set; }
 
-    public double RightMargin { get { return RightMarginInTwips.GetDoubleInUnit(Units.inch); } set { RightMarginInTwips = value.GetDoubleInTwips(Units.inch); } }
+    public double RightMargin { get { return RightMarginInTwips.ConvertFromLongToAnyUnit(Units.inch); } set { RightMarginInTwips = value.ConvertToLong(Units.inch); } }
 
     private long RightMarginInTwips { get; set; }
 
@@ -62,11 +62,11 @@ public class TableCell : TableElements, IElementContainer, ITextContainer, IDraw
 
     public double GetWidth(Units measurementUnit = Units.Twips)
     {
-        return WidthInTwips.GetDoubleInUnit(measurementUnit);
+        return WidthInTwips.ConvertFromLongToAnyUnit(measurementUnit);
     }
     public TableCell SetWidth(double width, Units measurementUnit = Units.Twips)
     {
-        WidthInTwips = width.GetDoubleInTwips(measurementUnit);
+        WidthInTwips = width.ConvertToLong(measurementUnit);
         RefreshDocumentIfAutoRefresh();
         return this;
     }

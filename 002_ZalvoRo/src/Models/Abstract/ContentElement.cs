@@ -1,4 +1,5 @@
 using ZalvoRo.Models.Enums;
+using ZalvoRo.Models.Shared;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +8,7 @@ namespace ZalvoRo.Models.Abstract;
 
 /// <summary>
 /// Base of document nodes. Each keeps a Status and an optional ParentElement owner, which is set
-/// through SetParent.
+/// through UpdateParent.
 /// </summary>
 public abstract class ContentElement : ILoggable
 {
@@ -71,10 +72,27 @@ public abstract class ContentElement : ILoggable
     /// Set owner of current element
     /// </summary>
     /// <param name="parent"></param>
-    internal void SetParent(ParentElement parent)
+    internal void UpdateParent(ParentElement parent)
     {
         Parent = parent;
     }
+
+    /// <summary>
+    /// Called by setters after they store a new value, so that a loaded element is written again
+    /// on save. Like SetNoChangeStatusAsUpdated, only NoChange moves to Updated.
+    /// </summary>
+    internal void SaveOnEdit() => SetNoChangeStatusAsUpdated();
+
+    /// <summary>
+    /// Shape setters call this after storing a new value; it records the edit as SaveOnEdit does.
+    /// </summary>
+    internal void Validate() => SetNoChangeStatusAsUpdated();
+
+    /// <summary>
+    /// Table and cell width setters call this after storing a new width; it records the edit as
+    /// SaveOnEdit does, so the document is rewritten with the new width on save.
+    /// </summary>
+    internal void RefreshDocumentIfAutoRefresh() => SetNoChangeStatusAsUpdated();
 
     /// <summary>
     /// Get index of current element depend on current element type in owner's children

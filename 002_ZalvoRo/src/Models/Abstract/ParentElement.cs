@@ -79,7 +79,7 @@ namespace ZalvoRo.Models.Abstract
             }
 
             // Status is updated once per call, after all children are in place.
-            UpdateStatus();// 标记状态
+            SetNoChangeStatusAsUpdated();// 标记状态
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace ZalvoRo.Models.Abstract
                 child.UpdateParent(this);
                 this.Children.Insert(index, child);
             }
-            UpdateStatus();
+            SetNoChangeStatusAsUpdated();
         }
 
         /// <summary>
@@ -111,9 +111,9 @@ namespace ZalvoRo.Models.Abstract
             // Children are cleared in both branches. The element itself is then either kept and
             // marked Deleted, or detached from its parent.
             RemoveAllChildren();
-            // Elements in Origin or Updated status stay in the tree marked Deleted unless the
+            // Elements in NoChange or Updated status stay in the tree marked Deleted unless the
             // parent is already Deleted. Others are detached outright.
-            if (this.Status == ElementStatus.Origin || this.Status == ElementStatus.Updated)
+            if (this.Status == ElementStatus.NoChange || this.Status == ElementStatus.Updated)
             {
                 // This branch reads Parent before any null check, so it requires a non-null
                 // Parent.
@@ -141,7 +141,7 @@ namespace ZalvoRo.Models.Abstract
                 // Each child's own Remove decides whether it is detached or only marked Deleted.
                 child.Remove();
             }
-            UpdateStatus();
+            SetNoChangeStatusAsUpdated();
         }           
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace ZalvoRo.Models.Abstract
                 if (_text != value)
                 {
                     _text = value;
-                    UpdateStatus();
+                    SetNoChangeStatusAsUpdated();
                 }
             }
         }
@@ -56,12 +56,12 @@ namespace ZalvoRo.Models.Abstract
                 // The value is kept locally and also pushed to the parent Run. Every Text in that
                 // Run then reads the new style.
                 this._style = value;
-                UpdateStatus();
+                SetNoChangeStatusAsUpdated();
 
                 if (Parent is Run run)
                 {
                     run.Style = value;
-                    run.UpdateStatus();
+                    run.SetNoChangeStatusAsUpdated();
                 }
             }
         }

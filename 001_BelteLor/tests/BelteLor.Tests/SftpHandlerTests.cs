@@ -1,0 +1,116 @@
+using Xunit;
+using BelteLor.Classes.FileServices;
+using Renci.SshNet.Common;
+
+namespace BelteLor.Tests;
+
+public class SftpHandlerTests : IDisposable
+{
+    private readonly TestData _data = new();
+    private readonly List<string> _localFiles = new();
+    private readonly List<string> _localDirs = new();
+    private static readonly string IndexDir = SftpHandler.Get_FilePath(SftpFileType.ImageIndex);
+    private static readonly string CustomerDir = SftpHandler.Get_FilePath(SftpFileType.ImageCustomer);
+    private static readonly string ArticlesDir = SftpHandler.Get_FilePath(SftpFileType.ArticleGroups);
+
+    public void Dispose()
+    {
+        foreach (var file in _localFiles)
+            File.Delete(file);
+        foreach (var dir in _localDirs)
+            Directory.Delete(dir);
+        _data.Dispose();
+    }
+
+    private string Cached(SftpDownloadParent image)
+    {
+        _localFiles.Add(image.LocalCopy);
+        return File.ReadAllText(image.LocalCopy);
+    }
+
+    [Fact]
+    public void GetFiles_Web_Index_Images_lists_the_index_folder_and_caches_each_file()
+    {
+        string name = "index" + TestData.NewId() + ".png";
+        _data.RemoteFile(IndexDir + name, "index image");
+
+        List<WebIndexPreviewImage> images = new SftpHandler().GetFiles_Web_Index_Images();
+
+        Assert.DoesNotContain(images, i => i.FileName == "." || i.FileName == "..");
+        WebIndexPreviewImage image = Assert.Single(images, i => i.FileName == name);
+        Assert.Equal(IndexDir + name, image.SftpFile.FullName);
+        Assert.Equal("index image", Cached(image));
+    }
+
+    [Fact]
+    public void A_cached_image_is_not_downloaded_again()
+    {
+        string name = "index" + TestData.NewId() + ".png";
+        _data.RemoteFile(IndexDir + name, "first");
+        Cached(new SftpHandler().GetFiles_Web_Index_Images().Single(i => i.FileName == name));
+        _data.RemoteFile(IndexDir + name, "second");
+
+        WebIndexPreviewImage image = new SftpHandler().GetFiles_Web_Index_Images().Single(i => i.FileName == name);
+
+        Assert.Equal("first", Cached(image));
+    }
+
+    [Fact]
+    public void GetFiles_Web_customer_Images_lists_the_folder_of_that_entry()
+    {
+        int id = TestData.NewId();
+        _data.RemoteDir(CustomerDir + id);
+        _data.RemoteFile(CustomerDir + id + "/work.jpg", "customer image");
+        _localDirs.Add("Cache\\customer\\" + id + "\\");
+
+        List<WebCusomterImage> images = new SftpHandler().GetFiles_Web_customer_Images(id);
+
+        WebCusomterImage image = Assert.Single(images);
+        Assert.Equal("work.jpg", image.FileName);
+        Assert.Equal("customer image", Cached(image));
+    }
+
+    [Fact]
+    public void GetFiles_Web_customer_Images_of_an_entry_without_folder_throws()
+    {
+        Assert.Throws<SftpPathNotFoundException>(() => new SftpHandler().GetFiles_Web_customer_Images(TestData.NewId()));
+    }
+
+    [Fact]
+    public void Article_group_folders_and_their_images_are_listed()
+    {
+        string folder = "group" + TestData.NewId();
+        _data.RemoteDir(ArticlesDir + folder);
+        _data.RemoteFile(ArticlesDir + folder + "/a.png", "a");
+        _data.RemoteFile(ArticlesDir + folder + "/b.png", "b");
+        var sftp = new SftpHandler();
+
+        Assert.Contains(folder, sftp.GetFiles_Artilces_Waregroups());
+        Assert.Equal(new[] { "a.png", "b.png" }, sftp.GetFiles_Artilces_Waregroups_Images(folder).OrderBy(n => n));
+    }
+
+    [Fact]
+    public void UploadFile_writes_the_local_file_to_the_remote_path()
+    {
+        string local = Path.GetTempFileName();
+        _localFiles.Add(local);
+        File.WriteAllText(local, "uploaded");
+        string remote = IndexDir + "upload" + TestData.NewId() + ".png";
+        _data.ForgetRemote(remote);
+
+        new SftpHandler().UploadFile(local, remote);
+
+        Assert.Equal("uploaded", _data.Sftp.ReadAllText(remote));
+    }
+
+    [Fact]
+    public void DeleteFile_removes_the_remote_file()
+    {
+        string remote = IndexDir + "delete" + TestData.NewId() + ".png";
+        _data.RemoteFile(remote, "x");
+
+        new SftpHandler().DeleteFile(remote);
+
+        Assert.False(_data.Sftp.Exists(remote));
+    }
+}

@@ -1,0 +1,14 @@
+namespace ZalvoRo.Models.Enums;
+
+/// <summary>
+/// Mirrors DocumentFormat.OpenXml.Wordprocessing.EmphasisMarkValues: it holds the member names of
+/// that enum, in its order, and the reader and writer convert between the two by name.
+/// </summary>
+public enum EmphasisMarkValues
+{
+    None,
+    Dot,
+    Comma,
+    Circle,
+    UnderDot
+}

@@ -1,0 +1,8 @@
+namespace ZalvoRo.Models.Enums;
+
+/// <summary>
+/// Horizontal alignment of a shape.
+/// </summary>
+public enum HorizontalAlignment
+{
+}

@@ -1,0 +1,8 @@
+namespace ZalvoRo.Models.Enums;
+
+/// <summary>
+/// Page number style of a page setup.
+/// </summary>
+public enum PageNumberStyle
+{
+}

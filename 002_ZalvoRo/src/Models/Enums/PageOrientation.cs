@@ -1,0 +1,10 @@
+namespace ZalvoRo.Models.Enums;
+
+/// <summary>
+/// Orientation of a page setup.
+/// </summary>
+public enum PageOrientation
+{
+    Portrait,
+    Landscape
+}

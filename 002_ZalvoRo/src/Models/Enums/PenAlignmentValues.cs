@@ -1,0 +1,11 @@
+namespace ZalvoRo.Models.Enums;
+
+/// <summary>
+/// Mirrors DocumentFormat.OpenXml.Office2010.Word.PenAlignmentValues: it holds the member names of
+/// that enum, in its order, and the reader and writer convert between the two by name.
+/// </summary>
+public enum PenAlignmentValues
+{
+    Center,
+    Inset
+}

@@ -1,0 +1,19 @@
+namespace ZalvoRo.Models.Enums;
+
+/// <summary>
+/// Mirrors DocumentFormat.OpenXml.Office2010.Word.RectangleAlignmentValues: it holds the member
+/// names of that enum, in its order, and the reader and writer convert between the two by name.
+/// </summary>
+public enum RectangleAlignmentValues
+{
+    None,
+    TopLeft,
+    Top,
+    TopRight,
+    Left,
+    Center,
+    Right,
+    BottomLeft,
+    Bottom,
+    BottomRight
+}

@@ -1,0 +1,8 @@
+namespace ZalvoRo.Models.Enums;
+
+/// <summary>
+/// Line join style of a text outline.
+/// </summary>
+public enum StrokeJoinStyleValues
+{
+}

@@ -1,0 +1,13 @@
+namespace ZalvoRo.Models.Enums;
+
+/// <summary>
+/// Mirrors DocumentFormat.OpenXml.Wordprocessing.StyleValues: it holds the member names of that
+/// enum, in its order, and the reader and writer convert between the two by name.
+/// </summary>
+public enum StyleValues
+{
+    Paragraph,
+    Character,
+    Table,
+    Numbering
+}

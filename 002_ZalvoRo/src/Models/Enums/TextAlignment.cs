@@ -1,0 +1,8 @@
+namespace ZalvoRo.Models.Enums;
+
+/// <summary>
+/// Alignment of a paragraph.
+/// </summary>
+public enum TextAlignment
+{
+}

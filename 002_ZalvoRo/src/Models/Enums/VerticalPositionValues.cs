@@ -1,0 +1,12 @@
+namespace ZalvoRo.Models.Enums;
+
+/// <summary>
+/// Mirrors DocumentFormat.OpenXml.Wordprocessing.VerticalPositionValues: it holds the member names
+/// of that enum, in its order, and the reader and writer convert between the two by name.
+/// </summary>
+public enum VerticalPositionValues
+{
+    Baseline,
+    Superscript,
+    Subscript
+}

@@ -1,0 +1,8 @@
+namespace ZalvoRo.Models.Enums;
+
+/// <summary>
+/// Text wrapping of an image or shape.
+/// </summary>
+public enum WrapText
+{
+}

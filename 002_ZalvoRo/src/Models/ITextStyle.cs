@@ -1,0 +1,8 @@
+namespace ZalvoRo.Models;
+
+/// <summary>
+/// Marks a text style. No member is used through this interface.
+/// </summary>
+public interface ITextStyle
+{
+}
