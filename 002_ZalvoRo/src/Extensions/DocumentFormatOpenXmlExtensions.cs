@@ -469,9 +469,8 @@ namespace ZalvoRo.Extensions
 			// case-sensitive.
 			if (paragraphStyle.StyleId is not null)
 			{
-				// No match leaves the properties without a style reference and raises no error.
-				// The lookup needs the main part to have a style definitions part, or it throws
-				// NullReferenceException.
+				// No match, as in a document without a style definitions part, keeps the StyleId
+				// as written by the properties and raises no error.
 				if (StyleExistsById(wordprocessingDocument, paragraphStyle.StyleId) is not null)
 				{
 					paragraphProperties.ParagraphStyleId = new DocumentFormat.OpenXml.Wordprocessing.ParagraphStyleId() { Val = StyleExistsById(wordprocessingDocument, paragraphStyle.StyleId) };
@@ -487,7 +486,7 @@ namespace ZalvoRo.Extensions
 		/// <param name="wordprocessingDocument">WordprocessingDocument</param>
 		/// <param name="styleName">Name of style</param>
 		private static string StyleExistsById(WordprocessingDocument wordprocessingDocument, string styleName)
-			=> wordprocessingDocument.MainDocumentPart.StyleDefinitionsPart.Styles
+			=> wordprocessingDocument.MainDocumentPart.StyleDefinitionsPart?.Styles?
 							.Descendants<StyleName>()
 							.Where(s => s.Val.Value.Equals(styleName) &&
 										(((Style)s.Parent).Type == DocumentFormat.OpenXml.Wordprocessing.StyleValues.Paragraph))

@@ -726,8 +726,9 @@ namespace ZalvoRo.Extensions
         }
 
         /// <summary>
-        /// Each on/off flag is true only when the element carries an explicit true value and false
-        /// otherwise. The model therefore cannot tell an absent element from an explicit off.
+        /// Each on/off flag is true when the element is present with no value or a true value, as
+        /// the writer writes it, and false otherwise. The model therefore cannot tell an absent
+        /// element from an explicit off.
         /// Justification and TextAlignment stay null when absent.
         /// </summary>
         public static ParagraphStyle ToModel(this ParagraphProperties that)
@@ -738,20 +739,20 @@ namespace ZalvoRo.Extensions
                 SpacingBetweenLines = that.SpacingBetweenLines != null ? that.SpacingBetweenLines.ToModel() : null
             };
 
-            style.AdjustRightIndent = that.AdjustRightIndent?.Val == OnOffValue.FromBoolean(true) ? true : false;
-            style.AutoSpaceLatinAndEast = that.AutoSpaceDE?.Val == OnOffValue.FromBoolean(true) ? true : false;
-            style.AutoSpaceEastAndNumbers = that.AutoSpaceDN?.Val == OnOffValue.FromBoolean(true) ? true : false;
-            style.RightToLeft = that.BiDi?.Val == OnOffValue.FromBoolean(true) ? true : false;
-            style.ContextualSpacing = that.ContextualSpacing?.Val == OnOffValue.FromBoolean(true) ? true : false;
+            style.AdjustRightIndent = (that.AdjustRightIndent?.Val?.Value ?? that.AdjustRightIndent != null) ? true : false;
+            style.AutoSpaceLatinAndEast = (that.AutoSpaceDE?.Val?.Value ?? that.AutoSpaceDE != null) ? true : false;
+            style.AutoSpaceEastAndNumbers = (that.AutoSpaceDN?.Val?.Value ?? that.AutoSpaceDN != null) ? true : false;
+            style.RightToLeft = (that.BiDi?.Val?.Value ?? that.BiDi != null) ? true : false;
+            style.ContextualSpacing = (that.ContextualSpacing?.Val?.Value ?? that.ContextualSpacing != null) ? true : false;
             style.Justification = that.Justification?.Val == null ? null : that.Justification.Val.ToString().ToEnum<JustificationValues>();
-            style.KeepLinesOnPage = that.KeepLines?.Val == OnOffValue.FromBoolean(true) ? true : false;
-            style.KeepWithNextParagraph = that.KeepNext?.Val == OnOffValue.FromBoolean(true) ? true : false;
-            style.Kinsoku = that.Kinsoku?.Val == OnOffValue.FromBoolean(true) ? true : false;
-            style.MirrorIndents = that.MirrorIndents?.Val == OnOffValue.FromBoolean(true) ? true : false;
-            style.OverflowPunctuation = that.OverflowPunctuation?.Val == OnOffValue.FromBoolean(true) ? true : false;
-            style.PageBreakBefore = that.PageBreakBefore?.Val == OnOffValue.FromBoolean(true) ? true : false;
+            style.KeepLinesOnPage = (that.KeepLines?.Val?.Value ?? that.KeepLines != null) ? true : false;
+            style.KeepWithNextParagraph = (that.KeepNext?.Val?.Value ?? that.KeepNext != null) ? true : false;
+            style.Kinsoku = (that.Kinsoku?.Val?.Value ?? that.Kinsoku != null) ? true : false;
+            style.MirrorIndents = (that.MirrorIndents?.Val?.Value ?? that.MirrorIndents != null) ? true : false;
+            style.OverflowPunctuation = (that.OverflowPunctuation?.Val?.Value ?? that.OverflowPunctuation != null) ? true : false;
+            style.PageBreakBefore = (that.PageBreakBefore?.Val?.Value ?? that.PageBreakBefore != null) ? true : false;
             style.TextAlignment = that.TextAlignment?.Val == null ? null : that.TextAlignment.Val.ToString().ToEnum<VerticalTextAlignmentValues>();
-            style.WordWrap = that.WordWrap?.Val == OnOffValue.FromBoolean(true) ? true : false;
+            style.WordWrap = (that.WordWrap?.Val?.Value ?? that.WordWrap != null) ? true : false;
             if (that.OutlineLevel != null)
                 style.OutlineLevel = (int)that.OutlineLevel.Val;
             style.Indentation = that.Indentation != null ? that.Indentation.ToModel() : null;

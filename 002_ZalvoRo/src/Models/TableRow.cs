@@ -34,11 +34,11 @@ namespace ZalvoRo.Models
         }
 
         public double Height {
-            // Takes inches and stores them scaled by 914400 per inch, so 0.5 inch is stored as
-            // 457200.
-            get => _height.ConvertToDouble(Enums.Units.inch);
+            // Takes inches and stores them in twips, as GetHeight and SetHeight read them, so
+            // 0.5 inch is stored as 720.
+            get => _height.ConvertFromLongToAnyUnit(Enums.Units.inch);
             set {
-                _height = value.ConvertToLongFromDouble(Enums.Units.inch);
+                _height = value.ConvertToLong(Enums.Units.inch);
                 SetNoChangeStatusAsUpdated();
             }
         }

@@ -29,10 +29,19 @@ using Text = ZalvoRo.Models.Text;
 namespace ZalvoRo.Tests;
 
 /// <summary>
+/// The writer keeps its cursor in static fields, so these tests run alone.
+/// </summary>
+[CollectionDefinition(nameof(DocumentPartsTests), DisableParallelization = true)]
+public class DocumentPartsCollection
+{
+}
+
+/// <summary>
 /// Images, shapes, lists, sections, styles and text effects, and WordDocument's remaining members.
 /// Each document is saved behind the licence check: WordDocument's own extractor writes the
 /// WordDocument's own container, as SaveAs does once the check has passed.
 /// </summary>
+[Collection(nameof(DocumentPartsTests))]
 public class DocumentPartsTests : IDisposable
 {
     private readonly List<string> files = new List<string>();

@@ -156,6 +156,23 @@ namespace ZalvoRo.Tests
             Assert.Equal(200, back.Paragraphs[1].Style.SpacingBetweenLines.After);
         }
 
+        [Fact]
+        public void ParagraphStyleIdNamesAParagraphStyleOfTheDocument()
+        {
+            // A new document has no styles part: the id is written as given.
+            var fresh = new WordDocument();
+            fresh.AddParagraph(new Paragraph(new Text("quoted")).SetStyle(new ParagraphStyle { StyleId = "Quote" }));
+            var freshPath = SaveBehindLicence(fresh);
+            Assert.Equal("Quote", Body(freshPath).Elements<W.Paragraph>().Single().ParagraphProperties.ParagraphStyleId.Val.Value);
+
+            // In a document with styles, the StyleId is looked up among the paragraph styles' names.
+            var styles = new W.Styles(new W.Style(new W.StyleName { Val = "Quote" }) { Type = W.StyleValues.Paragraph, StyleId = "MyQuote" });
+            var loaded = new WordDocument(MakeDocx(new[] { Para("first") }, styles));
+            loaded.AddParagraph(new Paragraph(new Text("quoted")).SetStyle(new ParagraphStyle { StyleId = "Quote" }));
+            var loadedPath = SaveBehindLicence(loaded);
+            Assert.Equal("MyQuote", Body(loadedPath).Elements<W.Paragraph>().Last().ParagraphProperties.ParagraphStyleId.Val.Value);
+        }
+
         // ---------------------------------------------------------------- tables built in code
 
         [Fact]
@@ -163,6 +180,7 @@ namespace ZalvoRo.Tests
         {
             var table = new Table(3, 3) { Zebra = new ZebraColor("EEEEEE", "CCCCCC") };
             table.SetWidth(6, Units.inch);
+            table.GetRow(0).Height = 0.5;
             foreach (var cell in table)
             {
                 cell.SetWidth(2, Units.inch);
@@ -198,6 +216,7 @@ namespace ZalvoRo.Tests
             var rows = tbl.Elements<W.TableRow>().ToList();
             Assert.Equal(new[] { 3, 3, 2 }, rows.Select(r => r.Elements<W.TableCell>().Count()));
             var cells = rows.Select(r => r.Elements<W.TableCell>().ToList()).ToList();
+            Assert.Equal(720u, rows[0].TableRowProperties.GetFirstChild<W.TableRowHeight>().Val.Value);
             Assert.Equal("2880", cells[0][0].TableCellProperties.TableCellWidth.Width.Value);
             Assert.Equal(W.BorderValues.Single, cells[0][0].TableCellProperties.TableCellBorders.LeftBorder.Val.Value);
             Assert.Equal("EEEEEE", cells[0][1].TableCellProperties.Shading.Fill.Value);
