@@ -262,6 +262,8 @@ namespace ZalvoRo.Tests
             cell.Paragraphs[2].AddText(" and more");
             cell.AddParagraph(new Paragraph(new Text("four")));
             table[1, 1].Paragraphs[0].Texts[0].Text = "B2";
+            // An empty row of the same cells goes between the two rows.
+            table.GetRow(0).InsertRowAfterSelf();
 
             var saved = SaveBehindLicence(doc);
 
@@ -270,7 +272,8 @@ namespace ZalvoRo.Tests
             var cells = body.Elements<W.Table>().Single().Elements<W.TableRow>().Select(r => r.Elements<W.TableCell>().ToList()).ToList();
             Assert.Equal(new[] { "one", "TWO", "three and more", "four" }, cells[0][0].Elements<W.Paragraph>().Select(p => p.InnerText));
             Assert.Equal("b1", cells[0][1].InnerText);
-            Assert.Equal("B2", cells[1][1].InnerText);
+            Assert.Equal(new[] { "", "" }, cells[1].Select(c => c.InnerText));
+            Assert.Equal("B2", cells[2][1].InnerText);
 
             var back = new WordDocument(saved);
             Assert.Equal(4, back.Tables[0][0, 0].Paragraphs.Count);

@@ -115,9 +115,9 @@ public abstract class ContentElement : ILoggable
     }
 
     /// <summary>
-    /// Shallow copy of the public read-write properties of the static type T, so reference values
-    /// are shared. Status is a field, so the clone stays New. T needs a public parameterless
-    /// constructor.
+    /// Shallow copy of the public read-write properties of the element's own type, so reference
+    /// values are shared. Status is a field, so the clone stays New. That type needs a public
+    /// parameterless constructor.
     /// </summary>
     protected static T CloneObject<T>(T original) where T : ContentElement
     {
@@ -127,9 +127,9 @@ public abstract class ContentElement : ILoggable
         }
 
         // Создаем новый экземпляр того же типа
-        T clone = Activator.CreateInstance<T>();
+        T clone = (T)Activator.CreateInstance(original.GetType());
 
-        Type type = typeof(T);
+        Type type = original.GetType();
         
         // Проходим по всем свойствам типа T
         foreach (var property in type.GetProperties())
