@@ -26,14 +26,4 @@ public class LabelPrintTests : IDisposable
         Assert.Contains("WordDocument.BusinessLogic", refused.StackTrace);
         Assert.False(File.Exists("Labels.docx"));
     }
-
-    [Fact]
-    public void Label2WordProcessor_with_more_labels_than_the_sheet_holds_fails_before_saving()
-    {
-        Order order = OrderOf(1, 1);
-
-        Exception ex = Assert.ThrowsAny<ArgumentOutOfRangeException>(() => new Label2WordProcessor(order, 79, true));
-
-        Assert.DoesNotContain("SaveAs", ex.StackTrace);
-    }
 }

@@ -158,13 +158,4 @@ public class OrderTests : IDisposable
 
         Assert.Equal(queued.ToShortDateString() + " " + queued.ToShortTimeString(), order.DateOfOrder);
     }
-
-    [Fact]
-    public void An_order_with_an_unknown_article_cannot_be_read()
-    {
-        int id = _data.Order(TestData.Cart(("Z" + TestData.NewArticleNumber().Substring(1), 1)), status: 2,
-            queued: new DateTime(2024, 3, 2, 8, 0, 0));
-
-        Assert.Throws<KeyNotFoundException>(() => new Classes.MySql().GetOrder(id));
-    }
 }

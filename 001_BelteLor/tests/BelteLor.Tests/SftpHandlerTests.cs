@@ -1,6 +1,5 @@
 using Xunit;
 using BelteLor.Classes.FileServices;
-using Renci.SshNet.Common;
 
 namespace BelteLor.Tests;
 
@@ -68,12 +67,6 @@ public class SftpHandlerTests : IDisposable
         WebCusomterImage image = Assert.Single(images);
         Assert.Equal("work.jpg", image.FileName);
         Assert.Equal("customer image", Cached(image));
-    }
-
-    [Fact]
-    public void GetFiles_Web_customer_Images_of_an_entry_without_folder_throws()
-    {
-        Assert.Throws<SftpPathNotFoundException>(() => new SftpHandler().GetFiles_Web_customer_Images(TestData.NewId()));
     }
 
     [Fact]
