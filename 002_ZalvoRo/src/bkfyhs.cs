@@ -186,7 +186,12 @@ namespace ZalvoRo
             // _path is set only after LoadDocument returns, so a failed load never leaves a path
             // behind.
             _path = filePath;
-            _container = new Container(doc.Children?.ToArray() ?? new ContentElement[0]);
+            var loaded = (Container)doc;
+            _container = new Container(doc.Children?.ToArray() ?? new ContentElement[0])
+            {
+                // The styles and defaults the reader loaded stay with the document.
+                BuiltInStyles = loaded.BuiltInStyles, TextsDefaultStyle = loaded.TextsDefaultStyle, ParagraphsDefaultStyle = loaded.ParagraphsDefaultStyle
+            };
         }
         /// <summary>
         /// All paragraphs in the document.

@@ -125,9 +125,11 @@ namespace ZalvoRo.Extensions
                     {
                         currentSectionProperties = documentSection.GetOpenXmlSectionProperties();
                         // A section's properties close its content, in the paragraph properties of
-                        // its last paragraph. An empty section closes the content before it.
+                        // its last paragraph. An empty section closes the content before it; when
+                        // that ends in a table, an empty paragraph after the table holds them.
                         if (documentSection.Children == null || documentSection.Children.Count == 0)
                         {
+                            if (currentElement is Table || currentElement?.Ancestors<Table>().Any() == true) { PlaceInBody(currentParagraph = new Paragraph()); currentElement = currentParagraph; }
                             currentParagraph?.SetupSection(currentSectionProperties);
                         }
                         if (currentRun != null)
@@ -458,6 +460,15 @@ namespace ZalvoRo.Extensions
                         currentRun = currentParagraph.Elements<Run>().ToList()[index];
                         currentElement = currentRun;
                         elementsToRemove.Push(currentRun);
+                    }
+                    break;
+                case "Text-Deleted":
+                    if (element is ZalvoRo.Models.Text text3)
+                    {
+                        // Found as Text-Updated finds it: the text is still among its run's texts.
+                        currentText = currentRun.Elements<DocumentFormat.OpenXml.Wordprocessing.Text>().ElementAt(text3.Parent.Children.OfType<ZalvoRo.Models.Text>().ToList().IndexOf(text3));
+                        elementsToRemove.Push(currentText);
+                        currentElement = currentText;
                     }
                     break;
                 // The table stays current, so its rows and cells can still be located by their

@@ -82,8 +82,9 @@ namespace ZalvoRo.Extensions
                 }
             }
 
-            // set the document defaults
-            if (defaultStyle.TextsDefaultStyle is not null || defaultStyle.ParagraphsDefaultStyle is not null)
+            // set the document defaults, when one of them is new; loaded ones (NoChange) are left as they are
+            if ((defaultStyle.TextsDefaultStyle is not null && defaultStyle.TextsDefaultStyle.Status != ElementStatus.NoChange)
+                || (defaultStyle.ParagraphsDefaultStyle is not null && defaultStyle.ParagraphsDefaultStyle.Status != ElementStatus.NoChange))
             {
                 try
                 {

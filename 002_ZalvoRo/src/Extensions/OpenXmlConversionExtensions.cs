@@ -431,11 +431,12 @@ namespace ZalvoRo.Extensions
                 {
                     case ColorTypeValues.Standard:
                         return DetailsAboutColor.ToWordprocessingColor();
-                    // The theme case sets only ThemeColor, so no explicit hex value is written
-                    // alongside it.
+                    // The theme case has no hex value: the required value is "auto", and the
+                    // ThemeColor beside it decides the colour.
                     case ColorTypeValues.ThemeColor:
                         return new DocumentFormat.OpenXml.Wordprocessing.Color()
                         {
+                            Val = "auto",
                             ThemeColor = DetailsAboutColor.ToThemeColorValue()
                         };
                     case ColorTypeValues.SchemaColor:
@@ -499,7 +500,8 @@ namespace ZalvoRo.Extensions
 
         /// <summary>
         /// Maps the font names and themes onto RunFonts. FontFamily fills the Ascii slot only. Null
-        /// or empty names are skipped, and the theme fonts are set independently of the names.
+        /// or empty names are skipped, and the theme fonts are set independently of the names, by
+        /// their XML text (majorHAnsi), which is what the model's theme font names hold.
         /// </summary>
         public static RunFonts ToRunFonts(this Font DetailsAboutFont)
         {
@@ -527,22 +529,22 @@ namespace ZalvoRo.Extensions
 
             if (DetailsAboutFont.AsciiTheme != null)
             {
-                runFonts.AsciiTheme = DetailsAboutFont.AsciiTheme.Value.ToString().ToEnum<ThemeFontValues>();
+                runFonts.AsciiTheme = new EnumValue<ThemeFontValues> { InnerText = DetailsAboutFont.AsciiTheme.Value.ToString() };
             }
 
             if (DetailsAboutFont.ComplexScriptTheme != null)
             {
-                runFonts.ComplexScriptTheme = DetailsAboutFont.ComplexScriptTheme.Value.ToString().ToEnum<ThemeFontValues>();
+                runFonts.ComplexScriptTheme = new EnumValue<ThemeFontValues> { InnerText = DetailsAboutFont.ComplexScriptTheme.Value.ToString() };
             }
 
             if (DetailsAboutFont.EastAsiaTheme != null)
             {
-                runFonts.EastAsiaTheme = DetailsAboutFont.EastAsiaTheme.Value.ToString().ToEnum<ThemeFontValues>();
+                runFonts.EastAsiaTheme = new EnumValue<ThemeFontValues> { InnerText = DetailsAboutFont.EastAsiaTheme.Value.ToString() };
             }
 
             if (DetailsAboutFont.HighAnsiTheme != null)
             {
-                runFonts.HighAnsiTheme = DetailsAboutFont.HighAnsiTheme.Value.ToString().ToEnum<ThemeFontValues>();
+                runFonts.HighAnsiTheme = new EnumValue<ThemeFontValues> { InnerText = DetailsAboutFont.HighAnsiTheme.Value.ToString() };
             }
 
             return runFonts;
@@ -554,7 +556,7 @@ namespace ZalvoRo.Extensions
         /// </summary>
         public static Shading ToShading(this ZalvoRo.Models.Shading DetailsAboutShading)
         {
-            Shading shading = new Shading();
+            Shading shading = new Shading() { Val = ShadingPatternValues.Clear };
 
             if (DetailsAboutShading.Color.ColorValue != null)
             {
@@ -600,8 +602,8 @@ namespace ZalvoRo.Extensions
                 shading.ThemeFillTint = new StringValue(DetailsAboutShading.ThemeFillTint);
             }
 
-            // The shading pattern is matched to the markup enum by its name, and it is written
-            // only when the model has a value.
+            // The shading pattern is matched to the markup enum by its name. Without one the
+            // required pattern stays Clear, which shows the fill alone.
             if (DetailsAboutShading.ShadingPattern.HasValue)
             {
                 shading.Val = DetailsAboutShading.ShadingPattern.ToString().ToEnum<ShadingPatternValues>();

@@ -49,8 +49,8 @@ namespace ZalvoRo.Extensions
         public IEnumerable<ZalvoRo.Models.Paragraph> ParagraphsInRange =>
             Elements.OfType<ZalvoRo.Models.Paragraph>();
 
-        public IEnumerable<BitVector32.Section> SectionsInRange =>
-            Elements.OfType<BitVector32.Section>();
+        public IEnumerable<ZalvoRo.Models.DocumentSection> SectionsInRange =>
+            Elements.OfType<ZalvoRo.Models.DocumentSection>();
 
         public IEnumerable<ZalvoRo.Models.Run> RunsInRange =>
             Elements.OfType<ZalvoRo.Models.Run>();

@@ -549,12 +549,12 @@ namespace ZalvoRo.Extensions
 
 
         /// <summary>
-        /// Requires RunFonts to be present; `runFont` is dereferenced without a check.
+        /// The sizes are read also when RunFonts is absent; the font names then stay unset.
         /// </summary>
         public static Font ToFontModel(this RunProperties that)
         {
             var fontModel = new Font();
-            var runFont = that.RunFonts;
+            var runFont = that.RunFonts ?? new RunFonts();
 
             if (!string.IsNullOrEmpty(runFont.Ascii))
                 fontModel.FontFamily = runFont.Ascii;
@@ -627,7 +627,7 @@ namespace ZalvoRo.Extensions
             if (that.Underline != null)
                 style.Underline = that.Underline.ToModel();
 
-            if (that.RunFonts != null)
+            if (that.RunFonts != null || that.FontSize != null || that.FontSizeComplexScript != null)
                 style.TextFont = that.ToFontModel();
 
             if (that.Color != null)
@@ -711,7 +711,7 @@ namespace ZalvoRo.Extensions
             if (that.SpecVanish != null)
                 style.SpecVanish = true;
 
-            if (that.RunFonts != null)
+            if (that.RunFonts != null || that.FontSize != null || that.FontSizeComplexScript != null)
                 style.TextFont = that.ToFontModel();
 
             return style;

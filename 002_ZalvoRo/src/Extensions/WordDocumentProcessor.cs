@@ -18,10 +18,10 @@ namespace ZalvoRo.Extensions
     internal class WordDocumentProcessor
     {
         /// <summary>
-        /// Static so the static helpers can resolve image parts. It holds the document passed to
-        /// whichever instance was constructed most recently.
+        /// The document this processor reads; the walk resolves image parts in it, so two
+        /// documents loaded at once each read their own.
         /// </summary>
-        private static WordprocessingDocument _wordProcessingDoc;
+        private WordprocessingDocument _wordProcessingDoc;
         public WordDocumentProcessor(WordprocessingDocument wordProcessingDoc)
         {
             _wordProcessingDoc = wordProcessingDoc;
@@ -49,7 +49,7 @@ namespace ZalvoRo.Extensions
         /// borders land on the nearest model node. Unrecognised elements are skipped together with
         /// all their descendants.
         /// </summary>
-        private static void FindChild(OpenXmlElement parentElement, ZalvoRo.Models.Abstract.ContentElement container)
+        private void FindChild(OpenXmlElement parentElement, ZalvoRo.Models.Abstract.ContentElement container)
         {
             foreach (var childElement in parentElement.ChildElements)
             {
@@ -248,7 +248,7 @@ namespace ZalvoRo.Extensions
         /// from the Anchor of a floating image, in EMUs. With no Blip or no embed id, an empty Image
         /// marked NoChange is returned.
         /// </summary>
-        private static Image GetWPDrawing(DocumentFormat.OpenXml.Wordprocessing.Drawing drawing)
+        private Image GetWPDrawing(DocumentFormat.OpenXml.Wordprocessing.Drawing drawing)
         {
             double imageleftPosition = 0, imageTopPosition = 0;
             var image = new Image();

@@ -185,8 +185,9 @@ public class Reflection
     }
 
     /// <summary>
-    /// Sizes are written straight to the EMU fields. A blur of 63500 is 5 pt, and an end position
-    /// and distance of 127000 are 10 pt.
+    /// Sizes are written straight to the EMU fields. A blur of 63500 is 5 pt and a distance of
+    /// 127000 is 10 pt. The positions are written as they are held, as thousandths of a percent
+    /// of the text (0 to 100000), so the end position 100000 is the whole text.
     /// </summary>
     public Reflection()
     {
@@ -194,7 +195,7 @@ public class Reflection
         StartingOpacity               = 50;
         StartPositionLong             = 0;
         EndingOpacity                 = 50;
-        EndPositionLong               = 127000;
+        EndPositionLong               = 100000;
         DistanceFromTextLong          = 127000;
         // The angles go through their setters, so they are folded like any caller value.
         DirectionAngle                = 90;

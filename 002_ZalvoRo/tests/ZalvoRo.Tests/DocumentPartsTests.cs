@@ -29,9 +29,9 @@ using Text = ZalvoRo.Models.Text;
 namespace ZalvoRo.Tests;
 
 /// <summary>
-/// The writer keeps its cursor in static fields, so these tests run alone.
+/// The reader and the writer keep their state per document, so these tests run beside the others.
 /// </summary>
-[CollectionDefinition(nameof(DocumentPartsTests), DisableParallelization = true)]
+[CollectionDefinition(nameof(DocumentPartsTests))]
 public class DocumentPartsCollection
 {
 }
@@ -293,6 +293,8 @@ public class DocumentPartsTests : IDisposable
         landscape.PageSetup.LeftMargin = 2;
         document.AddSection(landscape);
         document.AddParagraph(new Paragraph(new Text("after")));
+        document.AddTable(new Table(1, 1));
+        document.AddSection();
         var path = NewPath();
         SaveBehindLicenceCheck(document, path);
 
@@ -300,13 +302,17 @@ public class DocumentPartsTests : IDisposable
         using var package = WordprocessingDocument.Open(path, false);
         var body = package.MainDocumentPart.Document.Body;
         var paragraphs = body.Elements<W.Paragraph>().ToList();
-        Assert.Equal(new[] { "portrait", "landscape 1", "landscape 2", "after" }, paragraphs.Select(TextOf));
+        Assert.Equal(new[] { "portrait", "landscape 1", "landscape 2", "after", "" }, paragraphs.Select(TextOf));
         Assert.Empty(body.Elements<W.SectionProperties>());
+        // A section closing a table is held by an empty paragraph after it, not by a cell's paragraph.
+        Assert.IsType<W.Table>(paragraphs[4].PreviousSibling());
+        Assert.Empty(body.Elements<W.Table>().Single().Descendants<W.SectionProperties>());
         var sections = paragraphs.Select(p => p.ParagraphProperties?.SectionProperties).ToList();
         Assert.NotNull(sections[0]);
         Assert.Null(sections[1]);
         Assert.NotNull(sections[2]);
         Assert.Null(sections[3]);
+        Assert.NotNull(sections[4]);
         var a4 = sections[0].GetFirstChild<W.PageSize>();
         Assert.Equal((11907u, 16839u), (a4.Width.Value, a4.Height.Value));
         var letter = sections[2].GetFirstChild<W.PageSize>();
@@ -329,24 +335,34 @@ public class DocumentPartsTests : IDisposable
                 new W.Run(new W.Text("title")))));
             main.AddNewPart<StyleDefinitionsPart>().Styles = new W.Styles(
                 new W.DocDefaults(
-                    new W.RunPropertiesDefault(new W.RunPropertiesBaseStyle(new W.RunFonts { Ascii = "Calibri" }, new W.FontSize { Val = "22" })),
+                    new W.RunPropertiesDefault(new W.RunPropertiesBaseStyle(new W.RunFonts { Ascii = "Calibri" }, new W.FontSize { Val = "22" }, new W.Languages { Val = "en-US" })),
                     new W.ParagraphPropertiesDefault(new W.ParagraphPropertiesBaseStyle(new W.KeepNext { Val = true }))),
                 new W.Style(
                     new W.StyleName { Val = "heading 1" },
                     new W.PrimaryStyle(),
-                    new W.StyleRunProperties(new W.Bold()))
+                    new W.StyleRunProperties(new W.Bold(), new W.FontSize { Val = "32" }))
                 { Type = W.StyleValues.Paragraph, StyleId = "Heading1" });
         }
-        // The extractor WordDocument loads and saves with; the styles live on its container.
-        var extractor = new DocumentHandler();
-        var container = (Container)extractor.Load(source);
+        // The styles live on the document's container.
+        var document = new WordDocument(source);
+        var container = (Container)Field(document, "_container");
 
         var heading = container.BuiltInStyles.Single();
         Assert.Equal(("Heading1", "heading 1", StyleValues.Paragraph, ElementStatus.NoChange),
             (heading.StyleId, heading.StyleName, heading.StyleType.Value, heading.Status));
         Assert.True(heading.TextStyle.IsBold);
+        // A size is read without a font name.
+        Assert.Equal(32, heading.TextStyle.TextFont.FontSize);
         Assert.Equal(22, container.TextsDefaultStyle.TextFont.FontSize);
         Assert.True(container.ParagraphsDefaultStyle.KeepWithNextParagraph);
+        // Saved unchanged, the loaded defaults and styles are left as they were.
+        var unchanged = NewPath();
+        SaveBehindLicenceCheck(document, unchanged);
+        using (var original = WordprocessingDocument.Open(source, false))
+        using (var resaved = WordprocessingDocument.Open(unchanged, false))
+        {
+            Assert.Equal(original.MainDocumentPart.StyleDefinitionsPart.Styles.OuterXml, resaved.MainDocumentPart.StyleDefinitionsPart.Styles.OuterXml);
+        }
 
         var italic = heading.TextStyle.Clone();
         italic.IsBold = false;
@@ -356,9 +372,8 @@ public class DocumentPartsTests : IDisposable
         var added = new Style { StyleName = "My Style", StyleType = StyleValues.Paragraph, TextStyle = new TextStyle { Caps = true } };
         container.BuiltInStyles.Add(added);
         container.TextsDefaultStyle = new TextStyle { TextFont = new Font { FontSize = 28 } };
-        extractor.Save(container);
         var path = NewPath();
-        extractor.SaveAs(path);
+        SaveBehindLicenceCheck(document, path);
 
         Assert.Equal(ElementStatus.Updated, heading.Status);
         Assert.True(heading.TextStyle.IsItalic);
@@ -369,6 +384,7 @@ public class DocumentPartsTests : IDisposable
         Assert.Null(savedHeading.StyleRunProperties.Bold);
         Assert.NotNull(savedHeading.StyleRunProperties.Italic);
         Assert.Equal("FF0000", savedHeading.StyleRunProperties.Color.Val.Value);
+        Assert.Equal("32", savedHeading.StyleRunProperties.FontSize.Val.Value);
         var savedAdded = styles.Elements<W.Style>().Single(s => s.StyleId == added.StyleId);
         Assert.StartsWith("MyStyle_", savedAdded.StyleId.Value);
         Assert.Equal("My Style", savedAdded.StyleName.Val.Value);
@@ -378,7 +394,7 @@ public class DocumentPartsTests : IDisposable
     }
 
     [Fact]
-    public void Loaded_theme_fonts_are_read_into_the_style()
+    public void Theme_fonts_are_read_into_the_style_and_written_back()
     {
         var source = NewPath();
         using (var package = WordprocessingDocument.Create(source, WordprocessingDocumentType.Document))
@@ -395,20 +411,27 @@ public class DocumentPartsTests : IDisposable
                 new W.Text("themed")))));
         }
 
-        var font = new WordDocument(source).Texts.Single().Style.TextFont;
+        var document = new WordDocument(source);
+        var font = document.Texts.Single().Style.TextFont;
+        document.AddParagraph(new Paragraph()).AddText("written").Style = new TextStyle
+        {
+            TextFont = new Font { AsciiTheme = ThemeFontValues.minorHAnsi, HighAnsiTheme = ThemeFontValues.majorHAnsi }
+        };
+        var path = NewPath();
+        SaveBehindLicenceCheck(document, path);
 
         Assert.Equal(ThemeFontValues.majorHAnsi, font.AsciiTheme);
         Assert.Equal(ThemeFontValues.majorHAnsi, font.HighAnsiTheme);
         Assert.Equal(ThemeFontValues.minorEastAsia, font.EastAsiaTheme);
         Assert.Equal(ThemeFontValues.majorBidi, font.ComplexScriptTheme);
+        AssertValid(path);
+        var written = new WordDocument(path).Texts.Single(t => t.Text == "written").Style.TextFont;
+        Assert.Equal((ThemeFontValues.minorHAnsi, ThemeFontValues.majorHAnsi), (written.AsciiTheme, written.HighAnsiTheme));
     }
 
     [Fact]
     public void Text_effects_are_saved_as_valid_markup()
     {
-        // The reflection's end position is written as is; the schema takes 0 to 100000.
-        var reflection = new Reflection();
-        reflection.SetEndPosition(90000);
         var effects = new TextEffect
         {
             GlowEffect = new Glow { GlowRadius = 5, GlowColor = new Color("00FF00") },
@@ -417,7 +440,7 @@ public class DocumentPartsTests : IDisposable
                 BlurRadius = 4, DistanceFromText = 3, DirectionAngle = 45, HorizontalScalingFactor = 100,
                 VerticalScalingFactor = 100, HorizontalSkewAngle = 10, VerticalSkewAngle = 5, SchemeColor = Color.FromArgb(102, 0, 0, 0)
             },
-            ReflectionEffect = reflection,
+            ReflectionEffect = new Reflection(),
             TextOutlineEffect = TextOutlineEffect.DefaultEffect,
             Effect3D = Effect3D.DefaultEffect,
             GradientEffect = Gradient.DefaultGray

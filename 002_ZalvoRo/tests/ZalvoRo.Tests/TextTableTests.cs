@@ -15,9 +15,9 @@ using W = DocumentFormat.OpenXml.Wordprocessing;
 namespace ZalvoRo.Tests
 {
     /// <summary>
-    /// The writer keeps its cursor in static fields, so these tests run alone.
+    /// The reader and the writer keep their state per document, so these tests run beside the others.
     /// </summary>
-    [CollectionDefinition(nameof(TextTableTests), DisableParallelization = true)]
+    [CollectionDefinition(nameof(TextTableTests))]
     public class TextTableCollection
     {
     }
@@ -51,12 +51,14 @@ namespace ZalvoRo.Tests
                 Emphasis = EmphasisMarkValues.Dot,
             };
             var doc = new WordDocument();
-            doc.AddParagraph(new Paragraph(new Text("  spaced  words  ") { Style = style }, new Text(" plain ")));
+            // A theme colour has no hex value of its own.
+            var theme = new TextStyle { Color = new Color("accent1") };
+            doc.AddParagraph(new Paragraph(new Text("  spaced  words  ") { Style = style }, new Text(" plain "), new Text("theme") { Style = theme }));
 
             var path = SaveBehindLicence(doc);
 
             var runs = Body(path).Elements<W.Paragraph>().Single().Elements<W.Run>().ToList();
-            Assert.Equal(2, runs.Count);
+            Assert.Equal(3, runs.Count);
             var rPr = runs[0].RunProperties;
             Assert.NotNull(rPr.Bold);
             Assert.NotNull(rPr.Italic);
@@ -73,9 +75,10 @@ namespace ZalvoRo.Tests
             Assert.Equal(W.EmphasisMarkValues.Dot, rPr.Emphasis.Val.Value);
             Assert.Null(runs[1].RunProperties);
             Assert.Equal("  spaced  words  ", runs[0].InnerText);
+            Assert.Equal(W.ThemeColorValues.Accent1, runs[2].RunProperties.Color.ThemeColor.Value);
 
             var back = new WordDocument(path);
-            Assert.Equal(new[] { "  spaced  words  ", " plain " }, back.Texts.Select(t => t.Text));
+            Assert.Equal(new[] { "  spaced  words  ", " plain ", "theme" }, back.Texts.Select(t => t.Text));
             var read = back.Texts[0].Style;
             Assert.True(read.IsBold);
             Assert.True(read.IsItalic);
@@ -189,6 +192,8 @@ namespace ZalvoRo.Tests
             table[1, 1].AddParagraph(new Paragraph(new Text("first")));
             table[1, 1].AddParagraph(new Paragraph(new Text("second")));
             table[1, 2].VerticalAlignment = VerticalAlign.Center;
+            // A cell's own shading, given without a pattern, comes before the zebra colour.
+            table[0, 2].Shading = new Shading { Color = new Color("auto"), Fill = new Color("FF0000") };
             // A table nested in a cell, followed by a paragraph of that cell.
             var inner = new Table(1, 1);
             inner[0, 0].Paragraphs[0].AddText("inner");
@@ -223,6 +228,8 @@ namespace ZalvoRo.Tests
             Assert.Equal("CCCCCC", cells[1][1].TableCellProperties.Shading.Fill.Value);
             Assert.Equal("EEEEEE", cells[2][0].TableCellProperties.Shading.Fill.Value);
             Assert.Equal(W.TableVerticalAlignmentValues.Center, cells[1][2].TableCellProperties.TableCellVerticalAlignment.Val.Value);
+            Assert.Equal("FF0000", cells[0][2].TableCellProperties.Shading.Fill.Value);
+            Assert.Equal(W.ShadingPatternValues.Clear, cells[0][2].TableCellProperties.Shading.Val.Value);
             Assert.Equal(2, cells[2][0].TableCellProperties.GridSpan.Val.Value);
             Assert.Equal("5760", cells[2][0].TableCellProperties.TableCellWidth.Width.Value);
             Assert.Equal("A1", cells[0][0].InnerText);
@@ -238,6 +245,31 @@ namespace ZalvoRo.Tests
             Assert.Equal(new[] { "first", "second" }, read[1, 1].Texts.Select(t => t.Text));
             Assert.Equal(BorderValues.Single, read.Borders.TopBorder.BorderValue);
             Assert.Equal(new[] { "before", "A1", "inner", "first", "second", "C3", "after" }, back.Texts.Select(t => t.Text));
+        }
+
+        [Fact]
+        public void ClonedTablesAndRowsAreWrittenAsCopies()
+        {
+            var table = new Table(2, 2);
+            table[0, 0].Paragraphs[0].AddText("a");
+            table[1, 1].AddParagraph(new Paragraph(new Text("b")));
+            var copy = (Table)table.Clone();
+            copy.AddRow((TableRow)table.GetRow(0).Clone());
+            copy[0, 0].Paragraphs[0].Texts[0].Text = "copy of a";
+
+            var doc = new WordDocument();
+            doc.AddTable(table);
+            doc.AddParagraph(new Paragraph(new Text("between")));
+            doc.AddTable(copy);
+
+            var path = SaveBehindLicence(doc);
+
+            var tables = Body(path).Elements<W.Table>().ToList();
+            Assert.Equal(2, tables.Count);
+            Assert.Equal(tables[0].GetFirstChild<W.TableProperties>().OuterXml, tables[1].GetFirstChild<W.TableProperties>().OuterXml);
+            Assert.Equal(new[] { "a", "", "", "b" }, tables[0].Descendants<W.TableCell>().Select(c => c.InnerText));
+            Assert.Equal(new[] { "copy of a", "", "", "b", "a", "" }, tables[1].Descendants<W.TableCell>().Select(c => c.InnerText));
+            Assert.Equal(2, tables[1].Descendants<W.TableCell>().ElementAt(3).Elements<W.Paragraph>().Count());
         }
 
         // ---------------------------------------------------------------- tables read from a file
@@ -350,17 +382,23 @@ namespace ZalvoRo.Tests
             var path = MakeDocx(
                 Para("keep 1"),
                 Para("drop"),
+                new W.Paragraph(new W.Run(new W.Text("gone"), new W.Break(), new W.Text("stays"))),
                 Tbl(new[] { new[] { new[] { "r1" } }, new[] { new[] { "r2" } }, new[] { new[] { "r3" } } }),
                 Para("keep 2"));
 
             var doc = new WordDocument(path);
             doc.Paragraphs.Single(p => p.Texts.Any(t => t.Text == "drop")).Remove();
             doc.Tables[0].RemoveRow(1);
+            // One text of a run goes; the text after it is changed in the same save.
+            var texts = doc.Paragraphs.Single(p => p.Texts.Any(t => t.Text == "gone")).Texts;
+            texts[0].Remove();
+            texts[1].Text = "stays, changed";
 
             var saved = SaveBehindLicence(doc);
 
             var body = Body(saved);
-            Assert.Equal(new[] { "keep 1", "keep 2" }, body.Elements<W.Paragraph>().Select(p => p.InnerText));
+            Assert.Equal(new[] { "keep 1", "stays, changed", "keep 2" }, body.Elements<W.Paragraph>().Select(p => p.InnerText));
+            Assert.Equal(new[] { "br", "t" }, body.Elements<W.Paragraph>().ElementAt(1).Elements<W.Run>().Single().ChildElements.Select(e => e.LocalName));
             Assert.Equal(new[] { "r1", "r3" }, body.Elements<W.Table>().Single().Elements<W.TableRow>().Select(r => r.InnerText));
         }
 
@@ -401,6 +439,21 @@ namespace ZalvoRo.Tests
 
             Assert.Equal(new[] { "first document", "added to first" }, Body(savedFirst).Elements<W.Paragraph>().Select(p => p.InnerText));
             Assert.Equal(new[] { "second document", "more", "added to second" }, Body(savedSecond).Elements<W.Paragraph>().Select(p => p.InnerText));
+
+            // Loaded, edited and saved on several threads at once, each keeps its own content. The
+            // documents are long enough for the walks to overlap.
+            var sources = Enumerable.Range(0, 8).Select(i => MakeDocx(Enumerable.Range(0, 200).Select(_ => Para("document " + i)).ToArray())).ToArray();
+            var saved = new string[sources.Length];
+            System.Threading.Tasks.Parallel.For(0, sources.Length, i =>
+            {
+                var document = new WordDocument(sources[i]);
+                document.AddParagraph(new Paragraph(new Text("added to " + i)));
+                saved[i] = SaveBehindLicence(document);
+            });
+            for (int i = 0; i < sources.Length; i++)
+            {
+                Assert.Equal(Enumerable.Repeat("document " + i, 200).Append("added to " + i), Body(saved[i]).Elements<W.Paragraph>().Select(p => p.InnerText));
+            }
         }
 
         // ---------------------------------------------------------------- loading ordinary documents
@@ -547,7 +600,7 @@ namespace ZalvoRo.Tests
         private string NewPath()
         {
             var path = Path.Combine(Path.GetTempPath(), "zalvoro-tt-" + Guid.NewGuid().ToString("N") + ".docx");
-            files.Add(path);
+            lock (files) files.Add(path);
             return path;
         }
 

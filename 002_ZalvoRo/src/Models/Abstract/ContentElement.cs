@@ -135,7 +135,8 @@ public abstract class ContentElement : ILoggable
         foreach (var property in type.GetProperties())
         {
             // Проверяем, можно ли скопировать свойство
-            if (property.CanRead && property.CanWrite)
+            // An indexer, such as a table's cells, holds no value of its own and is skipped.
+            if (property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0)
             {
                 // Получаем значение свойства из оригинального объекта
                 var value = property.GetValue(original);

@@ -207,6 +207,7 @@ namespace ZalvoRo.Models.Abstract
                     // Only cloned children are set to New. This method does not change the root
                     // clone's Status.
                     childClone.Status = ElementStatus.New;// 修改状态为新建
+                    childClone.UpdateParent(target);
                     target.Children.Add(childClone);
                 }
             }
