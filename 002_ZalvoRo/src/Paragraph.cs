@@ -152,16 +152,16 @@ namespace ZalvoRo.Models
         /// <returns>itself</returns>
         public Paragraph SetStyle(ParagraphStyle style)
         {
-            // Only a Loaded paragraph moves to Updated, and any other status is kept. Assigning
-            // Style or Alignment directly skips this step.
-            if (Status == ElementStatus.Loaded) Status = ElementStatus.Updated;
+            // Only a loaded (NoChange) paragraph moves to Updated, and any other status is kept.
+            // Assigning Style or Alignment directly skips this step.
+            if (Status == ElementStatus.NoChange) Status = ElementStatus.Updated;
             Style = style;
             return this;
         }
 
         public Paragraph SetAlignment(TextAlignment alignment)
         {
-            if (Status == ElementStatus.Loaded) Status = ElementStatus.Updated;
+            if (Status == ElementStatus.NoChange) Status = ElementStatus.Updated;
             Alignment = alignment;
             return this;
         }

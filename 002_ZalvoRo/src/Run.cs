@@ -30,12 +30,12 @@ namespace ZalvoRo.Models
             get => style;
             set
             {
-                // hkertf runs only when the new style compares unequal to the current one, so
+                // SetNoChangeStatusAsUpdated runs only when the new style compares unequal to the current one, so
                 // assigning the same style again does nothing.
                 if (style != value)
                 {
                     style = value;
-                    hkertf();
+                    SetNoChangeStatusAsUpdated();
                 }
             }
         }
@@ -65,8 +65,8 @@ namespace ZalvoRo.Models
         {
             AddChild(image);
             
-            // hkertf is called after the image is attached. AddShape and AddText do not call it.
-            hkertf();
+            // SetNoChangeStatusAsUpdated is called after the image is attached. AddShape and AddText do not call it.
+            SetNoChangeStatusAsUpdated();
             return image;
         }
 
@@ -111,11 +111,5 @@ namespace ZalvoRo.Models
         /// while a top-level run uses its own.
         /// </summary>
         internal TextStyle nfbqfv => Parent is Run parentRun ? parentRun.Style : style;
-
-        /// <summary>
-        /// Records a change of the run's style or images, so that a loaded run is written again
-        /// on save.
-        /// </summary>
-        private void hkertf() => SetNoChangeStatusAsUpdated();
     }
 }

@@ -71,28 +71,28 @@ namespace ZalvoRo.Models
 
         /// <summary>
         /// Created at (0, 0) on first read, so the getter never returns null. Reading does not call
-        /// SaveOnEdit.
+        /// SetNoChangeStatusAsUpdated.
         /// </summary>
-        public ElementPosition Position { get { return _position ??= new ElementPosition { X = 0, Y = 0 }; } set { _position = value; SaveOnEdit(); } }
+        public ElementPosition Position { get { return _position ??= new ElementPosition { X = 0, Y = 0 }; } set { _position = value; SetNoChangeStatusAsUpdated(); } }
         private ElementPosition? _position = null;
 
-        public double Width { get => _locationCX.ConvertToDouble(Units.pt); set { _locationCX = value.ConvertToLongFromDouble(Units.pt); SaveOnEdit(); } }
+        public double Width { get => _locationCX.ConvertToDouble(Units.pt); set { _locationCX = value.ConvertToLongFromDouble(Units.pt); SetNoChangeStatusAsUpdated(); } }
 
         private long _locationCX;
 
-        public double Height { get => _locationCY.ConvertToDouble(Units.pt); set { _locationCY = value.ConvertToLongFromDouble(Units.pt); SaveOnEdit(); } }
+        public double Height { get => _locationCY.ConvertToDouble(Units.pt); set { _locationCY = value.ConvertToLongFromDouble(Units.pt); SetNoChangeStatusAsUpdated(); } }
 
         private long _locationCY;
 
         public string ImageData { get; private set; }
-        public string Name { get => _name; set { _name = value; SaveOnEdit(); } }
+        public string Name { get => _name; set { _name = value; SetNoChangeStatusAsUpdated(); } }
         private string _name;
         public uint Id { get => _id; set => _id = value; }
         private uint _id;
-        public ImageType Type { get => _imageType; set { _imageType = value; SaveOnEdit(); } }
+        public ImageType Type { get => _imageType; set { _imageType = value; SetNoChangeStatusAsUpdated(); } }
         private ImageType _imageType;
 
-        public WrapText WrapText { get => _wrapText; set { _wrapText = value; SaveOnEdit(); } }
+        public WrapText WrapText { get => _wrapText; set { _wrapText = value; SetNoChangeStatusAsUpdated(); } }
         private WrapText _wrapText;
 
         public double DistanceFromTop
@@ -104,7 +104,7 @@ namespace ZalvoRo.Models
                 // hold a negative value.
                 if (value < 0) throw new ArgumentOutOfRangeException(nameof(DistanceFromTop));
                 _distanceFromTop = (uint)value.ConvertToLongFromDouble(Units.pt);
-                SaveOnEdit();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -117,7 +117,7 @@ namespace ZalvoRo.Models
             {
                 if (value < 0) throw new ArgumentOutOfRangeException(nameof(DistanceFromBottom));
                 _distanceFromBottom = (uint)value.ConvertToLongFromDouble(Units.pt);
-                SaveOnEdit();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -130,7 +130,7 @@ namespace ZalvoRo.Models
             {
                 if (value < 0) throw new ArgumentOutOfRangeException(nameof(DistanceFromLeft));
                 _distanceFromLeft = (uint)value.ConvertToLongFromDouble(Units.pt);
-                SaveOnEdit();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -143,7 +143,7 @@ namespace ZalvoRo.Models
             {
                 if (value < 0) throw new ArgumentOutOfRangeException(nameof(DistanceFromRight));
                 _distanceFromRight = (uint)value.ConvertToLongFromDouble(Units.pt);
-                SaveOnEdit();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -159,7 +159,7 @@ namespace ZalvoRo.Models
         public void SetWidth(double width, Units measurementUnit = Units.EMU)
         {
             _locationCX = width.ConvertToLongFromDouble(measurementUnit);
-            SaveOnEdit();
+            SetNoChangeStatusAsUpdated();
         }
 
         public double GetHeight(Units measurementUnit = Units.EMU)
@@ -170,7 +170,7 @@ namespace ZalvoRo.Models
         public void SetHeight(double height, Units measurementUnit = Units.EMU)
         {
             _locationCY = height.ConvertToLongFromDouble(measurementUnit);
-            SaveOnEdit();
+            SetNoChangeStatusAsUpdated();
         }
 
         public double GetDistanceFromTop(Units measurementUnit = Units.EMU)
@@ -181,7 +181,7 @@ namespace ZalvoRo.Models
         public void SetDistanceFromTop(double distanceFromTop, Units measurementUnit = Units.EMU)
         {
             _distanceFromTop = (uint)distanceFromTop.ConvertToLongFromDouble(measurementUnit);
-            SaveOnEdit();
+            SetNoChangeStatusAsUpdated();
         }
 
         public double GetDistanceFromBottom(Units measurementUnit = Units.EMU)
@@ -192,7 +192,7 @@ namespace ZalvoRo.Models
         public void SetDistanceFromBottom(double distanceFromBottom, Units measurementUnit = Units.EMU)
         {
             _distanceFromBottom = (uint)distanceFromBottom.ConvertToLongFromDouble(measurementUnit);
-            SaveOnEdit();
+            SetNoChangeStatusAsUpdated();
         }
 
         public double GetDistanceFromLeft(Units measurementUnit = Units.EMU)
@@ -203,7 +203,7 @@ namespace ZalvoRo.Models
         public void SetDistanceFromLeft(double distanceFromLeft, Units measurementUnit = Units.EMU)
         {
             _distanceFromLeft = (uint)distanceFromLeft.ConvertToLongFromDouble(measurementUnit);
-            SaveOnEdit();
+            SetNoChangeStatusAsUpdated();
         }
 
         public double GetDistanceFromRight(Units measurementUnit = Units.EMU)
@@ -214,7 +214,7 @@ namespace ZalvoRo.Models
         public void SetDistanceFromRight(double distanceFromRight, Units measurementUnit = Units.EMU)
         {
             _distanceFromRight = (uint)distanceFromRight.ConvertToLongFromDouble(measurementUnit);
-            SaveOnEdit();
+            SetNoChangeStatusAsUpdated();
         }
         public void LoadFromFile(string imagePath)
         {
@@ -271,7 +271,7 @@ namespace ZalvoRo.Models
                 // file, stream and bitmap sources.
                 Type = bitmap.ToStream().GetImageType();
                 ImageData = bitmap.ToString();
-                SaveOnEdit();
+                SetNoChangeStatusAsUpdated();
             }
             catch (Exception ex)
             {

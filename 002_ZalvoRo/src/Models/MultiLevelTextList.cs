@@ -37,7 +37,7 @@ namespace ZalvoRo.Models
         }
         /// <summary>
         /// Unlike the indentation setters, the setters for type, numbering start, symbol and
-        /// justification do not call SaveOnEdit.
+        /// justification do not call SetNoChangeStatusAsUpdated.
         /// </summary>
         public NumberFormatValues ListType
         {
@@ -63,7 +63,7 @@ namespace ZalvoRo.Models
             set
             {
                 _startIdentation = value.ConvertToLong(Units.inch);
-                SaveOnEdit();
+                SetNoChangeStatusAsUpdated();
             }
         }
         private long _startIdentation;
@@ -74,7 +74,7 @@ namespace ZalvoRo.Models
             set
             {
                 _hangingIdentation = value.ConvertToLong(Units.inch);
-                SaveOnEdit();
+                SetNoChangeStatusAsUpdated();
             }
         }
         private long _hangingIdentation;
@@ -117,7 +117,7 @@ namespace ZalvoRo.Models
         public void SetStartIndentation(double startIndentation, Units measurementUnit = Units.Twips)
         {
             _startIdentation = startIndentation.ConvertToLong(measurementUnit);
-            SaveOnEdit();
+            SetNoChangeStatusAsUpdated();
         }
 
         public double GetHangingIndentation(Units measurementUnit = Units.Twips)
@@ -128,7 +128,7 @@ namespace ZalvoRo.Models
         public void SetHangingIndentation(double hangingIndentation, Units measurementUnit = Units.Twips)
         {
             _hangingIdentation = hangingIndentation.ConvertToLong(measurementUnit);
-            SaveOnEdit();
+            SetNoChangeStatusAsUpdated();
         }
     }
 

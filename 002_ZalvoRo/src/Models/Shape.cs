@@ -34,7 +34,7 @@ namespace ZalvoRo.Models
             set
             {
                 _type = value;
-                Validate();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -58,7 +58,7 @@ namespace ZalvoRo.Models
             set
             {
                 _width = value.ConvertToLongFromDouble(Units.pt);
-                Validate();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -73,7 +73,7 @@ namespace ZalvoRo.Models
             set
             {
                 _height = value.ConvertToLongFromDouble(Units.pt);
-                Validate();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -88,7 +88,7 @@ namespace ZalvoRo.Models
             set
             {
                 _name = value;
-                Validate();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -119,7 +119,7 @@ namespace ZalvoRo.Models
                 {
                     _fillColor = value;
                 }
-                Validate();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -145,7 +145,7 @@ namespace ZalvoRo.Models
                 {
                     _strokeColor = value;
                 }
-                Validate();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -160,7 +160,7 @@ namespace ZalvoRo.Models
             set
             {
                 _strokeWeight = value;
-                Validate();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -185,7 +185,7 @@ namespace ZalvoRo.Models
                     normalizedAngle += 360;
                 }
                 _angle = normalizedAngle;
-                Validate();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -199,7 +199,7 @@ namespace ZalvoRo.Models
             set
             {
                 _horizontalAlignment = value;
-                Validate();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -213,7 +213,7 @@ namespace ZalvoRo.Models
             set
             {
                 _verticalAlignment = value;
-                Validate();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -228,7 +228,7 @@ namespace ZalvoRo.Models
             set
             {
                 _wrapText = value;
-                Validate();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -248,7 +248,7 @@ namespace ZalvoRo.Models
                 // them to a huge distance.
                 if (value < 0) throw new ArgumentOutOfRangeException("distanceFromTop");
                 _distanceFromTop = (uint)value.ConvertToLongFromDouble(Units.pt);
-                Validate();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -263,7 +263,7 @@ namespace ZalvoRo.Models
             {
                 if (value < 0) throw new ArgumentOutOfRangeException("distanceFromBottom");
                 _distanceFromBottom = (uint)value.ConvertToLongFromDouble(Units.pt);
-                Validate();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -278,7 +278,7 @@ namespace ZalvoRo.Models
             {
                 if (value < 0) throw new ArgumentOutOfRangeException("distanceFromLeft");
                 _distanceFromLeft = (uint)value.ConvertToLongFromDouble(Units.pt);
-                Validate();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -293,7 +293,7 @@ namespace ZalvoRo.Models
             {
                 if (value < 0) throw new ArgumentOutOfRangeException("distanceFromRight");
                 _distanceFromRight = (uint)value.ConvertToLongFromDouble(Units.pt);
-                Validate();
+                SetNoChangeStatusAsUpdated();
             }
         }
 
@@ -333,7 +333,7 @@ namespace ZalvoRo.Models
         {
             _width = width.ConvertToLongFromDouble(measurementUnit);
 
-            Validate();
+            SetNoChangeStatusAsUpdated();
         }
 
         public double GetHeight(Units measurementUnit = Units.EMU)
@@ -345,7 +345,7 @@ namespace ZalvoRo.Models
         {
             _height = height.ConvertToLongFromDouble(measurementUnit);
 
-            Validate();
+            SetNoChangeStatusAsUpdated();
         }
 
         public double GetDistanceFromTop(Units measurementUnit = Units.EMU)
@@ -361,7 +361,7 @@ namespace ZalvoRo.Models
         {
             _distanceFromTop = (uint)distanceFromTop.ConvertToLongFromDouble(measurementUnit);
 
-            Validate();
+            SetNoChangeStatusAsUpdated();
         }
 
         public double GetDistanceFromBottom(Units measurementUnit = Units.EMU)
@@ -373,7 +373,7 @@ namespace ZalvoRo.Models
         {
             _distanceFromBottom = (uint)distanceFromBottom.ConvertToLongFromDouble(measurementUnit);
 
-            Validate();
+            SetNoChangeStatusAsUpdated();
         }
 
         public double GetDistanceFromLeft(Units measurementUnit = Units.EMU)
@@ -385,7 +385,7 @@ namespace ZalvoRo.Models
         {
             _distanceFromLeft = (uint)distanceFromLeft.ConvertToLongFromDouble(measurementUnit);
 
-            Validate();
+            SetNoChangeStatusAsUpdated();
         }
 
         public double GetDistanceFromRight(Units measurementUnit = Units.EMU)
@@ -397,7 +397,7 @@ namespace ZalvoRo.Models
         {
             _distanceFromRight = (uint)distanceFromRight.ConvertToLongFromDouble(measurementUnit);
 
-            Validate();
+            SetNoChangeStatusAsUpdated();
         }
 
         /// <inheritdoc />

@@ -39,7 +39,7 @@ public class Table : TableElements, IEnumerable<TableCell>, IEnumerable<TableRow
     /// Stored in whole twips but exposed in inches, while GetWidth/SetWidth default to twips. For
     /// example, 1.5 inches is stored as 2160.
     /// </summary>
-    public double Width { get { return WidthInTwips.ConvertFromLongToAnyUnit(Units.inch); } set { WidthInTwips = value.ConvertToLong(Units.inch); RefreshDocumentIfAutoRefresh(); } }
+    public double Width { get { return WidthInTwips.ConvertFromLongToAnyUnit(Units.inch); } set { WidthInTwips = value.ConvertToLong(Units.inch); SetNoChangeStatusAsUpdated(); } }
 
     private long WidthInTwips { get; set; }
 
@@ -103,7 +103,7 @@ public class Table : TableElements, IEnumerable<TableCell>, IEnumerable<TableRow
     public Table SetWidth(double width, Units measurementUnit = Units.Twips)
     {
         WidthInTwips = width.ConvertToLong(measurementUnit);
-        RefreshDocumentIfAutoRefresh();
+        SetNoChangeStatusAsUpdated();
         return this;
     }
 

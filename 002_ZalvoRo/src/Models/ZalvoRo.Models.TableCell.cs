@@ -12,14 +12,14 @@ public class TableCell : TableElements, IElementContainer, ITextContainer, IDraw
 {
     public int Index { get { return GetIndex<TableCell>(); } set { } }
 
-    public double Width { get { return WidthInTwips.ConvertFromLongToAnyUnit(Units.inch); } set { WidthInTwips = value.ConvertToLong(Units.inch); RefreshDocumentIfAutoRefresh(); } }
+    public double Width { get { return WidthInTwips.ConvertFromLongToAnyUnit(Units.inch); } set { WidthInTwips = value.ConvertToLong(Units.inch); SetNoChangeStatusAsUpdated(); } }
 
     private long WidthInTwips { get; set; }
 
     public int GridSpan { get; set; }
     /// <summary>
     /// Margins are stored in twips. Unlike Width, these setters do not call
-    /// RefreshDocumentIfAutoRefresh.
+    /// SetNoChangeStatusAsUpdated.
     /// </summary>
     public double TopMargin { get { return TopMarginInTwips.ConvertFromLongToAnyUnit(Units.inch); } set { TopMarginInTwips = value.ConvertToLong(Units.inch); } }
 
@@ -67,7 +67,7 @@ public class TableCell : TableElements, IElementContainer, ITextContainer, IDraw
     public TableCell SetWidth(double width, Units measurementUnit = Units.Twips)
     {
         WidthInTwips = width.ConvertToLong(measurementUnit);
-        RefreshDocumentIfAutoRefresh();
+        SetNoChangeStatusAsUpdated();
         return this;
     }
 

@@ -78,23 +78,6 @@ public abstract class ContentElement : ILoggable
     }
 
     /// <summary>
-    /// Called by setters after they store a new value, so that a loaded element is written again
-    /// on save. Like SetNoChangeStatusAsUpdated, only NoChange moves to Updated.
-    /// </summary>
-    internal void SaveOnEdit() => SetNoChangeStatusAsUpdated();
-
-    /// <summary>
-    /// Shape setters call this after storing a new value; it records the edit as SaveOnEdit does.
-    /// </summary>
-    internal void Validate() => SetNoChangeStatusAsUpdated();
-
-    /// <summary>
-    /// Table and cell width setters call this after storing a new width; it records the edit as
-    /// SaveOnEdit does, so the document is rewritten with the new width on save.
-    /// </summary>
-    internal void RefreshDocumentIfAutoRefresh() => SetNoChangeStatusAsUpdated();
-
-    /// <summary>
     /// Get index of current element depend on current element type in owner's children
     /// </summary>
     /// <typeparam name="T"> Type of ContentElement </typeparam>

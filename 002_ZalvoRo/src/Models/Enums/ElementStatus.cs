@@ -9,7 +9,5 @@ public enum ElementStatus
     New,
     NoChange,
     Updated,
-    Deleted,
-    Origin,
-    Loaded
+    Deleted
 }
