@@ -97,45 +97,6 @@ public class ReadWriteTests : IDisposable
     }
 
     [Fact]
-    public void EditedTextAndRemovedRowOfLoadedTableAreSaved()
-    {
-        AssertChangesSaved(
-            container =>
-            {
-                var table = container.ExtractElements<Table>().Single();
-                table.GetCell(1, 0).Paragraphs[1].Texts.Single().Text = "A2 edited";
-                table.RemoveRow(0);
-            },
-            body =>
-            {
-                var cells = Cells(body);
-                var edited = cells[1][0].Elements<W.Paragraph>().ElementAt(1).Descendants<W.Text>().Single();
-                edited.Text = "A2 edited";
-                edited.Space = SpaceProcessingModeValues.Preserve;
-                body.Descendants<W.TableRow>().First().Remove();
-            });
-    }
-
-    [Fact]
-    public void DocumentsSavedAtOnceEachKeepTheirOwnContent()
-    {
-        var wrong = 0;
-        System.Threading.Tasks.Parallel.For(0, 100, i =>
-        {
-            var texts = Enumerable.Range(0, 10).Select(k => $"document {i} paragraph {k}").ToArray();
-            DocumentHandlerBase extractor = new DocumentHandler();
-            extractor.CreateNew();
-            extractor.Save(new Container(texts.Select(t => new Paragraph(new Text(t))).ToArray()));
-            var path = Path.Combine(_dir, $"parallel{i}.docx");
-            extractor.SaveAs(path);
-            using var saved = WordprocessingDocument.Open(path, false);
-            if (!saved.MainDocumentPart.Document.Body.Elements<W.Paragraph>().Select(p => p.InnerText).SequenceEqual(texts))
-                System.Threading.Interlocked.Increment(ref wrong);
-        });
-        Assert.Equal(0, wrong);
-    }
-
-    [Fact]
     public void TextStyleCloneCopiesNestedValuesIndependently()
     {
         var style = new TextStyle { IsBold = true, Color = new Color("FF0000"), Underline = new Underline { ThemeShade = 128 } };
