@@ -63,7 +63,7 @@ namespace ZalvoRo.Models
         }
 
         /// <summary>
-        /// Run and Image are added directly, while Shape and Text are each wrapped in a new Run, so
+        /// Run is added directly, while Image, Shape and Text are each wrapped in a new Run, so
         /// consecutive texts never share a run. The loop stops at the first unsupported child, and
         /// the children before it stay added. A null child reaches the default case, where
         /// child.GetType() throws NullReferenceException.
@@ -72,7 +72,7 @@ namespace ZalvoRo.Models
         {
             foreach (var child in children)
             {
-                if (child is Run || child is Image)
+                if (child is Run)
                 {
                     base.AddChild(child);
                 }
@@ -80,8 +80,9 @@ namespace ZalvoRo.Models
                 {
                     switch (child)
                     {
-                        case Shape shape:
-                            base.AddChild(new Run(shape));
+                        case Image _:
+                        case Shape _:
+                            base.AddChild(new Run(child));
                             continue;
                         case Text text:
                             base.AddChild(new Run(text));
@@ -110,7 +111,7 @@ namespace ZalvoRo.Models
         }
 
         /// <summary>
-        /// Images are added without a wrapping Run, unlike Text and Shape.
+        /// Images are added in a new Run, as Text and Shape are.
         /// </summary>
         public Image AddImage(Image image)
         {

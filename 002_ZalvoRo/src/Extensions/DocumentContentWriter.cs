@@ -11,8 +11,9 @@ namespace ZalvoRo.Extensions
     internal class DocumentContentWriter
     {
         /// <summary>
-        /// The element most recently created or located. The next Run, Image, Shape or nested Table
-        /// is placed relative to it, and Image and Shape indices are counted among its children.
+        /// The element most recently created or located. The next Run, Shape or body element is
+        /// placed, and the next body paragraph or table found, relative to it; Shape indices are
+        /// counted among its children.
         /// </summary>
         private OpenXmlElement currentElement;
         private Paragraph currentParagraph;
@@ -95,6 +96,17 @@ namespace ZalvoRo.Extensions
             if (anchor != null) body.InsertAfter(newElement, anchor);
             else body.PrependChild(newElement);
         }
+        /// <summary>
+        /// The first body element of type T after the body element holding the element handled
+        /// last, found as PlaceInBody finds its place, so content of lists and sections is found
+        /// in order. With nothing handled before it, the body's first.
+        /// </summary>
+        private T NextInBody<T>() where T : OpenXmlElement
+        {
+            var anchor = currentElement;
+            while (anchor != null && anchor.Parent != body) anchor = anchor.Parent;
+            return (anchor?.ElementsAfter() ?? body.Elements()).OfType<T>().First();
+        }
         private void RemovePendingElements()
         {
             // Any exception, such as an element whose Parent is null, ends the loop. Elements
@@ -126,10 +138,11 @@ namespace ZalvoRo.Extensions
                         currentSectionProperties = documentSection.GetOpenXmlSectionProperties();
                         // A section's properties close its content, in the paragraph properties of
                         // its last paragraph. An empty section closes the content before it; when
-                        // that ends in a table, an empty paragraph after the table holds them.
+                        // that ends in a table, or the section's own content in a table or list, an
+                        // empty paragraph added to the section holds them.
+                        if (documentSection.Children?.Count > 0 ? !(documentSection.Children.Last() is ZalvoRo.Models.Paragraph) : currentElement is Table || currentElement?.Ancestors<Table>().Any() == true) documentSection.AddChild(new ZalvoRo.Models.Paragraph());
                         if (documentSection.Children == null || documentSection.Children.Count == 0)
                         {
-                            if (currentElement is Table || currentElement?.Ancestors<Table>().Any() == true) { PlaceInBody(currentParagraph = new Paragraph()); currentElement = currentParagraph; }
                             currentParagraph?.SetupSection(currentSectionProperties);
                         }
                         if (currentRun != null)
@@ -253,13 +266,7 @@ namespace ZalvoRo.Extensions
                     if (element is ZalvoRo.Models.Image image)
                     {
                         currentDrawing = image.GetOpenXmlImage(document);
-                        // An image sits in a run: one placed straight in a paragraph gets a run of
-                        // its own.
-                        if (element.Parent is ZalvoRo.Models.Paragraph)
-                        {
-                            currentParagraph.Append(new Run(currentDrawing));
-                        }
-                        else if (element.Parent is ZalvoRo.Models.Run)
+                        if (element.Parent is ZalvoRo.Models.Run)
                         {
                             currentRun.Append(currentDrawing);
                         }
@@ -284,10 +291,10 @@ namespace ZalvoRo.Extensions
                 case "Paragraph-Updated":
                     if (element is ZalvoRo.Models.Paragraph paragraph1)
                     {
-                        // Index is zero-based among direct Paragraph children of the cell or body.
-                        // Paragraphs nested in tables are not counted in the body list, so index 2
-                        // is the third top-level paragraph. An index out of range throws out of
-                        // the constructor, and pending removals are then not applied.
+                        // Index is zero-based among the direct Paragraph children of the cell; a
+                        // paragraph outside a cell is the next one in the body. An index out of
+                        // range throws out of the constructor, and pending removals are then not
+                        // applied.
                         var index = paragraph1.Index;
                         if (element.Parent is ZalvoRo.Models.TableCell && currentCell is DocumentFormat.OpenXml.Wordprocessing.TableCell tableCell)
                         {
@@ -298,8 +305,7 @@ namespace ZalvoRo.Extensions
                         }
                         else
                         {
-                            var paragraphList = body.Elements<Paragraph>().ToList();
-                            currentParagraph = paragraphList[index];
+                            currentParagraph = NextInBody<Paragraph>();
                         }
                         currentElement = currentParagraph;
                     }
@@ -333,8 +339,7 @@ namespace ZalvoRo.Extensions
                     if (element is ZalvoRo.Models.Table table2)
                     {
                         var index = table2.Index;
-                        var nums = body.Elements<DocumentFormat.OpenXml.Wordprocessing.Table>().ToList();
-                        currentTable = nums[index];
+                        currentTable = element.Parent is ZalvoRo.Models.TableCell ? currentCell.Elements<DocumentFormat.OpenXml.Wordprocessing.Table>().ToList()[index] : NextInBody<DocumentFormat.OpenXml.Wordprocessing.Table>();
                         currentElement = currentTable;
                     }
                     break;
@@ -360,21 +365,21 @@ namespace ZalvoRo.Extensions
                     if (element is ZalvoRo.Models.Image image3)
                     {
                         var index = image3.Index;
-                        // Counted among direct Drawing children of the current element, so the
-                        // paragraph or run must be selected first.
-                        currentDrawing = currentElement.Elements<Drawing>().ToList()[index];
+                        // Counted among the Drawing children of the image's run. The drawing is
+                        // replaced by a new one, so the run stays current.
+                        currentDrawing = currentRun.Elements<Drawing>().ToList()[index];
                         currentDrawing.ReplaceElement(image3, document);
-                        currentElement = currentDrawing;
+                        currentElement = currentRun;
                     }
                     break;
                 case "Shape-Updated":
                     if (element is ZalvoRo.Models.Shape shape3)
                     {
                         var index = shape3.Index;
-                        // Counted among direct AlternateContent children of the current element.
+                        // Counted among direct AlternateContent children of the current element,
+                        // which stays current: the shape is replaced by a new one.
                         currentShape = currentElement.Elements<AlternateContent>().ToList()[index];
                         currentShape.ReplaceElement(shape3);
-                        currentElement = currentShape;
                     }
                     break;
                 // NoChange statuses only move the cursor so that descendants can be created,
@@ -390,8 +395,7 @@ namespace ZalvoRo.Extensions
                         }
                         else
                         {
-                            var paragraphList = body.Elements<Paragraph>().ToList();
-                            currentParagraph = paragraphList[index];
+                            currentParagraph = NextInBody<Paragraph>();
                         }
                         currentElement = currentParagraph;
                     }
@@ -409,8 +413,7 @@ namespace ZalvoRo.Extensions
                     if (element is ZalvoRo.Models.Table table4)
                     {
                         var index = table4.Index;
-                        var nums = body.Elements<DocumentFormat.OpenXml.Wordprocessing.Table>().ToList();
-                        currentTable = nums[index];
+                        currentTable = element.Parent is ZalvoRo.Models.TableCell ? currentCell.Elements<DocumentFormat.OpenXml.Wordprocessing.Table>().ToList()[index] : NextInBody<DocumentFormat.OpenXml.Wordprocessing.Table>();
                         currentElement = currentTable;
                     }
                     break;
@@ -446,9 +449,8 @@ namespace ZalvoRo.Extensions
                         }
                         else
                         {
-                            var paragraphList = body.Elements<Paragraph>().ToList();
-                            currentParagraph = paragraphList[index];
-                            elementsToRemove.Push(paragraphList[index]);
+                            currentParagraph = NextInBody<Paragraph>();
+                            elementsToRemove.Push(currentParagraph);
                         }
                         currentElement = currentParagraph;
                     }
@@ -477,7 +479,7 @@ namespace ZalvoRo.Extensions
                     if (element is ZalvoRo.Models.Table table3)
                     {
                         var index = table3.Index;
-                        currentTable = body.Elements<DocumentFormat.OpenXml.Wordprocessing.Table>().ToList()[index];
+                        currentTable = element.Parent is ZalvoRo.Models.TableCell ? currentCell.Elements<DocumentFormat.OpenXml.Wordprocessing.Table>().ToList()[index] : NextInBody<DocumentFormat.OpenXml.Wordprocessing.Table>();
                         elementsToRemove.Push(currentTable);
                         currentElement = currentTable;
                     }
@@ -504,7 +506,7 @@ namespace ZalvoRo.Extensions
                     if (element is ZalvoRo.Models.Image image2)
                     {
                         var index = image2.Index;
-                        currentDrawing = currentElement.Elements<Drawing>().ToList()[index];
+                        currentDrawing = currentRun.Elements<Drawing>().ToList()[index];
                         elementsToRemove.Push(currentDrawing);
                         currentElement = currentDrawing;
                     }

@@ -449,10 +449,10 @@ namespace ZalvoRo.Extensions
         /// </summary>
         public static AbstractNum CreateAbstractNum(this NumberingDefinitionsPart numberingPart)
         {
-            // The id is the non-negative part of the hash of a new Guid, so ids are not sequential.
+            // The id is the hash of a new Guid made positive and odd, so never 0; ids are not sequential.
             var num = new AbstractNum()
             {
-                AbstractNumberId = Guid.NewGuid().GetHashCode() & int.MaxValue
+                AbstractNumberId = Guid.NewGuid().GetHashCode() & int.MaxValue | 1
             };
             // Inserted before the first num element, since abstractNum elements must come before
             // num elements; with no num yet it is appended.
@@ -481,7 +481,7 @@ namespace ZalvoRo.Extensions
         {
             var num = new NumberingInstance()
             {
-                NumberID = Guid.NewGuid().GetHashCode() & int.MaxValue
+                NumberID = Guid.NewGuid().GetHashCode() & int.MaxValue | 1
             };
             NumberingPart.Numbering.Append(num);
 

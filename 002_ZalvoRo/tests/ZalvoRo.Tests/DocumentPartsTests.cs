@@ -122,6 +122,16 @@ public class DocumentPartsTests : IDisposable
         Assert.Equal(new long[] { 72 * 12700, 144 * 12700, 48 * 12700 }, drawings.Select(drawing => drawing.Descendants<Dw.Extent>().Single().Cy.Value));
         Assert.All(package.MainDocumentPart.ImageParts, part => Assert.Equal("image/png", part.ContentType));
         Assert.Equal("between", TextOf(drawings[1].Ancestors<W.Paragraph>().Single()));
+
+        // Resized after the save, images are found again in their runs, and so is what follows them.
+        fromFile.Width = 72;
+        fromStream.Width = 36;
+        var again = NewPath();
+        SaveBehindLicenceCheck(document, again);
+        AssertValid(again);
+        using var resaved = WordprocessingDocument.Open(again, false);
+        Assert.Equal(new long[] { 72 * 12700, 36 * 12700, 48 * 12700 },
+            resaved.MainDocumentPart.Document.Body.Descendants<Dw.Extent>().Select(extent => extent.Cx.Value));
     }
 
     [Fact]
@@ -278,6 +288,14 @@ public class DocumentPartsTests : IDisposable
         var numberLevel = DefinitionOf(numberId).Elements<W.Level>().Single();
         Assert.Equal(W.NumberFormatValues.Decimal, numberLevel.NumberingFormat.Val.Value);
         Assert.Equal("%1.", numberLevel.LevelText.Val.Value);
+
+        // Edited after the save, each list paragraph is found again in its own place.
+        document.Texts.Single(t => t.Text == "two").Text = "TWO";
+        var again = NewPath();
+        SaveBehindLicenceCheck(document, again);
+        AssertValid(again);
+        using var resaved = WordprocessingDocument.Open(again, false);
+        Assert.Equal(new[] { "a", "a.1", "b", "one", "TWO" }, resaved.MainDocumentPart.Document.Body.Elements<W.Paragraph>().Select(TextOf));
     }
 
     [Fact]
@@ -321,6 +339,26 @@ public class DocumentPartsTests : IDisposable
         Assert.Equal(720, margin.Top.Value);
         Assert.Equal(2880u, margin.Left.Value);
         Assert.All(sections.Where(s => s != null), s => Assert.True(int.TryParse(s.GetFirstChild<W.Columns>().Space.Value, out _)));
+
+        // Saved again with a section ending in a table and one ending in a list: an empty paragraph
+        // after each holds its properties.
+        document.AddSection(new DocumentSection(new Paragraph(new Text("table section")), new Table(1, 1)));
+        var list = new MultiLevelTextList();
+        list.AddItem(new ListItem(new Paragraph(new Text("item"))));
+        var listSection = new DocumentSection(list);
+        listSection.PageSetup.Orientation = PageOrientation.Landscape;
+        document.AddSection(listSection);
+        var again = NewPath();
+        SaveBehindLicenceCheck(document, again);
+
+        AssertValid(again);
+        using var resaved = WordprocessingDocument.Open(again, false);
+        var added = resaved.MainDocumentPart.Document.Body.Elements<W.Paragraph>().Skip(paragraphs.Count).ToList();
+        Assert.Equal(new[] { "table section", "", "item", "" }, added.Select(TextOf));
+        Assert.IsType<W.Table>(added[1].PreviousSibling());
+        Assert.Equal(new[] { false, true, false, true }, added.Select(p => p.ParagraphProperties?.SectionProperties != null));
+        var landscapeSize = added[3].ParagraphProperties.SectionProperties.GetFirstChild<W.PageSize>();
+        Assert.True(landscapeSize.Width.Value > landscapeSize.Height.Value);
     }
 
     [Fact]

@@ -245,6 +245,17 @@ namespace ZalvoRo.Tests
             Assert.Equal(new[] { "first", "second" }, read[1, 1].Texts.Select(t => t.Text));
             Assert.Equal(BorderValues.Single, read.Borders.TopBorder.BorderValue);
             Assert.Equal(new[] { "before", "A1", "inner", "first", "second", "C3", "after" }, back.Texts.Select(t => t.Text));
+
+            // Edited in the nested table, the loaded document and, saved a second time, the one built
+            // in code change that table only.
+            read[0, 1].Tables.Single()[0, 0].Paragraphs[0].Texts[0].Text = "inner, loaded";
+            inner[0, 0].Paragraphs[0].Texts[0].Text = "inner, built";
+            foreach (var (edited, text) in new[] { (back, "inner, loaded"), (doc, "inner, built") })
+            {
+                var again = Body(SaveBehindLicence(edited)).Elements<W.Table>().Single().Elements<W.TableRow>().First().Elements<W.TableCell>().ToList();
+                Assert.Equal("A1", again[0].InnerText);
+                Assert.Equal(text, again[1].Elements<W.Table>().Single().InnerText);
+            }
         }
 
         [Fact]
@@ -424,6 +435,13 @@ namespace ZalvoRo.Tests
             var body = Body(third);
             Assert.Equal(new[] { "one", "TWO", "three" }, body.Elements<W.Paragraph>().Select(p => p.InnerText));
             Assert.Equal(new[] { "c", "c2" }, body.Descendants<W.TableCell>().Single().Elements<W.Paragraph>().Select(p => p.InnerText));
+
+            // A paragraph of a section, edited after the save that wrote it, is found in its section.
+            var section = new DocumentSection(new Paragraph(new Text("s1")), new Paragraph(new Text("s2")));
+            doc.AddSection(section);
+            SaveBehindLicence(doc);
+            section.Paragraphs[1].Texts[0].Text = "S2";
+            Assert.Equal(new[] { "one", "TWO", "three", "s1", "S2" }, Body(SaveBehindLicence(doc)).Elements<W.Paragraph>().Select(p => p.InnerText));
         }
 
         [Fact]
