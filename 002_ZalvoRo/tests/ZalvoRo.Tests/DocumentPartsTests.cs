@@ -11,6 +11,7 @@ using SixLabors.ImageSharp;
 using SixLabors.ImageSharp.Metadata;
 using SixLabors.ImageSharp.PixelFormats;
 using Xunit;
+using static ZalvoRo.Tests.BehindLicenceCheck;
 using ZalvoRo.Extensions;
 using ZalvoRo.Models;
 using ZalvoRo.Models.Enums;
@@ -59,26 +60,6 @@ public class DocumentPartsTests : IDisposable
         var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
         files.Add(path);
         return path;
-    }
-
-    /// <summary>The steps of WordDocument.SaveAs after its licence check.</summary>
-    private static void SaveBehindLicenceCheck(WordDocument document, string path)
-    {
-        var extractor = (DocumentHandlerBase)Field(document, "_wordExtractor");
-        extractor.Save((Container)Field(document, "_container"));
-        extractor.SaveAs(path);
-    }
-
-    private static object Field(WordDocument document, string name) =>
-        typeof(WordDocument).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(document);
-
-    private static void AssertValid(string path)
-    {
-        using var package = WordprocessingDocument.Open(path, false);
-        var errors = new OpenXmlValidator(FileFormatVersions.Office2019).Validate(package)
-            .Select(error => $"{error.Path?.XPath}: {error.Description}")
-            .ToList();
-        Assert.True(errors.Count == 0, string.Join(Environment.NewLine, errors));
     }
 
     private static byte[] Png(int width, int height, double dpi)

@@ -7,6 +7,7 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Validation;
 using Xunit;
+using static ZalvoRo.Tests.BehindLicenceCheck;
 using ZalvoRo.Extensions;
 using ZalvoRo.Models;
 using ZalvoRo.Models.Enums;
@@ -622,34 +623,13 @@ namespace ZalvoRo.Tests
             return path;
         }
 
-        /// <summary>
-        /// The two calls WordDocument.SaveAs makes after its licence check: the extractor writes the
-        /// container into the package, then the package to the path. The check stays in force for
-        /// SaveAs itself.
-        /// </summary>
         private string SaveBehindLicence(WordDocument document)
         {
             var path = NewPath();
-            var extractor = (DocumentHandlerBase)Field(document, "_wordExtractor");
-            extractor.Save((Container)Field(document, "_container"));
-            extractor.SaveAs(path);
-            Validate(path);
+            SaveBehindLicenceCheck(document, path);
+            AssertValid(path);
             return path;
         }
-
-        private static object Field(WordDocument document, string name) =>
-            typeof(WordDocument).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(document);
-
-        private static void Validate(string path)
-        {
-            using var package = WordprocessingDocument.Open(path, false);
-            var errors = new OpenXmlValidator(FileFormatVersions.Office2019).Validate(package)
-                .Select(e => $"{e.Description} at {e.Path?.XPath}: {Shorten(e.Node?.OuterXml)}")
-                .ToList();
-            Assert.True(errors.Count == 0, string.Join(Environment.NewLine, errors));
-        }
-
-        private static string Shorten(string xml) => xml == null || xml.Length < 300 ? xml : xml.Substring(0, 300) + "...";
 
         private static W.Body Body(string path)
         {
