@@ -70,7 +70,7 @@ namespace BelteLor
         {
             OrderDetails details = new Classes.MySql().Get_OrderDetailsByOrderID(SelectedOrder.Get_ID());
             DgOrderDetails.ItemsSource = details.cart;
-            LblOrderTotal.Content = new Classes.MySql().GetOrder(SelectedOrder.Get_ID()).CalculateTotalPrice().ToString("0.00");
+            LblOrderTotal.Content = SelectedOrder.CalculateTotalPrice().ToString("0.00");
         }
 
         private void BtnLoadCustomerWorks_Click(object sender, RoutedEventArgs e)

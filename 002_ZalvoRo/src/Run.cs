@@ -65,7 +65,7 @@ namespace ZalvoRo.Models
         {
             AddChild(image);
             
-            // SetNoChangeStatusAsUpdated is called after the image is attached. AddShape and AddText do not call it.
+            // SetNoChangeStatusAsUpdated is called after the image is attached.
             SetNoChangeStatusAsUpdated();
             return image;
         }

@@ -454,7 +454,7 @@ namespace ZalvoRo
 
 
 
-                // A failed validation is ignored while a trial is allowed, so the save goes ahead.
+                // A failed validation is ignored while a development environment is detected, so the save goes ahead.
                 if (LicenseValidator.DevelopmentEnvironmentDetected())
                 {
                     return;

@@ -91,8 +91,7 @@ namespace ZalvoRo.Extensions
         /// </summary>
         private void PlaceInBody(OpenXmlElement newElement)
         {
-            var anchor = currentElement;
-            while (anchor != null && anchor.Parent != body) anchor = anchor.Parent;
+            var anchor = BodyAnchor();
             if (anchor != null) body.InsertAfter(newElement, anchor);
             else body.PrependChild(newElement);
         }
@@ -103,9 +102,24 @@ namespace ZalvoRo.Extensions
         /// </summary>
         private T NextInBody<T>() where T : OpenXmlElement
         {
+            return (BodyAnchor()?.ElementsAfter() ?? body.Elements()).OfType<T>().First();
+        }
+        /// <summary>
+        /// A table in a cell is found by its index among the current cell's tables, a body table as
+        /// the next one in the body.
+        /// </summary>
+        private DocumentFormat.OpenXml.Wordprocessing.Table FindTable(ContentElement element, int index)
+        {
+            return element.Parent is ZalvoRo.Models.TableCell ? currentCell.Elements<DocumentFormat.OpenXml.Wordprocessing.Table>().ToList()[index] : NextInBody<DocumentFormat.OpenXml.Wordprocessing.Table>();
+        }
+        /// <summary>
+        /// The body element holding the element handled last, or null when none was handled.
+        /// </summary>
+        private OpenXmlElement BodyAnchor()
+        {
             var anchor = currentElement;
             while (anchor != null && anchor.Parent != body) anchor = anchor.Parent;
-            return (anchor?.ElementsAfter() ?? body.Elements()).OfType<T>().First();
+            return anchor;
         }
         private void RemovePendingElements()
         {
@@ -339,7 +353,7 @@ namespace ZalvoRo.Extensions
                     if (element is ZalvoRo.Models.Table table2)
                     {
                         var index = table2.Index;
-                        currentTable = element.Parent is ZalvoRo.Models.TableCell ? currentCell.Elements<DocumentFormat.OpenXml.Wordprocessing.Table>().ToList()[index] : NextInBody<DocumentFormat.OpenXml.Wordprocessing.Table>();
+                        currentTable = FindTable(element, index);
                         currentElement = currentTable;
                     }
                     break;
@@ -413,7 +427,7 @@ namespace ZalvoRo.Extensions
                     if (element is ZalvoRo.Models.Table table4)
                     {
                         var index = table4.Index;
-                        currentTable = element.Parent is ZalvoRo.Models.TableCell ? currentCell.Elements<DocumentFormat.OpenXml.Wordprocessing.Table>().ToList()[index] : NextInBody<DocumentFormat.OpenXml.Wordprocessing.Table>();
+                        currentTable = FindTable(element, index);
                         currentElement = currentTable;
                     }
                     break;
@@ -479,7 +493,7 @@ namespace ZalvoRo.Extensions
                     if (element is ZalvoRo.Models.Table table3)
                     {
                         var index = table3.Index;
-                        currentTable = element.Parent is ZalvoRo.Models.TableCell ? currentCell.Elements<DocumentFormat.OpenXml.Wordprocessing.Table>().ToList()[index] : NextInBody<DocumentFormat.OpenXml.Wordprocessing.Table>();
+                        currentTable = FindTable(element, index);
                         elementsToRemove.Push(currentTable);
                         currentElement = currentTable;
                     }

@@ -186,8 +186,7 @@ public class Reflection
 
     /// <summary>
     /// Sizes are written straight to the EMU fields. A blur of 63500 is 5 pt and a distance of
-    /// 127000 is 10 pt. The positions are written as they are held, as thousandths of a percent
-    /// of the text (0 to 100000), so the end position 100000 is the whole text.
+    /// 127000 is 10 pt. The default end position 100000 (the whole text) is written as held.
     /// </summary>
     public Reflection()
     {

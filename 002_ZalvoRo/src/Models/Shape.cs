@@ -7,7 +7,7 @@ using ZalvoRo.Models.Enums;
 namespace ZalvoRo.Models
 {
     /// <summary>
-    /// Placeable shape. Every setter calls Validate after storing the new value, which records the
+    /// Placeable shape. Every setter calls SetNoChangeStatusAsUpdated after storing the new value, which records the
     /// edit on the shape's status.
     /// </summary>
     public class Shape : ContentElement
