@@ -221,9 +221,7 @@ namespace ZalvoRo.Extensions
         }
 
         /// <summary>
-        /// The parent is read before the drawing is removed, because Parent is null once the
-        /// element is detached. The new drawing is appended at the end of that parent, not at the
-        /// old drawing's position.
+        /// The new drawing takes the old drawing's place in its parent.
         /// </summary>
         public static void ReplaceElement(this Drawing that, Image image, WordprocessingDocument document)
         {
@@ -232,7 +230,6 @@ namespace ZalvoRo.Extensions
             var blip = that.Descendants<DocumentFormat.OpenXml.Drawing.Blip>().FirstOrDefault();
             var sourceRelationshipId = blip?.Embed;
             var imageType = image.Type.ToString().ToEnum<ImagePartType>();
-            _ = parent.RemoveChild(that);
 
             // The old image part is deleted only when the drawing carried a blip with an embed
             // relationship id.
@@ -243,19 +240,17 @@ namespace ZalvoRo.Extensions
             }
 
             var reDrawing = image.GetOpenXmlImage(document);
-            _ = parent.AppendChild(reDrawing);
+            _ = parent.ReplaceChild(reDrawing, that);
         }
 
         /// <summary>
-        /// As with drawings, the parent is captured before removal and the new content goes at the
-        /// end of the parent.
+        /// As with drawings, the new content takes the old content's place in its parent.
         /// </summary>
         public static void ReplaceElement(this AlternateContent that, Shape shape)
         {
             var parent = that.Parent;
-            _ = parent.RemoveChild(that);
             var reAlternateContent = shape.GetOpenXmlShape();
-            _ = parent.AppendChild(reAlternateContent);
+            _ = parent.ReplaceChild(reAlternateContent, that);
         }
 
         public static void AppendPageBreakToElement(this Run that)

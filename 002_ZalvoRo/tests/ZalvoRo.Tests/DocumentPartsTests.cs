@@ -87,6 +87,8 @@ public class DocumentPartsTests : IDisposable
         document.AddParagraph(new Paragraph(new Text("between")));
         var fromStream = document.AddImage(new MemoryStream(Png(300, 600, 300)));
         var fromBitmap = document.AddImage(AnyBitmap.FromStream(new MemoryStream(Png(48, 48, 72))));
+        var pair = new[] { new Image(new MemoryStream(Png(24, 24, 72))), new Image(new MemoryStream(Png(12, 12, 72))) };
+        document.AddParagraph(new Paragraph(new Run(pair)));
         var path = NewPath();
         SaveBehindLicenceCheck(document, path);
 
@@ -96,22 +98,25 @@ public class DocumentPartsTests : IDisposable
         AssertValid(path);
         using var package = WordprocessingDocument.Open(path, false);
         var drawings = package.MainDocumentPart.Document.Body.Descendants<W.Drawing>().ToList();
-        Assert.Equal(3, drawings.Count);
+        Assert.Equal(5, drawings.Count);
         Assert.All(drawings, drawing => Assert.IsType<W.Run>(drawing.Parent));
-        Assert.Equal(3, drawings.Select(drawing => drawing.Descendants<Dw.DocProperties>().Single().Id.Value).Distinct().Count());
-        Assert.Equal(new long[] { 144 * 12700, 72 * 12700, 48 * 12700 }, drawings.Select(drawing => drawing.Descendants<Dw.Extent>().Single().Cx.Value));
-        Assert.Equal(new long[] { 72 * 12700, 144 * 12700, 48 * 12700 }, drawings.Select(drawing => drawing.Descendants<Dw.Extent>().Single().Cy.Value));
+        Assert.Equal(5, drawings.Select(drawing => drawing.Descendants<Dw.DocProperties>().Single().Id.Value).Distinct().Count());
+        Assert.Equal(new long[] { 144 * 12700, 72 * 12700, 48 * 12700, 24 * 12700, 12 * 12700 }, drawings.Select(drawing => drawing.Descendants<Dw.Extent>().Single().Cx.Value));
+        Assert.Equal(new long[] { 72 * 12700, 144 * 12700, 48 * 12700, 24 * 12700, 12 * 12700 }, drawings.Select(drawing => drawing.Descendants<Dw.Extent>().Single().Cy.Value));
         Assert.All(package.MainDocumentPart.ImageParts, part => Assert.Equal("image/png", part.ContentType));
         Assert.Equal("between", TextOf(drawings[1].Ancestors<W.Paragraph>().Single()));
 
-        // Resized after the save, images are found again in their runs, and so is what follows them.
+        // Resized after the save, images are found again in their runs, in place, and so is what
+        // follows them.
         fromFile.Width = 72;
         fromStream.Width = 36;
+        pair[0].Width = 6;
+        pair[1].Width = 3;
         var again = NewPath();
         SaveBehindLicenceCheck(document, again);
         AssertValid(again);
         using var resaved = WordprocessingDocument.Open(again, false);
-        Assert.Equal(new long[] { 72 * 12700, 36 * 12700, 48 * 12700 },
+        Assert.Equal(new long[] { 72 * 12700, 36 * 12700, 48 * 12700, 6 * 12700, 3 * 12700 },
             resaved.MainDocumentPart.Document.Body.Descendants<Dw.Extent>().Select(extent => extent.Cx.Value));
     }
 
