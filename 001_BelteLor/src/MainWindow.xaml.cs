@@ -114,15 +114,22 @@ namespace BelteLor
                 LbxCustomerImages.ItemsSource = new SftpHandler().GetFiles_Web_customer_Images((int)LbxCustomerWorks.SelectedItem);
         }
 
-        private void BtnUploadCustomerImage_Click(object sender, RoutedEventArgs e)
+        /// <summary>
+        /// Uploads a file the user picks into the remote folder; false when none was picked.
+        /// </summary>
+        private static bool UploadPickedFile(string remoteFolder)
         {
             var dialog = new OpenFileDialog();
-            if (dialog.ShowDialog() == true)
-            {
-                new SftpHandler().UploadFile(dialog.FileName, SftpHandler.Get_FilePath(SftpFileType.ImageCustomer) +
-                    LbxCustomerWorks.SelectedItem + "/" + Path.GetFileName(dialog.FileName));
+            if (dialog.ShowDialog() != true)
+                return false;
+            new SftpHandler().UploadFile(dialog.FileName, remoteFolder + Path.GetFileName(dialog.FileName));
+            return true;
+        }
+
+        private void BtnUploadCustomerImage_Click(object sender, RoutedEventArgs e)
+        {
+            if (UploadPickedFile(SftpHandler.Get_FilePath(SftpFileType.ImageCustomer) + LbxCustomerWorks.SelectedItem + "/"))
                 LbxCustomerWorks_SelectionChanged(sender, null);
-            }
         }
 
         private void BtnDeleteCustomerImage_Click(object sender, RoutedEventArgs e)
@@ -193,13 +200,8 @@ namespace BelteLor
 
         private void BtnUploadIndexImage_Click(object sender, RoutedEventArgs e)
         {
-            var dialog = new OpenFileDialog();
-            if (dialog.ShowDialog() == true)
-            {
-                new SftpHandler().UploadFile(dialog.FileName,
-                    SftpHandler.Get_FilePath(SftpFileType.ImageIndex) + Path.GetFileName(dialog.FileName));
+            if (UploadPickedFile(SftpHandler.Get_FilePath(SftpFileType.ImageIndex)))
                 BtnLoadWebImages_Click(sender, e);
-            }
         }
 
         private void BtnDeleteIndexImage_Click(object sender, RoutedEventArgs e)
@@ -210,13 +212,8 @@ namespace BelteLor
 
         private void BtnUploadWaregroupImage_Click(object sender, RoutedEventArgs e)
         {
-            var dialog = new OpenFileDialog();
-            if (dialog.ShowDialog() == true)
-            {
-                new SftpHandler().UploadFile(dialog.FileName, SftpHandler.Get_FilePath(SftpFileType.ArticleGroups) +
-                    LbxWaregroups.SelectedItem + "/" + Path.GetFileName(dialog.FileName));
+            if (UploadPickedFile(SftpHandler.Get_FilePath(SftpFileType.ArticleGroups) + LbxWaregroups.SelectedItem + "/"))
                 LbxWaregroups_SelectionChanged(sender, null);
-            }
         }
 
         private void BtnDeleteWaregroupImage_Click(object sender, RoutedEventArgs e)
