@@ -183,7 +183,7 @@ namespace ZalvoRo
             initLogger = new InitLogger("WSE.WD.2.0.9");
             _wordExtractor = new DocumentHandler();
             var doc = _wordExtractor.Load(filePath);
-            // _path is set only after LoadDocument returns, so a failed load never leaves a path
+            // _path is set only after Load returns, so a failed load never leaves a path
             // behind.
             _path = filePath;
             var loaded = (Container)doc;
