@@ -83,7 +83,8 @@ namespace BelteLor
             var form = new CustomerWorksAddCustomer { Owner = this };
             if (form.ShowDialog() == true)
             {
-                new Classes.MySql().Insert_CustomerWork(form.Name, form.Url, form.TextDe, form.TextEn);
+                long id = new Classes.MySql().Insert_CustomerWork(form.Name, form.Url, form.TextDe, form.TextEn);
+                new SftpHandler().CreateCustomerImageFolder(id);
                 BtnLoadCustomerWorks_Click(sender, e);
             }
         }

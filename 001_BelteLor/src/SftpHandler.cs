@@ -182,6 +182,14 @@ namespace BelteLor
             sourceStream.Close();
         }
 
+        /// <summary>
+        /// Creates a new showcase entry's image folder, named by its id.
+        /// </summary>
+        public void CreateCustomerImageFolder(long customerWorksId)
+        {
+            _sftpClient.CreateDirectory(Get_FilePath(SftpFileType.ImageCustomer, absolute: true) + customerWorksId.ToString());
+        }
+
         public void DeleteFile(string file)
         {
             _sftpClient.DeleteFile(file);

@@ -77,21 +77,16 @@ namespace BelteLor.Forms
                             string article = input["tbx_input_article_" + i.ToString()];
 
                             ArticleAmount currentArticleAmount = new ArticleAmount();
+                            currentArticleAmount.amount = amount;
 
                             if (articleAmountCache.ContainsKey(article))
                             {
-                                currentArticleAmount = articleAmountCache[article];
-                                // Updates the cached entry in place. Together with the cache key,
-                                // a repeated article number shares one object, so it is listed
-                                // twice with the latest amount.
-                                if(currentArticleAmount.amount != amount)
-                                {
-                                    articleAmountCache[article].amount = amount;
-                                }
+                                // Only the cached article is shared; each row keeps its own
+                                // amount.
+                                currentArticleAmount.article = articleAmountCache[article].article;
                             } else
                             {
                                 currentArticleAmount.article = new Classes.Article(article);
-                                currentArticleAmount.amount = amount;
                                 articleAmountCache.Add(article, currentArticleAmount);
                             }
 

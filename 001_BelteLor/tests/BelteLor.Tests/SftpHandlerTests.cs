@@ -70,6 +70,24 @@ public class SftpHandlerTests : IDisposable
     }
 
     [Fact]
+    public void A_new_customer_work_gets_an_image_folder_that_takes_uploads()
+    {
+        long id = new Classes.MySql().Insert_CustomerWork("Neu", "https://example.org/neu", "Text", "Text en");
+        _data.Forget("customerworks", "idcustomerworks", id);
+        _data.ForgetRemoteDir(CustomerDir + id);
+        _data.ForgetRemote(CustomerDir + id + "/new.jpg");
+        string local = Path.GetTempFileName();
+        _localFiles.Add(local);
+        var sftp = new SftpHandler();
+
+        sftp.CreateCustomerImageFolder(id);
+
+        Assert.Empty(sftp.GetFiles_Web_customer_Images((int)id));
+        sftp.UploadFile(local, CustomerDir + id + "/new.jpg");
+        Assert.True(_data.Sftp.Exists(CustomerDir + id + "/new.jpg"));
+    }
+
+    [Fact]
     public void Article_group_folders_and_their_images_are_listed()
     {
         string folder = "group" + TestData.NewId();

@@ -152,6 +152,7 @@ internal sealed class TestData : IDisposable
     }
 
     public void ForgetRemote(string path) => _remoteFiles.Add(path);
+    public void ForgetRemoteDir(string path) => _remoteDirs.Add(path);
 
     public void Dispose()
     {
