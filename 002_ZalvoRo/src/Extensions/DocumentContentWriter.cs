@@ -42,6 +42,10 @@ namespace ZalvoRo.Extensions
         /// </summary>
         private Stack<OpenXmlElement> elementsToRemove = new Stack<OpenXmlElement>();
         /// <summary>
+        /// Tables with recorded merges, each with the table written for it.
+        /// </summary>
+        private List<(ZalvoRo.Models.Table, Table)> tablesToMerge = new List<(ZalvoRo.Models.Table, Table)>();
+        /// <summary>
         /// All work happens in the constructor. The tree is walked first, and only then are marked
         /// elements removed, so every index looked up during the walk refers to the document as it
         /// was before any deletion.
@@ -52,6 +56,7 @@ namespace ZalvoRo.Extensions
             body = word.MainDocumentPart.Document.Body;
             Traverse(content);
             RemovePendingElements();
+            MergeRecordedCells();
         }
         /// <summary>
         /// Pre-order walk. A parent is applied before its children, so each child finds the current
@@ -80,6 +85,7 @@ namespace ZalvoRo.Extensions
                         }
                         break;
                 }
+                if (element is ZalvoRo.Models.Table { MergedCells: not null } mergedTable) tablesToMerge.Add((mergedTable, currentTable));
                 // After a nested table, the table, row and cell around it are current again.
                 if (element is ZalvoRo.Models.Table) (currentTable, currentRow, currentCell) = outerTable;
             }
@@ -136,6 +142,36 @@ namespace ZalvoRo.Extensions
             catch (Exception ex)
             {
                 ObmerenSoftware.Logger.Log(ex.Message, System.ConsoleColor.DarkYellow);
+            }
+        }
+        /// <summary>
+        /// Recorded merges are applied once the rows and cells are written and removed, so rows and
+        /// columns count as in the model. Cells folded into the first of their row leave the model
+        /// too, their content joining that cell's, so the next save finds the cells the file has.
+        /// </summary>
+        private void MergeRecordedCells()
+        {
+            foreach (var (table, openXmlTable) in tablesToMerge)
+            {
+                foreach (var mergeCell in table.MergedCells)
+                {
+                    openXmlTable.Merge(mergeCell);
+                    foreach (var row in table.Rows.Skip(mergeCell.StartRow).Take(mergeCell.EndRow - mergeCell.StartRow + 1))
+                    {
+                        var cells = row.Cells.Skip(mergeCell.StartColumn).Take(mergeCell.EndColumn - mergeCell.StartColumn + 1).ToList();
+                        if (cells.Count > 1) cells[0].GridSpan = cells.Count;
+                        foreach (var folded in cells.Skip(1))
+                        {
+                            foreach (var child in folded.Children ?? new List<ContentElement>())
+                            {
+                                child.UpdateParent(cells[0]);
+                                (cells[0].Children ??= new List<ContentElement>()).Add(child);
+                            }
+                            row.Children.Remove(folded);
+                        }
+                    }
+                }
+                table.MergedCells = null;
             }
         }
         private void ApplyElement(ContentElement element)
@@ -321,6 +357,16 @@ namespace ZalvoRo.Extensions
                         {
                             currentParagraph = NextInBody<Paragraph>();
                         }
+                        if (paragraph1.Style != null)
+                        {
+                            // The new properties replace the paragraph's earlier ones, as its first
+                            // child. The numbering and section properties, which the style does not
+                            // hold, stay.
+                            var oldProperties = currentParagraph.ParagraphProperties;
+                            currentParagraph.ParagraphProperties = DocumentFormatOpenXmlExtensions.GetOpenXmlParagraphProperties(document, paragraph1.Style);
+                            currentParagraph.ParagraphProperties.NumberingProperties = (NumberingProperties)oldProperties?.NumberingProperties?.CloneNode(true);
+                            currentParagraph.ParagraphProperties.SectionProperties = (SectionProperties)oldProperties?.SectionProperties?.CloneNode(true);
+                        }
                         currentElement = currentParagraph;
                     }
                     break;
@@ -354,6 +400,11 @@ namespace ZalvoRo.Extensions
                     {
                         var index = table2.Index;
                         currentTable = FindTable(element, index);
+                        // Of a table, row or cell, only what its Updated-marking setters set is
+                        // written anew: adding content marks it Updated too, and the reader leaves
+                        // its other properties out of the model. Its other properties and its
+                        // content stay.
+                        if (table2.Width != 0) currentTable.GetFirstChild<TableProperties>().TableWidth = (TableWidth)DocumentFormatOpenXmlExtensions.GetOpenXmlTableProperties(table2).TableWidth.CloneNode(true);
                         currentElement = currentTable;
                     }
                     break;
@@ -363,6 +414,12 @@ namespace ZalvoRo.Extensions
                         var index = row2.Index;
                         var nums = currentTable.Elements<TableRow>().ToList();
                         currentRow = nums[index];
+                        if (row2.Height != 0)
+                        {
+                            var rowProperties = currentRow.TableRowProperties ??= new TableRowProperties();
+                            rowProperties.RemoveAllChildren<TableRowHeight>();
+                            rowProperties.Append(row2.GetOpenXmlTableRow().TableRowProperties.GetFirstChild<TableRowHeight>().CloneNode(true));
+                        }
                         currentElement = currentRow;
                     }
                     break;
@@ -372,6 +429,7 @@ namespace ZalvoRo.Extensions
                         var index = cell2.Index;
                         var nums = currentRow.Elements<DocumentFormat.OpenXml.Wordprocessing.TableCell>().ToList();
                         currentCell = nums[index];
+                        if (cell2.Width != 0) (currentCell.TableCellProperties ??= new TableCellProperties()).TableCellWidth = (TableCellWidth)cell2.GetOpenXmlTableCell().TableCellProperties.TableCellWidth.CloneNode(true);
                         currentElement = currentCell;
                     }
                     break;

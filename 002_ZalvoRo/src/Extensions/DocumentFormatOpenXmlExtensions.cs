@@ -278,9 +278,10 @@ namespace ZalvoRo.Extensions
 		{
 			DocumentFormat.OpenXml.Wordprocessing.TableRow openXmlTableRow = new DocumentFormat.OpenXml.Wordprocessing.TableRow();
 			DocumentFormat.OpenXml.Wordprocessing.TableRowProperties tableRowProperties = new DocumentFormat.OpenXml.Wordprocessing.TableRowProperties();
+			// The row's own borders are table property exceptions, which come before its properties.
 			if (tableRow.Borders is not null)
 			{
-				tableRowProperties.Append(ZalvoRo.Extensions.DocumentFormatOpenXmlExtensions.GetOpenXmlTableBorders(tableRow.Borders));
+				openXmlTableRow.TablePropertyExceptions = new DocumentFormat.OpenXml.Wordprocessing.TablePropertyExceptions(ZalvoRo.Extensions.DocumentFormatOpenXmlExtensions.GetOpenXmlTableBorders(tableRow.Borders));
 			}
 			// A height of 0 means unset. AtLeast lets the row grow taller than this height to fit
 			// its content.

@@ -303,9 +303,9 @@ namespace ZalvoRo.Extensions
                                 }
                                 else
                                 {
-                                    // Content is joined as raw XML, so the kept cell ends up
-                                    // holding the children of every cell folded into it.
-                                    cell.InnerXml += tableCell.InnerXml;
+                                    // The kept cell ends up holding the content of every cell
+                                    // folded into it; the folded cells' own properties go.
+                                    cell.Append(tableCell.Elements().Where(e => !(e is TableCellProperties)).Select(e => e.CloneNode(true)));
                                     tableCell.Parent.RemoveChild(tableCell);
                                 }
 
@@ -316,7 +316,7 @@ namespace ZalvoRo.Extensions
                         if (tcp == null)
                         {
                             tcp = new TableCellProperties();
-                            cell.AppendChild(tcp);
+                            cell.PrependChild(tcp);
                         }
 
                         // A cell without vMerge gets the full setup: width, vMerge and gridSpan. A
@@ -324,7 +324,7 @@ namespace ZalvoRo.Extensions
                         var vMerge = tcp.Elements<VerticalMerge>().FirstOrDefault();
                         if (vMerge == null)
                         {
-                            var tcw = cell.Elements<TableCellWidth>().FirstOrDefault();
+                            var tcw = tcp.Elements<TableCellWidth>().FirstOrDefault();
                             if (tcw == null)
                             {
                                 tcw = new TableCellWidth()
@@ -332,7 +332,7 @@ namespace ZalvoRo.Extensions
                                     Width = "0",
                                     Type = TableWidthUnitValues.Auto
                                 };
-                                tcp.Append(tcw);
+                                tcp.TableCellWidth = tcw;
                             }
 
                             vMerge = new VerticalMerge();
@@ -344,10 +344,12 @@ namespace ZalvoRo.Extensions
                             }
 
                             // gridSpan covers the merged column count; columns 1 to 3 give 3.
-                            tcp.Append(vMerge, new GridSpan()
+                            // Each goes to its place in the schema order, replacing any earlier one.
+                            tcp.VerticalMerge = vMerge;
+                            tcp.GridSpan = new GridSpan()
                             {
                                 Val = mergeCell.EndColumn - mergeCell.StartColumn + 1
-                            });
+                            };
                         }
                         else
                         {

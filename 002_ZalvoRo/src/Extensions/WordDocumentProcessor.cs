@@ -141,7 +141,7 @@ namespace ZalvoRo.Extensions
                     //Table borders
                     else if (childElement is DocumentFormat.OpenXml.Wordprocessing.TableBorders wordTablebBorders)
                     {
-                        ((ZalvoRo.Models.Table)container).Borders = new ZalvoRo.Models.TableBorders();
+                        ((Abstract.TableElements)container).Borders = new ZalvoRo.Models.TableBorders();
                         container.Status = ElementStatus.NoChange;
                         // The side borders below write into the TableBorders created just above,
                         // so it must exist before this recursion.
@@ -159,14 +159,12 @@ namespace ZalvoRo.Extensions
                         container.Status = ElementStatus.NoChange;
                         FindChild(wordTableCellBorders, container);
                     }
-                    //Table row Properties
-                    else if (childElement is DocumentFormat.OpenXml.Wordprocessing.TableRowProperties wordTableRowProperties)
+                    //Table row property exceptions
+                    else if (childElement is DocumentFormat.OpenXml.Wordprocessing.TablePropertyExceptions wordTablePropertyExceptions)
                     {
-                        ((ZalvoRo.Models.TableRow)container).Borders = new ZalvoRo.Models.TableBorders();
-                        container.Status = ElementStatus.NoChange;
-                        // Row properties also get a fresh TableBorders, so border sides nested in
-                        // them are stored on the row.
-                        FindChild(wordTableRowProperties, container);
+                        // A row's own borders are held here, and reach the row as a table's reach
+                        // the table.
+                        FindChild(wordTablePropertyExceptions, container);
                     }
                     //Table top border
                     else if (childElement is DocumentFormat.OpenXml.Wordprocessing.TopBorder borderTop)

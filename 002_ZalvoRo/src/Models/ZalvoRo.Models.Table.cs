@@ -153,8 +153,8 @@ public class Table : TableElements, IEnumerable<TableCell>, IEnumerable<TableRow
         return this;
     }
     /// <summary>
-    /// Only records the range. Cells are not changed and ranges are not checked. The list is
-    /// created on first use.
+    /// Records the range; the next save merges its cells in the file and in this table, and clears
+    /// the list. Ranges are not checked. The list is created on first use.
     /// </summary>
     public Table MergeCells(int startRow, int startColumn, int endRow, int endColumn)
     {

@@ -604,6 +604,79 @@ namespace ZalvoRo.Tests
             Assert.Equal("Art-Nr. 4712", back.Tables[0][1, 0].Texts[0].Text);
         }
 
+        // ---------------------------------------------------------------- properties, merges and row borders
+
+        [Fact]
+        public void LoadedParagraphTableRowAndCellTakeTheirNewProperties()
+        {
+            var path = MakeDocx(
+                new W.Paragraph(new W.ParagraphProperties(new W.Justification { Val = W.JustificationValues.Center }), new W.Run(new W.Text("centred"))),
+                Tbl(new[] { new[] { new[] { "a" }, new[] { "b" } } }));
+            var doc = new WordDocument(path);
+            doc.Paragraphs[0].SetStyle(new ParagraphStyle { Justification = JustificationValues.Right });
+            var table = doc.Tables[0];
+            table.SetWidth(3, Units.inch);
+            table.GetRow(0).SetHeight(500);
+            table[0, 1].SetWidth(1, Units.inch);
+
+            var body = Body(SaveBehindLicence(doc));
+
+            var paragraph = body.Elements<W.Paragraph>().Single();
+            Assert.Equal(W.JustificationValues.Right, paragraph.ParagraphProperties.Justification.Val.Value);
+            Assert.Equal("centred", paragraph.InnerText);
+            var tbl = body.Elements<W.Table>().Single();
+            Assert.Equal("4320", tbl.GetFirstChild<W.TableProperties>().TableWidth.Width.Value);
+            var row = tbl.Elements<W.TableRow>().Single();
+            Assert.Equal(500u, row.TableRowProperties.GetFirstChild<W.TableRowHeight>().Val.Value);
+            Assert.Equal(new[] { "2000", "1440" }, row.Elements<W.TableCell>().Select(c => c.TableCellProperties.TableCellWidth.Width.Value));
+            Assert.Equal(new[] { "a", "b" }, row.Elements<W.TableCell>().Select(c => c.InnerText));
+        }
+
+        [Fact]
+        public void MergedAndSplitCellsAreMergedInTheFile()
+        {
+            var merged = new Table(4, 3);
+            merged.MergeCells(1, 0, 2, 0).MergeCells(0, 1, 0, 2);
+            merged[0, 2].Paragraphs[0].AddText("joined");
+            var split = new Table(2, 2);
+            split[1, 1].Split(2, 2);
+            var doc = new WordDocument();
+            doc.AddTable(merged);
+            doc.AddTable(split);
+
+            var path = SaveBehindLicence(doc);
+
+            // Saved again, the merges are not applied twice.
+            Assert.Equal(Body(path).OuterXml, Body(SaveBehindLicence(doc)).OuterXml);
+            var tables = Body(path).Elements<W.Table>().Select(t => t.Elements<W.TableRow>().Select(r => r.Elements<W.TableCell>().Select(c => c.TableCellProperties).ToList()).ToList()).ToList();
+            Assert.Equal(new[] { 2, 3, 3, 3 }, tables[0].Select(r => r.Count));
+            Assert.Equal(2, tables[0][0][1].GridSpan.Val.Value);
+            Assert.Equal("joined", tables[0][0][1].Parent.InnerText);
+            Assert.Equal(W.MergedCellValues.Restart, tables[0][1][0].VerticalMerge.Val.Value);
+            Assert.Null(tables[0][2][0].VerticalMerge.Val);
+            Assert.Equal(new[] { 2, 3, 3 }, tables[1].Select(r => r.Count));
+            Assert.Equal(2, tables[1][0][1].GridSpan.Val.Value);
+            Assert.Equal(W.MergedCellValues.Restart, tables[1][1][0].VerticalMerge.Val.Value);
+            Assert.Null(tables[1][2][0].VerticalMerge.Val);
+        }
+
+        [Fact]
+        public void RowBordersAreKeptByTheRowAndItsCopy()
+        {
+            var table = new Table(2, 1);
+            var border = new BorderStyle { BorderValue = BorderValues.Double, BorderSize = 6, BorderColor = new Color("FF0000") };
+            table.GetRow(0).SetBorders(new TableBorders { TopBorder = border, BottomBorder = border, LeftBorder = border, RightBorder = border });
+            var doc = new WordDocument();
+            doc.AddTable(table);
+            var loaded = new WordDocument(SaveBehindLicence(doc));
+            // Copies of the loaded rows, the second with row properties but no borders of its own.
+            loaded.Tables[0].AddRow((TableRow)loaded.Tables[0].GetRow(0).Clone()).AddRow((TableRow)loaded.Tables[0].GetRow(1).Clone());
+
+            var rows = Body(SaveBehindLicence(loaded)).Elements<W.Table>().Single().Elements<W.TableRow>();
+
+            Assert.Equal(new W.BorderValues?[] { W.BorderValues.Double, null, W.BorderValues.Double, null }, rows.Select(r => r.TablePropertyExceptions?.TableBorders.TopBorder.Val.Value));
+        }
+
         // ---------------------------------------------------------------- helpers
 
         private readonly List<string> files = new List<string>();
