@@ -652,12 +652,15 @@ namespace ZalvoRo.Extensions
 			var adjustValueList = new DocumentFormat.OpenXml.Drawing.AdjustValueList();
 			prstGeom.Append(adjustValueList);
 			shapeProperties.Append(prstGeom);
+			// The shape's own fill and line, after the geometry as the schema expects; they override
+			// the theme references of the style below.
+			shapeProperties.Append(new DocumentFormat.OpenXml.Drawing.SolidFill(new DocumentFormat.OpenXml.Drawing.RgbColorModelHex() { Val = shape.FillColor.ColorValue }));
+			shapeProperties.Append(new DocumentFormat.OpenXml.Drawing.Outline(new DocumentFormat.OpenXml.Drawing.SolidFill(new DocumentFormat.OpenXml.Drawing.RgbColorModelHex() { Val = shape.StrokeColor.ColorValue })) { Width = (int)shape.StrokeWeight.ConvertToLongFromDouble(Units.pt) });
 			#endregion ShapeProperties
 
 			#region ShapeStyle
-			// The drawing's line, fill, effect and font come only from these theme references
-			// (Accent1, Light1). The shape's FillColor and StrokeColor reach only the VML
-			// fallback.
+			// The drawing's effect and font come from these theme references (Accent1, Light1);
+			// its line and fill references are overridden by the shape properties above.
 			var shapeStyle = new DocumentFormat.OpenXml.Office2010.Word.DrawingShape.ShapeStyle();
 			var lineReference = new DocumentFormat.OpenXml.Drawing.LineReference() { Index = (UInt32Value)2U };
 			var lineReferenceSchemeColor = new DocumentFormat.OpenXml.Drawing.SchemeColor() { Val = DocumentFormat.OpenXml.Drawing.SchemeColorValues.Accent1 };
@@ -735,15 +738,15 @@ namespace ZalvoRo.Extensions
 
 			var alternateContentFallback = new DocumentFormat.OpenXml.AlternateContentFallback();
 			var picture = new DocumentFormat.OpenXml.Wordprocessing.Picture();
-			// The fallback rectangle is always 300pt by 150pt whatever the shape's own size. Its
-			// z-index is the same number as the anchor's RelativeHeight.
+			// The fallback rectangle has the shape's own size and an id and spid from the shape's
+			// id. Its z-index is the same number as the anchor's RelativeHeight.
 			var rectangle = new DocumentFormat.OpenXml.Vml.Rectangle()
 			{
-				Id = "Rectangle 1",
+				Id = "Rectangle " + id,
 				Style = "position:absolute;" +
 					"left:0;text-align:left;" +
 					"margin-top:0;margin-left:0;" +
-					"width:300pt;height:150pt;" +
+					System.FormattableString.Invariant($"width:{shape.Width}pt;height:{shape.Height}pt;") +
 					"z-index:251659264;" +
 					"visibility:visible;" +
 					"mso-wrap-style:square;" +
@@ -755,7 +758,7 @@ namespace ZalvoRo.Extensions
 					"mso-position-vertical:absolute;" +
 					"mso-position-vertical-relative:page;" +
 					"v-text-anchor:middle",
-				OptionalString = "_x0000_s1026",
+				OptionalString = "_x0000_s" + id,
 				FillColor = "#" + shape.FillColor.ColorValue,
 				StrokeColor = "#" + shape.StrokeColor.ColorValue,
 				StrokeWeight = shape.StrokeWeight + "pt"

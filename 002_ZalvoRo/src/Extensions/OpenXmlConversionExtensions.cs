@@ -720,8 +720,7 @@ namespace ZalvoRo.Extensions
 
         /// <summary>
         /// Converts the model shadow. Blur and distance are in EMU, and the direction angle is in
-        /// 60000ths of a degree, so 45 becomes 2700000. Alignment is always Center, whatever the
-        /// model holds.
+        /// 60000ths of a degree, so 45 becomes 2700000.
         /// </summary>
         public static Office2010.Word.Shadow ToShadow(this ZalvoRo.Models.Shadow DetailsAboutShadow)
         {
@@ -734,7 +733,7 @@ namespace ZalvoRo.Extensions
                 VerticalScalingFactor = (int)(DetailsAboutShadow.VerticalScalingFactor * 1000),
                 HorizontalSkewAngle = (int)(DetailsAboutShadow.HorizontalSkewAngle * 60000),
                 VerticalSkewAngle = (int)(DetailsAboutShadow.VerticalSkewAngle * 60000),
-                Alignment = RectangleAlignmentValues.Center
+                Alignment = DetailsAboutShadow.Alignment.ToString().ToEnum<RectangleAlignmentValues>()
             };
             // SchemeColor is read without a null check, so a shadow must carry a colour. Colour
             // types other than scheme and standard add no colour child.
@@ -792,8 +791,7 @@ namespace ZalvoRo.Extensions
         }
 
         /// <summary>
-        /// Builds the 3D properties. Extrusion height and contour width are in EMU. The preset
-        /// material is always WarmMatte.
+        /// Builds the 3D properties. Extrusion height and contour width are in EMU.
         /// </summary>
         public static Properties3D ToProperties3D(this ZalvoRo.Models.Effect3D DetailsAboutEffect3D)
         {
@@ -801,14 +799,20 @@ namespace ZalvoRo.Extensions
             {
                 ExtrusionHeight = (long)DetailsAboutEffect3D.GetExtrusionHeight(Units.EMU),
                 ContourWidth = (long)DetailsAboutEffect3D.GetContourWidth(Units.EMU),
-                PresetMaterialType = PresetMaterialTypeValues.WarmMatte
+                PresetMaterialType = DetailsAboutEffect3D.PresetMaterialType.ToString().ToEnum<PresetMaterialTypeValues>()
             };
 
-            // BevelTop and BevelBottom are read without a null check, so both must be set on every
-            // Effect3D that reaches this method. They come before the colours, as the schema
-            // expects.
-            properties3D.Append(DetailsAboutEffect3D.BevelTop.ToBevelTop());
-            properties3D.Append(DetailsAboutEffect3D.BevelBottom.ToBevelBottom());
+            // Only the bevels that are set are written. They come before the colours, as the
+            // schema expects.
+            if (DetailsAboutEffect3D.BevelTop != null)
+            {
+                properties3D.Append(DetailsAboutEffect3D.BevelTop.ToBevelTop());
+            }
+
+            if (DetailsAboutEffect3D.BevelBottom != null)
+            {
+                properties3D.Append(DetailsAboutEffect3D.BevelBottom.ToBevelBottom());
+            }
 
             if (DetailsAboutEffect3D.ExtrusionColor != null)
             {

@@ -239,7 +239,7 @@ namespace ZalvoRo.Models.Abstract
                 {
                     sb.Append("———");
                 }
-                sb.AppendFormat("[Index:{0}] {1} [Status:{2}]", index, parentElement.GetType().Name, parentElement.Status);// 输出结果
+                sb.AppendFormat("[Index:{0}] {1} [Status:{2}]", index, parentElement.GetType().Name, parentElement.Status).AppendLine();// 输出结果
 
                 if (parentElement is ParentElement element)
                 {
