@@ -636,10 +636,9 @@ namespace ZalvoRo.Extensions
 			#region ShapeProperties
 
 			var shapeProperties = new DocumentFormat.OpenXml.Office2010.Word.DrawingShape.ShapeProperties();
-			// DrawingML angles are in 60,000ths of a degree, so 45 becomes 2,700,000. The cast to
-			// int happens before the multiply, so a fractional angle is truncated first: 45.7 is
-			// written as 2,700,000.
-			var transform2D = new DocumentFormat.OpenXml.Drawing.Transform2D() { Rotation = (int)shape.Angle * 60000 };
+			// DrawingML angles are in 60,000ths of a degree, so 45 becomes 2,700,000 and 45.7
+			// becomes 2,742,000.
+			var transform2D = new DocumentFormat.OpenXml.Drawing.Transform2D() { Rotation = (int)(shape.Angle * 60000) };
 			var offset = new DocumentFormat.OpenXml.Drawing.Offset() { X = 0, Y = 0 };
 			var extents = new DocumentFormat.OpenXml.Drawing.Extents() { Cx = (int)shape.GetWidth(Units.EMU), Cy = (int)shape.GetHeight(Units.EMU) };
 			transform2D.Append(offset);

@@ -12,6 +12,8 @@ namespace ZalvoRo.Extensions
     /// </summary>
     internal static class ElementExtensions
     {
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<Type, XmlSerializer> formSerializers = new System.Collections.Concurrent.ConcurrentDictionary<Type, XmlSerializer>();
+
         /// <summary>
         /// Reads the element's outer XML as T, so the element name must match T's XML root name.
         /// Any failure reaches the caller as a plain Exception, with the original as
@@ -43,8 +45,8 @@ namespace ZalvoRo.Extensions
                 try
                 {
                     // The root name is fixed to Form, so the element must be named Form whatever T
-                    // is called.
-                    var serializer = new XmlSerializer(typeof(T), new XmlRootAttribute("Form"));
+                    // is called. One serializer per type is kept, as this overload is not cached.
+                    var serializer = formSerializers.GetOrAdd(typeof(T), type => new XmlSerializer(type, new XmlRootAttribute("Form")));
                     using (var reader = new StringReader(element.OuterXml))
                     {
                         var instance = Activator.CreateInstance(typeof(T));

@@ -81,7 +81,7 @@ namespace ZalvoRo.Extensions
             {
                 try
                 {
-                    using (System.IO.FileStream stream = new System.IO.FileStream(zipPath, System.IO.FileMode.Open))
+                    using (System.IO.FileStream stream = new System.IO.FileStream(zipPath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                     {
                         using (System.IO.Compression.ZipArchive archive = new System.IO.Compression.ZipArchive(stream, System.IO.Compression.ZipArchiveMode.Read, false))
                         {

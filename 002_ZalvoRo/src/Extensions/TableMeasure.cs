@@ -160,9 +160,8 @@ internal static class TableMeasure
             case Units.Twips:
                 return convertedValue;
             case Units.pt:
-                // Points are truncated to whole values, so 30 twips gives 1, not 1.5. An unknown
-                // unit returns the twips unchanged.
-                return (long)(convertedValue / 20);
+                // 30 twips gives 1.5 points. An unknown unit returns the twips unchanged.
+                return convertedValue / 20;
             default: return convertedValue;
         }
     }

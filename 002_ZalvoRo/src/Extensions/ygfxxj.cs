@@ -73,7 +73,7 @@ namespace ZalvoRo.Extensions
             get => timeout;
             set
             {
-                ObmerenSoftware.Logger.Log(ygfxxn.ukmwgd(17) + string.Format(ygfxxn.ukmwgd(189), value.Seconds), ConsoleColor.DarkYellow);
+                ObmerenSoftware.Logger.Log(ygfxxn.ukmwgd(17) + string.Format(ygfxxn.ukmwgd(189), value.TotalSeconds), ConsoleColor.DarkYellow);
                 timeout = value;
             }
         }
@@ -82,9 +82,8 @@ namespace ZalvoRo.Extensions
         private int collectInterval = 30 * 1000; // 30 seconds
         public decimal kaeucs
         {
-            // Integer division happens before the conversion to decimal, so 1500 ms reads back as
-            // 1, not 1.5.
-            get => collectInterval / 1000;
+            // Decimal division, so 1500 ms reads back as 1.5.
+            get => collectInterval / 1000m;
             set
             {
                 ObmerenSoftware.Logger.Log(string.Format(ygfxxn.ukmwgd(129), value), ConsoleColor.DarkYellow);
@@ -109,8 +108,8 @@ namespace ZalvoRo.Extensions
         // time between each delivery
         public decimal kaeuct
         {
-            // Truncated the same way, so the 5 minute default reads back as 300.
-            get => deliveryInterval / 1000;
+            // Also decimal division, so the 5 minute default reads back as 300.
+            get => deliveryInterval / 1000m;
             set
             {
                 ObmerenSoftware.Logger.Log(string.Format(ygfxxn.ukmwgd(327), value), ConsoleColor.DarkYellow);

@@ -568,4 +568,24 @@ public class DocumentPartsTests : IDisposable
         AssertValid(source);
         Assert.Equal(new[] { "kept", "added" }, new WordDocument(source).Paragraphs.Select(p => string.Concat(p.Texts.Select(t => t.Text))));
     }
+
+    public class FormProbe
+    {
+        public string Name;
+    }
+
+    [Fact]
+    public void Reading_forms_again_generates_no_further_serializer_assemblies()
+    {
+        var xml = new System.Xml.XmlDocument();
+        xml.LoadXml("<Form><Name>a</Name></Form>");
+        int Generated() => AppDomain.CurrentDomain.GetAssemblies().Count(a => a.IsDynamic && a.GetName().Name == "Microsoft.GeneratedCode");
+        Assert.Equal("a", xml.DocumentElement.DeserializeFormAs<FormProbe>().Name);
+        var before = Generated();
+
+        xml.DocumentElement.DeserializeFormAs<FormProbe>();
+        xml.DocumentElement.DeserializeFormAs<FormProbe>();
+
+        Assert.Equal(before, Generated());
+    }
 }

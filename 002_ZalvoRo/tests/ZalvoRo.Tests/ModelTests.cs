@@ -89,4 +89,10 @@ public class ModelTests
         Assert.Same(paragraph, run.Parent);
         Assert.Equal(ElementStatus.Updated, paragraph.Status);
     }
+
+    [Fact]
+    public void Twips_are_read_back_as_points_with_their_fraction()
+    {
+        Assert.Equal(1.5, new TableCell().SetWidth(30).GetWidth(Units.pt));
+    }
 }

@@ -50,8 +50,8 @@ namespace ObmerenSoftware.Deployment
             var build = int.Parse(parts[2]);
 
             // Version's constructor order is major, minor, build, revision, so "3.2.1" becomes
-            // 3.2.0.1.
-            return new Version(major, minor, revision, build);
+            // 3.2.1.0.
+            return new Version(major, minor, build, revision);
         }
     }
 }

@@ -327,8 +327,8 @@ namespace ObmerenSoftware.Deployment
                     throw new DeploymentLoadingException("Failed to execute 'whereis' command for " + AssemblyName);
                 }
 
-                // For output like "libx: /usr/lib/libx.so", the text after the first colon is
-                // taken and its directory part becomes the actual path.
+                // For output like "libx: /usr/lib/libx.so /usr/lib64/libx.so", the first path
+                // after the first colon is taken and its directory part becomes the actual path.
                 var splittedResponse = output.Split(':');
                 // Fewer than two parts means the output had no colon.
                 if (splittedResponse.Length < 2)
@@ -336,7 +336,7 @@ namespace ObmerenSoftware.Deployment
                     throw new DeploymentLoadingException("Failed to locate " + AssemblyName + " via 'whereis' command");
                 }
 
-                var pathRaw = splittedResponse[1];
+                var pathRaw = splittedResponse[1].Split((char[])null, StringSplitOptions.RemoveEmptyEntries).FirstOrDefault();
                 var path = System.IO.Path.GetDirectoryName(pathRaw);
                 if (string.IsNullOrWhiteSpace(path))
                 {
