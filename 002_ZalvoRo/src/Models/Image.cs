@@ -34,7 +34,8 @@ namespace ZalvoRo.Models
         {
             try
             {
-                SetImageFromBitmap(new AnyBitmap(imageStream));
+                using var bitmap = new AnyBitmap(imageStream);
+                SetImageFromBitmap(bitmap);
             }
             catch (Exception ex)
             {
@@ -227,7 +228,8 @@ namespace ZalvoRo.Models
                     throw new FileNotFoundException("The image file was not found: " + imagePath);
                 }
 
-                SetImageFromBitmap(AnyBitmap.FromFile(imagePath));
+                using var bitmap = AnyBitmap.FromFile(imagePath);
+                SetImageFromBitmap(bitmap);
             }
             catch (Exception ex)
             {
@@ -241,7 +243,8 @@ namespace ZalvoRo.Models
         {
             try
             {
-                SetImageFromBitmap(AnyBitmap.FromStream(stream));
+                using var bitmap = AnyBitmap.FromStream(stream);
+                SetImageFromBitmap(bitmap);
             }
             catch (Exception ex)
             {
@@ -264,12 +267,13 @@ namespace ZalvoRo.Models
                 // Width is divided by the bitmap's HorizontalResolution and Height by its
                 // VerticalResolution, whatever the local names say. Both go through the point
                 // setters, which store EMU.
-                Width = bitmap.Width * 72 / verticalResolution;
-                Height = bitmap.Height * 72 / horizontalResolution;
+                Width = bitmap.Width * 72.0 / verticalResolution;
+                Height = bitmap.Height * 72.0 / horizontalResolution;
 
                 // The type is detected from the encoded stream, so it is found the same way for
                 // file, stream and bitmap sources.
-                Type = bitmap.ToStream().GetImageType();
+                using var encoded = bitmap.ToStream();
+                Type = encoded.GetImageType();
                 ImageData = bitmap.ToString();
                 SetNoChangeStatusAsUpdated();
             }

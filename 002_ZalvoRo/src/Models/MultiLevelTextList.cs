@@ -96,7 +96,7 @@ namespace ZalvoRo.Models
         public void RemoveItem(ListItem item)
         {
             {
-                Items.Remove(item);
+                RemoveChildren(item);
             }
         }
         public void Clear(ListItem item)

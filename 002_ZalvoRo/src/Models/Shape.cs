@@ -321,7 +321,7 @@ namespace ZalvoRo.Models
 
         public void FlipVertical()
         {
-            Angle += 90;
+            Angle += 180;
         }
         // Methods for getting and setting width and height
         public double GetWidth(Units measurementUnit = Units.EMU)

@@ -154,8 +154,8 @@ public class TextStyle : DocumentStyle, ITextStyle
     /// The current instance of the <see cref="TextStyle" /> class.
     /// </returns>
     public TextStyle Reset() {
-        // Reset assigns only the members listed below. TextFont, Shading, Emphasis and SpecVanish
-        // keep whatever they held before. It returns this so calls can be chained.
+        // Reset assigns every member below. It returns this so calls can be chained.
+        TextFont            = null;
         IsBold              = false;
         IsItalic            = false;
         Caps                = false;
@@ -164,6 +164,7 @@ public class TextStyle : DocumentStyle, ITextStyle
         Strike              = StrikeValue.None;
         Outline             = false;
         Shadow              = false;
+        Shading             = null;
         Emboss              = false;
         Imprint             = false;
         NoProof             = false;
@@ -178,8 +179,10 @@ public class TextStyle : DocumentStyle, ITextStyle
         Underline           = null;
         TextEffect          = null;
         VerticalTextAlignment    = null;
+        Emphasis            = null;
         // Languages is set to Strings.x_none, not to null.
         Languages           = Strings.x_none;
+        SpecVanish          = false;
 
         return this;
     }

@@ -89,4 +89,58 @@ public class ModelTests
         Assert.Same(paragraph, run.Parent);
         Assert.Equal(ElementStatus.Updated, paragraph.Status);
     }
+
+    [Fact]
+    public void Children_inserted_at_an_index_in_one_call_keep_their_order()
+    {
+        Text a = new("a"), b = new("b"), c = new("c"), d = new("d");
+        var run = new Run(a, d);
+
+        run.InsertChildToIndex(1, b, c);
+
+        Assert.Equal(new ContentElement[] { a, b, c, d }, run.Children);
+    }
+
+    [Fact]
+    public void A_removed_list_item_leaves_the_list()
+    {
+        var list = new MultiLevelTextList();
+        ListItem first = new(new Paragraph(new Text("a"))), second = new(new Paragraph(new Text("b")));
+        list.AddItem(first);
+        list.AddItem(second);
+
+        list.RemoveItem(first);
+
+        Assert.Equal(new[] { second }, list.Items);
+    }
+
+    [Fact]
+    public void A_vertical_flip_turns_the_shape_upside_down_not_sideways()
+    {
+        var shape = new Shape();
+
+        shape.FlipVertical();
+
+        Assert.Equal(180, shape.Angle);
+    }
+
+    [Fact]
+    public void A_reset_style_is_at_defaults_again()
+    {
+        var style = new TextStyle { TextFont = new Font(), Shading = new Shading(), Emphasis = EmphasisMarkValues.Dot, SpecVanish = true };
+
+        style.Reset();
+
+        Assert.Equal((null, null, null, false), (style.TextFont, style.Shading, style.Emphasis, style.SpecVanish));
+    }
+
+    [Fact]
+    public void Removing_a_loaded_element_without_a_parent_flags_it_deleted()
+    {
+        var paragraph = new Paragraph(new Text("a")) { Status = ElementStatus.NoChange };
+
+        paragraph.Remove();
+
+        Assert.Equal(ElementStatus.Deleted, paragraph.Status);
+    }
 }

@@ -48,11 +48,11 @@ public abstract class ContentElement : ILoggable
     /// </summary>
     public virtual void Remove()
     {
-        // A NoChange or Updated element is only flagged Deleted and stays in the list, and this
-        // branch needs a parent. A New element, or one whose parent is Deleted, is taken out of
-        // the list.
+        // A NoChange or Updated element, with or without a parent, is only flagged Deleted and
+        // stays in the list. A New element, or one whose parent is Deleted, is taken out of the
+        // list.
         if ((Status == ElementStatus.NoChange || Status == ElementStatus.Updated) &&
-            Parent.Status != ElementStatus.Deleted)
+            Parent?.Status != ElementStatus.Deleted)
             Status = ElementStatus.Deleted;
         else
             Parent?.Children.Remove(this);
@@ -106,7 +106,7 @@ public abstract class ContentElement : ILoggable
     {
         if (original == null)
         {
-            throw new ArgumentNullException("Object for clonning is null.", nameof(original));
+            throw new ArgumentNullException(nameof(original), "Object for clonning is null.");
         }
 
         // Создаем новый экземпляр того же типа

@@ -98,7 +98,7 @@ namespace ZalvoRo.Models.Abstract
             foreach (ContentElement child in children)
             {
                 child.UpdateParent(this);
-                this.Children.Insert(index, child);
+                this.Children.Insert(index++, child);
             }
             SetNoChangeStatusAsUpdated();
         }
@@ -111,13 +111,11 @@ namespace ZalvoRo.Models.Abstract
             // Children are cleared in both branches. The element itself is then either kept and
             // marked Deleted, or detached from its parent.
             RemoveAllChildren();
-            // Elements in NoChange or Updated status stay in the tree marked Deleted unless the
-            // parent is already Deleted. Others are detached outright.
+            // Elements in NoChange or Updated status, with or without a parent, stay in the tree
+            // marked Deleted unless the parent is already Deleted. Others are detached outright.
             if (this.Status == ElementStatus.NoChange || this.Status == ElementStatus.Updated)
             {
-                // This branch reads Parent before any null check, so it requires a non-null
-                // Parent.
-                if (this.Parent.Status != ElementStatus.Deleted)
+                if (this.Parent?.Status != ElementStatus.Deleted)
                 {
                     this.Status = ElementStatus.Deleted;
                     return;
