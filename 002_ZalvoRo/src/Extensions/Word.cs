@@ -64,7 +64,7 @@ namespace ZalvoRo.Extensions
 #pragma warning disable CA2241 // Provide correct format string
             switch (that.ContentType)
             {
-                case "image/jpg":
+                case "image/png":
                     return ImageType.Png;
 
                 case "image/jpeg":
@@ -606,7 +606,7 @@ namespace ZalvoRo.Extensions
 
         /// <summary>
         /// Maps run properties onto a TextStyle whose status is NoChange. Properties that are
-        /// absent leave the model's defaults untouched.
+        /// absent, and flags written off, leave the model's defaults untouched.
         /// </summary>
         public static TextStyle ToModel(this RunProperties that)
         {
@@ -615,10 +615,10 @@ namespace ZalvoRo.Extensions
                 Status = ElementStatus.NoChange
             };
 
-            if (that.Bold != null)
+            if (that.Bold?.Val?.Value ?? that.Bold != null)
                 style.IsBold = true;
 #pragma warning disable CA1416 // Validate platform compatibility
-            if (that.Italic != null)
+            if (that.Italic?.Val?.Value ?? that.Italic != null)
                 style.IsItalic = true;
 #pragma warning restore CA1416 // Validate platform compatibility
             if (that.Underline != null)
@@ -630,29 +630,29 @@ namespace ZalvoRo.Extensions
             if (that.Color != null)
                 style.Color = new Color(that.Color.Val);
 
-            if (that.Caps != null)
+            if (that.Caps?.Val?.Value ?? that.Caps != null)
                 style.Caps = true;
 
-            if (that.SmallCaps != null)
+            if (that.SmallCaps?.Val?.Value ?? that.SmallCaps != null)
                 style.SmallCaps = true;
 
-            if (that.Strike != null)
+            if (that.Strike?.Val?.Value ?? that.Strike != null)
                 style.Strike = StrikeValue.Strike;
 
             // Checked after Strike, so DoubleStrike wins when both are present.
-            if (that.DoubleStrike != null)
+            if (that.DoubleStrike?.Val?.Value ?? that.DoubleStrike != null)
                 style.Strike = StrikeValue.DoubleStrike;
 
-            if (that.Outline != null)
+            if (that.Outline?.Val?.Value ?? that.Outline != null)
                 style.Outline = true;
 
-            if (that.Shadow != null)
+            if (that.Shadow?.Val?.Value ?? that.Shadow != null)
                 style.Shadow = true;
 
             if (that.Shading != null)
                 style.Shading = that.Shading.ToModel();
 
-            if (that.Emboss != null)
+            if (that.Emboss?.Val?.Value ?? that.Emboss != null)
                 style.Emboss = true;
 
             if (that.Emphasis != null && that.Emphasis.Val != null)
@@ -661,19 +661,19 @@ namespace ZalvoRo.Extensions
 
             }
 
-            if (that.Imprint != null)
+            if (that.Imprint?.Val?.Value ?? that.Imprint != null)
                 style.Imprint = true;
 
-            if (that.NoProof != null)
+            if (that.NoProof?.Val?.Value ?? that.NoProof != null)
                 style.NoProof = true;
 
-            if (that.SnapToGrid != null)
+            if (that.SnapToGrid?.Val?.Value ?? that.SnapToGrid != null)
                 style.SnapToGrid = true;
 
-            if (that.Vanish != null)
+            if (that.Vanish?.Val?.Value ?? that.Vanish != null)
                 style.Vanish = true;
 
-            if (that.WebHidden != null)
+            if (that.WebHidden?.Val?.Value ?? that.WebHidden != null)
                 style.WebHidden = true;
 
 #pragma warning disable CA1416 // Validate platform compatibility
@@ -705,7 +705,7 @@ namespace ZalvoRo.Extensions
                     style.VerticalPosition = Convert.ToInt32(that.Position.Val);
             }
 
-            if (that.SpecVanish != null)
+            if (that.SpecVanish?.Val?.Value ?? that.SpecVanish != null)
                 style.SpecVanish = true;
 
             if (that.RunFonts != null || that.FontSize != null || that.FontSizeComplexScript != null)
@@ -895,10 +895,10 @@ namespace ZalvoRo.Extensions
                 underline.ThemeColor = new Color(that.ThemeColor!.Value.ToString()!);
 
             if (that.ThemeShade != null)
-                underline.ThemeShade = Convert.ToInt32(that.ThemeShade);
+                underline.ThemeShade = Convert.ToInt32(that.ThemeShade.Value, 16);
 
             if (that.ThemeTint != null)
-                underline.ThemeTint = Convert.ToInt32(that.ThemeTint);
+                underline.ThemeTint = Convert.ToInt32(that.ThemeTint.Value, 16);
 
             return underline;
         }

@@ -418,7 +418,7 @@ public class DocumentPartsTests : IDisposable
     }
 
     [Fact]
-    public void Theme_fonts_are_read_into_the_style_and_written_back()
+    public void Run_fonts_flags_and_underline_shades_are_read_into_the_style_and_theme_fonts_written_back()
     {
         var source = NewPath();
         using (var package = WordprocessingDocument.Create(source, WordprocessingDocumentType.Document))
@@ -431,12 +431,16 @@ public class DocumentPartsTests : IDisposable
                     HighAnsiTheme = W.ThemeFontValues.MajorHighAnsi,
                     EastAsiaTheme = W.ThemeFontValues.MinorEastAsia,
                     ComplexScriptTheme = W.ThemeFontValues.MajorBidi
-                }),
+                }, new W.Bold { Val = false }, new W.Italic(), new W.Caps { Val = true }, new W.Strike { Val = false }, new W.Underline { Val = W.UnderlineValues.Single, ThemeColor = W.ThemeColorValues.Accent1, ThemeShade = "BF", ThemeTint = "99" }),
                 new W.Text("themed")))));
         }
 
         var document = new WordDocument(source);
-        var font = document.Texts.Single().Style.TextFont;
+        var style = document.Texts.Single().Style;
+        var font = style.TextFont;
+        // A flag written off reads as off; theme shades and tints are hex bytes.
+        Assert.Equal((false, true, true, StrikeValue.None), (style.IsBold, style.IsItalic, style.Caps, style.Strike));
+        Assert.Equal((191, 153.0), (style.Underline.ThemeShade, style.Underline.ThemeTint));
         document.AddParagraph(new Paragraph()).AddText("written").Style = new TextStyle
         {
             TextFont = new Font { AsciiTheme = ThemeFontValues.minorHAnsi, HighAnsiTheme = ThemeFontValues.majorHAnsi }
