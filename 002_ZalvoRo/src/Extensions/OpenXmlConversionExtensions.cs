@@ -487,12 +487,12 @@ namespace ZalvoRo.Extensions
 
             if (DetailsAboutUnderline.ThemeShade != null)
             {
-                underline.ThemeShade = DetailsAboutUnderline.ThemeShade.ToString();
+                underline.ThemeShade = DetailsAboutUnderline.ThemeShade.Value.ToString("X2");
             }
 
             if (DetailsAboutUnderline.ThemeTint != null)
             {
-                underline.ThemeTint = DetailsAboutUnderline.ThemeTint.ToString();
+                underline.ThemeTint = ((int)DetailsAboutUnderline.ThemeTint.Value).ToString("X2");
             }
 
             return underline;

@@ -443,7 +443,8 @@ public class DocumentPartsTests : IDisposable
         Assert.Equal((191, 153.0), (style.Underline.ThemeShade, style.Underline.ThemeTint));
         document.AddParagraph(new Paragraph()).AddText("written").Style = new TextStyle
         {
-            TextFont = new Font { AsciiTheme = ThemeFontValues.minorHAnsi, HighAnsiTheme = ThemeFontValues.majorHAnsi }
+            TextFont = new Font { AsciiTheme = ThemeFontValues.minorHAnsi, HighAnsiTheme = ThemeFontValues.majorHAnsi },
+            Underline = new Underline { ThemeShade = 191, ThemeTint = 153 }
         };
         var path = NewPath();
         SaveBehindLicenceCheck(document, path);
@@ -453,8 +454,9 @@ public class DocumentPartsTests : IDisposable
         Assert.Equal(ThemeFontValues.minorEastAsia, font.EastAsiaTheme);
         Assert.Equal(ThemeFontValues.majorBidi, font.ComplexScriptTheme);
         AssertValid(path);
-        var written = new WordDocument(path).Texts.Single(t => t.Text == "written").Style.TextFont;
-        Assert.Equal((ThemeFontValues.minorHAnsi, ThemeFontValues.majorHAnsi), (written.AsciiTheme, written.HighAnsiTheme));
+        var written = new WordDocument(path).Texts.Single(t => t.Text == "written").Style;
+        Assert.Equal((ThemeFontValues.minorHAnsi, ThemeFontValues.majorHAnsi), (written.TextFont.AsciiTheme, written.TextFont.HighAnsiTheme));
+        Assert.Equal((191, 153.0), (written.Underline.ThemeShade, written.Underline.ThemeTint));
     }
 
     [Fact]
