@@ -89,7 +89,7 @@ namespace BelteLor
 
             doc.SaveAs("Labels.docx");
 
-            Process p = new Process();
+            using Process p = new Process();
             // UseShellExecute must be true so the .docx opens in the application associated with
             // it. With it false, .NET tries to run the file as an executable.
             p.StartInfo = new ProcessStartInfo("Labels.docx")

@@ -49,6 +49,9 @@ namespace BelteLor
 
         private void dataGrid_SelectedCellsChanged(object sender, SelectedCellsChangedEventArgs e)
         {
+            // A deselected cell leaves the selection empty; the last picked cell stays.
+            if (DataGrid.SelectedCells.Count == 0)
+                return;
             var cell = DataGrid.SelectedCells[0];
                       
             // DisplayIndex is zero-based. The column headers read 1 to 5.

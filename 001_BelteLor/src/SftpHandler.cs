@@ -32,6 +32,7 @@ namespace BelteLor
             _sftpClient = new SftpClient(
                 connectionInfo
             );
+            _sftpClient.HostKeyReceived += CheckHostKey;
             _sftpClient.Connect();
         }
 
@@ -160,7 +161,17 @@ namespace BelteLor
                     return;
                 // Download the file to path {output}
                 FileStream outputStream = new FileStream(output, FileMode.CreateNew);
-                _sftpClient.DownloadFile(file.FullName, outputStream);
+                try
+                {
+                    _sftpClient.DownloadFile(file.FullName, outputStream);
+                }
+                catch (Exception)
+                {
+                    // A partial file would be taken as cached and never downloaded again.
+                    outputStream.Close();
+                    File.Delete(output);
+                    throw;
+                }
                 outputStream.Close();
             }
         }
@@ -177,9 +188,10 @@ namespace BelteLor
         /// </summary>
         public void UploadFile(string source, string destination)
         {
-            FileStream sourceStream = new FileStream(source, FileMode.Open);
-            _sftpClient.UploadFile(sourceStream, destination);
-            sourceStream.Close();
+            using (FileStream sourceStream = new FileStream(source, FileMode.Open))
+            {
+                _sftpClient.UploadFile(sourceStream, destination);
+            }
         }
 
         /// <summary>

@@ -64,9 +64,9 @@ internal class MySql
                     {
                         var o = new Order(rdr.GetInt32(0), status, rdr.GetString(2), rdr.GetString(1),
                             rdr.GetString(3));
-                        // Only statuses 1 and 2 take the queued time here; for other statuses the
-                        // order keeps DateTime.MinValue.
-                        if (status == 1 || status == 2)
+                        // Only statuses 1 and 2 take the queued time here; for other statuses, or a
+                        // null queued time, the order keeps DateTime.MinValue.
+                        if ((status == 1 || status == 2) && !rdr.IsDBNull(4))
                         {
                             o.Set_Queued(rdr.GetDateTime(4));
                         }
@@ -103,9 +103,9 @@ internal class MySql
                     {
                         var ordera = new Order(rdr.GetInt32(0), rdr.GetInt32(5), rdr.GetString(2), rdr.GetString(1),
                             rdr.GetString(3));
-                        // GetDateTime throws on a null queued column, and that exception reaches
-                        // the caller.
-                        ordera.Set_Queued(rdr.GetDateTime(4));
+                        // A null queued column leaves DateTime.MinValue.
+                        if (!rdr.IsDBNull(4))
+                            ordera.Set_Queued(rdr.GetDateTime(4));
                         result = ordera;
                     }
                 }
@@ -421,10 +421,8 @@ internal class MySql
         var result = new OrderDetails();
         result.orderID = orderID;
 
-        // The offset comes from the local zone at call time and is applied to both timestamps.
-        // This treats the stored values as UTC; for example, 10:00 in the database shows as 12:00
-        // under a +2h offset.
-        TimeSpan offset = TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow);
+        // The stored timestamps are UTC and each is converted with the local zone's offset at its
+        // own date; for example, 10:00 in the database shows as 12:00 under a +2h offset.
         using (var conn = new MySqlConnection())
         {
             conn.ConnectionString = ConnectionString;
@@ -467,7 +465,8 @@ internal class MySql
 
                         try
                         {
-                            result.finished = rdr.GetDateTime("finished").Add(offset);
+                            result.finished = TimeZoneInfo.ConvertTimeFromUtc(rdr.GetDateTime("finished"),
+                                TimeZoneInfo.Local);
                         }
                         catch (Exception)
                         {
@@ -475,7 +474,8 @@ internal class MySql
 
                         try
                         {
-                            result.processed = rdr.GetDateTime("processed").Add(offset);
+                            result.processed = TimeZoneInfo.ConvertTimeFromUtc(rdr.GetDateTime("processed"),
+                                TimeZoneInfo.Local);
                         }
                         catch (Exception)
                         {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace BelteLor.Classes;
 
@@ -15,11 +16,10 @@ internal class Position
     {
         get
         {
-            // Dots become commas before conversion, so this only parses as a number under a
-            // culture that uses a comma as the decimal separator.
-            string x = _amount.Replace(".", ",");
+            // Commas become dots before conversion, so "2,9" and "2.9" both parse under any culture.
+            string x = _amount.Replace(",", ".");
             // Drops the fractional part, so "2.9" becomes "2"; a null stored amount throws.
-            x = Math.Floor(Convert.ToDouble(x)).ToString();
+            x = Math.Floor(Convert.ToDouble(x, CultureInfo.InvariantCulture)).ToString();
             return x;
         }
         set { _amount = value; }

@@ -29,9 +29,8 @@ namespace BelteLor.Forms
 
         /// <summary>
         /// Pairs the article and amount boxes by their index suffix and keeps only rows whose
-        /// article has 5 characters and whose amount is positive. Any failure returns an empty
-        /// list; an empty amount box makes Convert.ToInt32 throw, so whenever any row's amount is
-        /// blank the whole list is empty.
+        /// article has 5 characters and whose amount is a positive number; a blank or non-numeric
+        /// amount leaves out only that row. Any other failure returns an empty list.
         /// </summary>
         private List<ArticleAmount> DataCollection
         {
@@ -71,9 +70,8 @@ namespace BelteLor.Forms
 
                     for (int i = 0; i < GridInputArticle.Children.Count; i++)
                     {
-                        if (input["tbx_input_article_" + i.ToString()].Length >= 5 && (Convert.ToInt32(input["tbx_input_amount_" + i.ToString()]) > 0))
+                        if (input["tbx_input_article_" + i.ToString()].Length >= 5 && int.TryParse(input["tbx_input_amount_" + i.ToString()], out int amount) && amount > 0)
                         {
-                            int amount = Convert.ToInt32(input["tbx_input_amount_" + i.ToString()]);
                             string article = input["tbx_input_article_" + i.ToString()];
 
                             ArticleAmount currentArticleAmount = new ArticleAmount();

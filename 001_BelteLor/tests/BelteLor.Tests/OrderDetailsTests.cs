@@ -44,7 +44,7 @@ public class OrderDetailsTests : IDisposable
         Assert.Equal(session, details.session);
         Assert.Equal("Berg", details.customer.Surname);
         Assert.Equal("paypal", details.payment.Method);
-        Assert.Equal(new DateTime(2024, 3, 1, 10, 0, 0) + TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow),
+        Assert.Equal(TimeZoneInfo.ConvertTimeFromUtc(new DateTime(2024, 3, 1, 10, 0, 0), TimeZoneInfo.Local),
             details.processed);
         Assert.Equal(default, details.finished);
         var amounts = details.cart.ToDictionary(p => p.ArticleNumber, p => p.Amount);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 using BelteLor.Classes;
 
@@ -47,6 +48,17 @@ public class OrderTests : IDisposable
         Order order = new Classes.MySql().GetOrdersByStatus(0).Single(o => o.Get_ID() == id);
 
         Assert.Equal(DateTime.MinValue, order.Get_Queued());
+    }
+
+    [Fact]
+    public void A_queued_order_without_a_queue_time_is_listed_and_read()
+    {
+        int id = _data.Order(TestData.Cart((_bead, 1)), status: 1);
+
+        Order order = new Classes.MySql().GetOrdersByStatus(1).Single(o => o.Get_ID() == id);
+
+        Assert.Equal(DateTime.MinValue, order.Get_Queued());
+        Assert.Equal(DateTime.MinValue, new Classes.MySql().GetOrder(id).Get_Queued());
     }
 
     [Fact]
@@ -145,6 +157,24 @@ public class OrderTests : IDisposable
         Order order = new Classes.MySql().GetOrder(id);
 
         Assert.Equal(3 * 2.5 + 2 * 10 + 1 * 2.5, order.CalculateTotalPrice());
+    }
+
+    [Fact]
+    public void CalculateTotalPrice_floors_a_fractional_amount_under_a_dot_decimal_culture()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        try
+        {
+            var order = new Order(TestData.NewId(), 1, $"[{{\"articleNumber\":\"{_wire}\",\"amount\":2.5}}]",
+                TestData.CustomerDe, TestData.Payment);
+
+            Assert.Equal(2 * 10, order.CalculateTotalPrice());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

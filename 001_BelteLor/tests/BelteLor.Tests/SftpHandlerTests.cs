@@ -1,8 +1,12 @@
 using Xunit;
 using BelteLor.Classes.FileServices;
+using Renci.SshNet.Common;
 
 namespace BelteLor.Tests;
 
+/// <summary>The host key test changes a process-wide setting, so no other test runs beside it.</summary>
+[CollectionDefinition(nameof(SftpHandlerTests), DisableParallelization = true)]
+[Collection(nameof(SftpHandlerTests))]
 public class SftpHandlerTests : IDisposable
 {
     private readonly TestData _data = new();
@@ -112,6 +116,25 @@ public class SftpHandlerTests : IDisposable
         new SftpHandler().UploadFile(local, remote);
 
         Assert.Equal("uploaded", _data.Sftp.ReadAllText(remote));
+    }
+
+    [Fact]
+    public void A_server_whose_host_key_is_not_in_known_hosts_is_refused()
+    {
+        string knownHosts = Path.GetTempFileName();
+        _localFiles.Add(knownHosts);
+        File.WriteAllText(knownHosts, Environment.GetEnvironmentVariable("BELTELOR_SFTP_HOST") +
+            " ssh-ed25519 AAAAC3NzaC1lZDI1NTE5AAAAIOMqqnkVzrm0SdG6UOoqKLsabgH5C9okWi0dh2l9GKJl\n");
+        string setting = Environment.GetEnvironmentVariable("BELTELOR_SFTP_KNOWN_HOSTS");
+        Environment.SetEnvironmentVariable("BELTELOR_SFTP_KNOWN_HOSTS", knownHosts);
+        try
+        {
+            Assert.Throws<SshConnectionException>(() => new SftpHandler());
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("BELTELOR_SFTP_KNOWN_HOSTS", setting);
+        }
     }
 
     [Fact]

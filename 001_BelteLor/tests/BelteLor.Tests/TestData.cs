@@ -27,6 +27,14 @@ internal sealed class TestData : IDisposable
         foreach (var name in new[] { "BELTELOR_DB_HOST", "BELTELOR_SFTP_HOST" })
             if (Environment.GetEnvironmentVariable(name) == null)
                 Environment.SetEnvironmentVariable(name, "127.0.0.1");
+        // The host key of the sshd that .ci/run starts.
+        if (Environment.GetEnvironmentVariable("BELTELOR_SFTP_KNOWN_HOSTS") == null)
+        {
+            string knownHosts = Path.Combine(AppContext.BaseDirectory, "known_hosts");
+            File.WriteAllText(knownHosts, Environment.GetEnvironmentVariable("BELTELOR_SFTP_HOST") + " " +
+                File.ReadAllText("/tmp/beltelor-sshd/host_ed25519.pub"));
+            Environment.SetEnvironmentVariable("BELTELOR_SFTP_KNOWN_HOSTS", knownHosts);
+        }
         // The app reads its template and writes its caches relative to its own folder.
         Environment.CurrentDirectory = AppContext.BaseDirectory;
     }
