@@ -11,8 +11,8 @@ namespace ZalvoRo.Extensions
     internal class DocumentContentWriter
     {
         /// <summary>
-        /// The element most recently created or located. The next Run, Shape or body element is
-        /// placed, and the next body paragraph or table found, relative to it; Shape indices are
+        /// The element most recently created or located. The next Run, Shape, body or cell element
+        /// is placed, and the next body paragraph or table found, relative to it; Shape indices are
         /// counted among its children.
         /// </summary>
         private OpenXmlElement currentElement;
@@ -100,6 +100,17 @@ namespace ZalvoRo.Extensions
             var anchor = BodyAnchor();
             if (anchor != null) body.InsertAfter(newElement, anchor);
             else body.PrependChild(newElement);
+        }
+        /// <summary>
+        /// A new paragraph or table of a cell goes right after the cell's child holding the element
+        /// handled last, or first after the cell's properties, so loaded and new content keep the
+        /// model's order and the cell's later paragraphs and tables are found by their indices.
+        /// </summary>
+        private void PlaceInCell(OpenXmlElement newElement)
+        {
+            var anchor = currentElement;
+            while (anchor != null && anchor.Parent != currentCell) anchor = anchor.Parent;
+            currentCell.InsertAfter(newElement, anchor ?? currentCell.TableCellProperties);
         }
         /// <summary>
         /// The first body element of type T after the body element holding the element handled
@@ -241,7 +252,7 @@ namespace ZalvoRo.Extensions
                         }
                         if (element.Parent is ZalvoRo.Models.TableCell)
                         {
-                            currentCell.AppendChild(currentParagraph);
+                            PlaceInCell(currentParagraph);
                         }
                         else
                         {
@@ -255,15 +266,16 @@ namespace ZalvoRo.Extensions
                     {
                         currentRun = run.GetOpenXmlRun();
                     }
-                    // A run following another run goes right after it; otherwise it is appended to
-                    // the current paragraph.
-                    if (currentElement is DocumentFormat.OpenXml.Wordprocessing.Run)
+                    // A run goes right after the run holding the element handled last; the first run
+                    // of a paragraph goes first, after the paragraph's properties.
+                    var previousRun = currentElement as DocumentFormat.OpenXml.Wordprocessing.Run ?? currentElement?.Ancestors<DocumentFormat.OpenXml.Wordprocessing.Run>().FirstOrDefault();
+                    if (previousRun != null)
                     {
-                        currentRun.ReplaceElement(document, (DocumentFormat.OpenXml.Wordprocessing.Run)currentElement);
+                        currentRun.ReplaceElement(document, previousRun);
                     }
                     else
                     {
-                        currentParagraph.AppendChild(currentRun);
+                        currentParagraph.InsertAfter(currentRun, currentParagraph.ParagraphProperties);
                     }
                     currentElement = currentRun;
                     break;
@@ -280,11 +292,10 @@ namespace ZalvoRo.Extensions
                     {
                         currentTable = table.GetOpenXmlTable();
                     }
-                    // Nested tables go at the end of their cell; the others take their place in the
-                    // body.
+                    // Nested tables take their place in their cell, the others in the body.
                     if (element.Parent is ZalvoRo.Models.TableCell)
                     {
-                        currentCell.AppendChild(currentTable);
+                        PlaceInCell(currentTable);
                     }
                     else
                     {

@@ -306,6 +306,7 @@ namespace ZalvoRo.Tests
             cell.Paragraphs[2].AddText(" and more");
             cell.AddParagraph(new Paragraph(new Text("four")));
             table[1, 1].Paragraphs[0].Texts[0].Text = "B2";
+            table[1, 0].Paragraphs[0].Replace(new Paragraph(new Text("A2")));
             // An empty row of the same cells goes between the two rows.
             table.GetRow(0).InsertRowAfterSelf();
 
@@ -317,7 +318,7 @@ namespace ZalvoRo.Tests
             Assert.Equal(new[] { "one", "TWO", "three and more", "four" }, cells[0][0].Elements<W.Paragraph>().Select(p => p.InnerText));
             Assert.Equal("b1", cells[0][1].InnerText);
             Assert.Equal(new[] { "", "" }, cells[1].Select(c => c.InnerText));
-            Assert.Equal("B2", cells[2][1].InnerText);
+            Assert.Equal(new[] { "A2", "B2" }, cells[2].Select(c => c.InnerText));
 
             var back = new WordDocument(saved);
             Assert.Equal(4, back.Tables[0][0, 0].Paragraphs.Count);
@@ -373,6 +374,8 @@ namespace ZalvoRo.Tests
             doc.Paragraphs[0].Texts[1].Text = "  2nd  ";
             doc.Paragraphs[1].Texts[1].Text = "RIGHT";
             doc.Paragraphs[1].Texts[1].Style = new TextStyle { IsItalic = true };
+            // The first run of the second paragraph is replaced by a new one.
+            doc.Paragraphs[1].Children[0].Replace(new Run(new Text("LEFT")));
 
             var saved = SaveBehindLicence(doc);
 
@@ -380,12 +383,12 @@ namespace ZalvoRo.Tests
             Assert.Equal(new[] { "first", "  2nd  " }, paragraphs[0].Descendants<W.Text>().Select(t => t.Text));
             Assert.NotNull(paragraphs[0].Descendants<W.Break>().SingleOrDefault());
             var runs = paragraphs[1].Elements<W.Run>().ToList();
-            Assert.Equal(new[] { "left", "RIGHT" }, runs.Select(r => r.InnerText));
+            Assert.Equal(new[] { "LEFT", "RIGHT" }, runs.Select(r => r.InnerText));
             Assert.Null(runs[0].RunProperties);
             Assert.NotNull(runs[1].RunProperties.Italic);
 
             var back = new WordDocument(saved);
-            Assert.Equal(new[] { "first", "  2nd  ", "left", "RIGHT" }, back.Texts.Select(t => t.Text));
+            Assert.Equal(new[] { "first", "  2nd  ", "LEFT", "RIGHT" }, back.Texts.Select(t => t.Text));
         }
 
         [Fact]
@@ -395,11 +398,12 @@ namespace ZalvoRo.Tests
                 Para("keep 1"),
                 Para("drop"),
                 new W.Paragraph(new W.Run(new W.Text("gone"), new W.Break(), new W.Text("stays"))),
-                Tbl(new[] { new[] { new[] { "r1" } }, new[] { new[] { "r2" } }, new[] { new[] { "r3" } } }),
+                Tbl(new[] { new[] { new[] { "r1" } }, new[] { new[] { "r2" } }, new[] { new[] { "r3", "r3 gone" } } }),
                 Para("keep 2"));
 
             var doc = new WordDocument(path);
             doc.Paragraphs.Single(p => p.Texts.Any(t => t.Text == "drop")).Remove();
+            doc.Tables[0][2, 0].Paragraphs[1].Remove();
             doc.Tables[0].RemoveRow(1);
             // One text of a run goes; the text after it is changed in the same save.
             var texts = doc.Paragraphs.Single(p => p.Texts.Any(t => t.Text == "gone")).Texts;
