@@ -97,7 +97,7 @@ namespace ZalvoRo.Extensions
         /// </summary>
         private void PlaceInBody(OpenXmlElement newElement)
         {
-            var anchor = BodyAnchor();
+            var anchor = ChildHolding(body);
             if (anchor != null) body.InsertAfter(newElement, anchor);
             else body.PrependChild(newElement);
         }
@@ -108,9 +108,7 @@ namespace ZalvoRo.Extensions
         /// </summary>
         private void PlaceInCell(OpenXmlElement newElement)
         {
-            var anchor = currentElement;
-            while (anchor != null && anchor.Parent != currentCell) anchor = anchor.Parent;
-            currentCell.InsertAfter(newElement, anchor ?? currentCell.TableCellProperties);
+            currentCell.InsertAfter(newElement, ChildHolding(currentCell) ?? currentCell.TableCellProperties);
         }
         /// <summary>
         /// The first body element of type T after the body element holding the element handled
@@ -119,7 +117,7 @@ namespace ZalvoRo.Extensions
         /// </summary>
         private T NextInBody<T>() where T : OpenXmlElement
         {
-            return (BodyAnchor()?.ElementsAfter() ?? body.Elements()).OfType<T>().First();
+            return (ChildHolding(body)?.ElementsAfter() ?? body.Elements()).OfType<T>().First();
         }
         /// <summary>
         /// A table in a cell is found by its index among the current cell's tables, a body table as
@@ -130,12 +128,13 @@ namespace ZalvoRo.Extensions
             return element.Parent is ZalvoRo.Models.TableCell ? currentCell.Elements<DocumentFormat.OpenXml.Wordprocessing.Table>().ToList()[index] : NextInBody<DocumentFormat.OpenXml.Wordprocessing.Table>();
         }
         /// <summary>
-        /// The body element holding the element handled last, or null when none was handled.
+        /// The child of the container (the body or a cell) holding the element handled last, or null
+        /// when none was handled there.
         /// </summary>
-        private OpenXmlElement BodyAnchor()
+        private OpenXmlElement ChildHolding(OpenXmlElement container)
         {
             var anchor = currentElement;
-            while (anchor != null && anchor.Parent != body) anchor = anchor.Parent;
+            while (anchor != null && anchor.Parent != container) anchor = anchor.Parent;
             return anchor;
         }
         private void RemovePendingElements()
