@@ -605,6 +605,12 @@ namespace ZalvoRo.Extensions
         }
 
         /// <summary>
+        /// An on/off element is on when present without a value, as its default is true, or with
+        /// a true value; absent or written off (w:val="0"), it is off.
+        /// </summary>
+        private static bool IsOn(OnOffType that) => that?.Val?.Value ?? that != null;
+
+        /// <summary>
         /// Maps run properties onto a TextStyle whose status is NoChange. Properties that are
         /// absent, and flags written off, leave the model's defaults untouched.
         /// </summary>
@@ -615,10 +621,10 @@ namespace ZalvoRo.Extensions
                 Status = ElementStatus.NoChange
             };
 
-            if (that.Bold?.Val?.Value ?? that.Bold != null)
+            if (IsOn(that.Bold))
                 style.IsBold = true;
 #pragma warning disable CA1416 // Validate platform compatibility
-            if (that.Italic?.Val?.Value ?? that.Italic != null)
+            if (IsOn(that.Italic))
                 style.IsItalic = true;
 #pragma warning restore CA1416 // Validate platform compatibility
             if (that.Underline != null)
@@ -630,29 +636,29 @@ namespace ZalvoRo.Extensions
             if (that.Color != null)
                 style.Color = new Color(that.Color.Val);
 
-            if (that.Caps?.Val?.Value ?? that.Caps != null)
+            if (IsOn(that.Caps))
                 style.Caps = true;
 
-            if (that.SmallCaps?.Val?.Value ?? that.SmallCaps != null)
+            if (IsOn(that.SmallCaps))
                 style.SmallCaps = true;
 
-            if (that.Strike?.Val?.Value ?? that.Strike != null)
+            if (IsOn(that.Strike))
                 style.Strike = StrikeValue.Strike;
 
             // Checked after Strike, so DoubleStrike wins when both are present.
-            if (that.DoubleStrike?.Val?.Value ?? that.DoubleStrike != null)
+            if (IsOn(that.DoubleStrike))
                 style.Strike = StrikeValue.DoubleStrike;
 
-            if (that.Outline?.Val?.Value ?? that.Outline != null)
+            if (IsOn(that.Outline))
                 style.Outline = true;
 
-            if (that.Shadow?.Val?.Value ?? that.Shadow != null)
+            if (IsOn(that.Shadow))
                 style.Shadow = true;
 
             if (that.Shading != null)
                 style.Shading = that.Shading.ToModel();
 
-            if (that.Emboss?.Val?.Value ?? that.Emboss != null)
+            if (IsOn(that.Emboss))
                 style.Emboss = true;
 
             if (that.Emphasis != null && that.Emphasis.Val != null)
@@ -661,19 +667,19 @@ namespace ZalvoRo.Extensions
 
             }
 
-            if (that.Imprint?.Val?.Value ?? that.Imprint != null)
+            if (IsOn(that.Imprint))
                 style.Imprint = true;
 
-            if (that.NoProof?.Val?.Value ?? that.NoProof != null)
+            if (IsOn(that.NoProof))
                 style.NoProof = true;
 
-            if (that.SnapToGrid?.Val?.Value ?? that.SnapToGrid != null)
+            if (IsOn(that.SnapToGrid))
                 style.SnapToGrid = true;
 
-            if (that.Vanish?.Val?.Value ?? that.Vanish != null)
+            if (IsOn(that.Vanish))
                 style.Vanish = true;
 
-            if (that.WebHidden?.Val?.Value ?? that.WebHidden != null)
+            if (IsOn(that.WebHidden))
                 style.WebHidden = true;
 
 #pragma warning disable CA1416 // Validate platform compatibility
@@ -705,7 +711,7 @@ namespace ZalvoRo.Extensions
                     style.VerticalPosition = Convert.ToInt32(that.Position.Val);
             }
 
-            if (that.SpecVanish?.Val?.Value ?? that.SpecVanish != null)
+            if (IsOn(that.SpecVanish))
                 style.SpecVanish = true;
 
             if (that.RunFonts != null || that.FontSize != null || that.FontSizeComplexScript != null)
@@ -736,20 +742,20 @@ namespace ZalvoRo.Extensions
                 SpacingBetweenLines = that.SpacingBetweenLines != null ? that.SpacingBetweenLines.ToModel() : null
             };
 
-            style.AdjustRightIndent = (that.AdjustRightIndent?.Val?.Value ?? that.AdjustRightIndent != null) ? true : false;
-            style.AutoSpaceLatinAndEast = (that.AutoSpaceDE?.Val?.Value ?? that.AutoSpaceDE != null) ? true : false;
-            style.AutoSpaceEastAndNumbers = (that.AutoSpaceDN?.Val?.Value ?? that.AutoSpaceDN != null) ? true : false;
-            style.RightToLeft = (that.BiDi?.Val?.Value ?? that.BiDi != null) ? true : false;
-            style.ContextualSpacing = (that.ContextualSpacing?.Val?.Value ?? that.ContextualSpacing != null) ? true : false;
+            style.AdjustRightIndent = IsOn(that.AdjustRightIndent) ? true : false;
+            style.AutoSpaceLatinAndEast = IsOn(that.AutoSpaceDE) ? true : false;
+            style.AutoSpaceEastAndNumbers = IsOn(that.AutoSpaceDN) ? true : false;
+            style.RightToLeft = IsOn(that.BiDi) ? true : false;
+            style.ContextualSpacing = IsOn(that.ContextualSpacing) ? true : false;
             style.Justification = that.Justification?.Val == null ? null : that.Justification.Val.ToString().ToEnum<JustificationValues>();
-            style.KeepLinesOnPage = (that.KeepLines?.Val?.Value ?? that.KeepLines != null) ? true : false;
-            style.KeepWithNextParagraph = (that.KeepNext?.Val?.Value ?? that.KeepNext != null) ? true : false;
-            style.Kinsoku = (that.Kinsoku?.Val?.Value ?? that.Kinsoku != null) ? true : false;
-            style.MirrorIndents = (that.MirrorIndents?.Val?.Value ?? that.MirrorIndents != null) ? true : false;
-            style.OverflowPunctuation = (that.OverflowPunctuation?.Val?.Value ?? that.OverflowPunctuation != null) ? true : false;
-            style.PageBreakBefore = (that.PageBreakBefore?.Val?.Value ?? that.PageBreakBefore != null) ? true : false;
+            style.KeepLinesOnPage = IsOn(that.KeepLines) ? true : false;
+            style.KeepWithNextParagraph = IsOn(that.KeepNext) ? true : false;
+            style.Kinsoku = IsOn(that.Kinsoku) ? true : false;
+            style.MirrorIndents = IsOn(that.MirrorIndents) ? true : false;
+            style.OverflowPunctuation = IsOn(that.OverflowPunctuation) ? true : false;
+            style.PageBreakBefore = IsOn(that.PageBreakBefore) ? true : false;
             style.TextAlignment = that.TextAlignment?.Val == null ? null : that.TextAlignment.Val.ToString().ToEnum<VerticalTextAlignmentValues>();
-            style.WordWrap = (that.WordWrap?.Val?.Value ?? that.WordWrap != null) ? true : false;
+            style.WordWrap = IsOn(that.WordWrap) ? true : false;
             if (that.OutlineLevel != null)
                 style.OutlineLevel = (int)that.OutlineLevel.Val;
             style.Indentation = that.Indentation != null ? that.Indentation.ToModel() : null;
